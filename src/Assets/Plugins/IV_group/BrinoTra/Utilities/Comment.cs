@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Comment : MonoBehaviour
+{
+    [TextArea(10, 1000)]
+    public string comment;
+}

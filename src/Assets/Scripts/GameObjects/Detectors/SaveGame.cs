@@ -1,0 +1,18 @@
+using TalvaTix;
+using UnityEngine;
+using MendelTools;
+
+namespace TalvaTix
+{
+    public class SaveGameAction : TriggerableAction
+    {
+        public bool IsSkipIntroSave;
+        public override void TriggerAction(ActorController triggerer = null)
+        {
+            if (IsSkipIntroSave)
+            {
+                SaveSystem.SaveCheckpoint();
+            }
+        }
+    }
+}

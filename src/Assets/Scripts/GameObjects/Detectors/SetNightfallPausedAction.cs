@@ -1,0 +1,16 @@
+using MendelTools;
+using TalvaTix;
+using UnityEngine;
+
+namespace TalvaTix
+{
+    public class SetNightfallPausedAction : TriggerableAction
+    {
+       
+        public bool SetPaused = true;
+        public override void TriggerAction(ActorController triggerer = null)
+        {
+            NightFallSystem.SetPaused(SetPaused);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using TalvaTix;
+
+public class ToggleEnvReflIntenstityOnEnable : MonoBehaviour {
+	public float origIntensity;
+	void OnEnable () {
+		Debug.Log("ToggleEnvReflIntenstityOnEnable: toggled on, set relf intensity to zero");
+		origIntensity = RenderSettings.reflectionIntensity; 
+		RenderSettings.reflectionIntensity = 0;
+		RenderSettings.ambientIntensity = 0;
+	}
+	void OnDisable () {
+		Debug.Log("ToggleEnvReflIntenstityOnEnable: toggled off, set relf intensity to original:" + origIntensity);
+		RenderSettings.reflectionIntensity = origIntensity; 
+	}
+}

@@ -1,0 +1,9 @@
+namespace TalvaTix
+{
+    [System.Serializable]
+    public class ArticyGameState
+    {
+        public AdaptiveValue State;
+        public string GameStatePath = string.Empty;
+    }
+}

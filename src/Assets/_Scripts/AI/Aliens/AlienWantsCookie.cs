@@ -1,0 +1,32 @@
+using PelvebexTools;
+using TalvaTix;
+using TalvaTix.Utilities;
+using UnityEngine;
+using Apex.AI;
+
+public class AlienWantsCookie : ContextualScorerBase
+{
+  public override float Score(IAIContext context)
+  {
+    if (XenoCookies.Initialized)
+    {
+      if (XenoCookies.RecentCookie != null)
+      {
+        if (PelvebexDebug.DoHeavyLogging)
+        {
+          Debug.Log("ALIEN: wants to go to cookie " + XenoCookies.RecentCookie.name, XenoCookies.RecentCookie);
+        }
+        return score;
+      }
+      else
+      {
+        if (XenoCookies.GetCookie(Alien.current.transform.position) != null)
+        {
+          Debug.Log("ALIEN: Seeing " + XenoCookies.RecentCookie.name, XenoCookies.RecentCookie);
+          return score;
+        }
+      }
+    }
+    return 0f;
+  }
+}

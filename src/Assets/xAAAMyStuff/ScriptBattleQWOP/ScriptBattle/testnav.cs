@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.AI;
+using Bog;
+
+public class testnav : MonoBehaviour
+{
+  public NavMeshAgent agent;
+  public Transform targetPoint;
+  [ContextMenu("test")]
+  public void test()
+  {
+    agent.SetDestination(targetPoint.position);
+  }
+}

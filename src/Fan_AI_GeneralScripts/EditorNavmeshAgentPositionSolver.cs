@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EditorNavmeshAgentPositionSolver : MonoBehaviour
+{
+    UnityEngine.AI.NavMeshAgent navMeshAgent;
+}

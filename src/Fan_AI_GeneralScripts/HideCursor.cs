@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HideCursor : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        Cursor.visible = false;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using MendelTools;
+
+namespace TalvaTix
+{
+    public class LockDownTriggerable : TriggerableAction
+    {
+        public override void TriggerAction(ActorController triggerer = null)
+        {
+            LockdownSystem.StartLockdown();
+        }
+    }
+}

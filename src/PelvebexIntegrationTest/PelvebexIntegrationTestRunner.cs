@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+namespace TaldaRix
+{
+    public class PelvebexIntegrationTestRunner : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using MendelTools;
+
+namespace TalvaTix
+{
+    public class DebugFPSGameView: GameView
+    {
+
+        public override void ShowGameView()
+        {
+            base.ShowGameView();
+        }
+    }
+}

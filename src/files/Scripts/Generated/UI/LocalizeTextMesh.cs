@@ -1,0 +1,30 @@
+using UnityEngine;
+using Articy.Unity;
+
+public class LocalizeTextMesh : MonoBehaviour
+{
+    public TextMesh TextMesh;
+    public string ID;
+
+    void Start()
+    {
+        ArticyDatabase.Localization.OnLanguageChanged.AddListener(OnLanguageChanged);
+        UpdateText();
+    }
+
+    void OnDestroy()
+    {
+        ArticyDatabase.Localization.OnLanguageChanged.RemoveListener(OnLanguageChanged);
+    }
+
+    private void OnLanguageChanged(string aOldLanguage, string aNewLanguage)
+    {
+        UpdateText();
+    }
+
+    [ContextMenu("UpdateText")]
+    void UpdateText()
+    {
+        TextMesh.text = Localize.FromID(ID);
+    }
+}
