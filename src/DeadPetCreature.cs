@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using TalvaTix;
 using UnityEngine.Audio;
-using ArticyFlowPlayerInterface;
 
 public class TestGraphicsNuker {
   static IEnumerator onTick;

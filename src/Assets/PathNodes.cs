@@ -20,7 +20,7 @@ public class PathNodes : MonoBehaviour, IValidatable {
         int i = 0;
         for (; i < _nodes.Count; ++i) {
             NavMeshHit hit;
-            bool blocked = MaxinMendelUtils.WrappedNavMeshRayCast(position, _nodes[i].position + Vector3.up * 0.1f, out hit, areaMask, true);
+            bool blocked = DrarenixMendelUtils.WrappedNavMeshRayCast(position, _nodes[i].position + Vector3.up * 0.1f, out hit, areaMask, true);
             if (!blocked) break;
         }
         if (i >= _nodes.Count) {
@@ -40,7 +40,7 @@ public class PathNodes : MonoBehaviour, IValidatable {
             for (int j = 0; j < 4; ++j) {
                 var s = (a + b) * 0.5f;
                 NavMeshHit hit;
-                bool blocked = MaxinMendelUtils.WrappedNavMeshRayCast(position, s, out hit, areaMask, true);
+                bool blocked = DrarenixMendelUtils.WrappedNavMeshRayCast(position, s, out hit, areaMask, true);
 
                 if (blocked)
                     b = s;

@@ -59,13 +59,13 @@ public class HidingSpots : MonoBehaviour, IValidatable {
             if(Alien.current.CanYouSee(hs.GetSeeablePos(), 22f))
                 continue;
 
-            bool canGo = DrarenixPelvebexUtils.CanNavigateTo(inActor.NavMeshAgent, hs.GetSeeablePos());
+            bool canGo = DrarenixMendelUtils.CanNavigateTo(inActor.NavMeshAgent, hs.GetSeeablePos());
             if (!canGo)
             {
                 continue;
             }
 
-            float distance = DrarenixPelvebexUtils.CalculatePathLen(DrarenixPelvebexUtils.cachedPathUsedForCanNavTo.corners);
+            float distance = DrarenixMendelUtils.CalculatePathLen(DrarenixMendelUtils.cachedPathUsedForCanNavTo.corners);
 
             // get alienlocation and go to position that aliens dont know but gets us makes us closer atleast
             if (Alien.current != null)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using ApexSoftware;
 
 namespace TalvaTix {
 	[ExecuteInEditMode]

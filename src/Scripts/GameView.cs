@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using MendelTools;
+using static MendelTools;
 
 namespace TalvaTix
 {

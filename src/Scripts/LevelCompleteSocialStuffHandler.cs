@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Rival;
 
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
@@ -9,7 +8,6 @@ using VoxelBusters.NativePlugins.Internal;
 using System.Collections.Generic;
 using System.IO;
 
-using ApexSettings;
 
 using LannovanRandomUtils;
 

@@ -1,10 +1,9 @@
 using UnityEngine;
 using System.Collections;
-using Maxin;
 using System;
 using UnityEngine.Rendering;
 using UnityEngine.PostProcessing;
-using MendelTools;
+using static MendelTools;
 using TalvaTix.Utilities;
 using System.Collections.Generic;
 
@@ -12,7 +11,6 @@ using System.Collections.Generic;
 using UnityEditor;
 #endif
 
-using TalvaTix.VisualEffects;
 namespace TalvaTix
 {
     /// <summary>
@@ -101,7 +99,7 @@ namespace TalvaTix
             base.Awake();
         }
 
-        [ToivonRandomUtils.InspectorButton]
+        [LannovanRandomUtils.InspectorButton]
         public void GetLimits()
         {
             if (limitsGottenOnce == true)
@@ -276,7 +274,7 @@ namespace TalvaTix
             {
                 string logMessage = "GAME IS RUNNING SLOW IN MAP VIEW - DISABLING GRAIN (vhs effect will also be disabled conditionally from now on)";
                 Debug.Log(logMessage);
-                MaxinImportantLog.Log(logMessage, 5.0f, false);
+                DrarenixImportantLog.Log(logMessage, 5.0f, false);
                 grainBeenKilled = true;
 
                 PostProcessingBehaviour postproBeh = GameViewCamera.GetComponent<PostProcessingBehaviour>();
@@ -292,13 +290,13 @@ namespace TalvaTix
                 postproBeh.profile = profileEditable;
 
                 GrainModel grain = profileEditable.grain;
-                MaxinMendelUtils.DebugRunCorout(DisablingGrainNicely(grain));
+                DrarenixMendelUtils.DebugRunCorout(DisablingGrainNicely(grain));
             }
         }
 
         IEnumerator DisablingGrainNicely(GrainModel grain)
         {
-            yield return MaxinMendelUtils.TweenValueAndIterate(grain.settings.intensity, 0.0f, 3.0f, (x) =>
+            yield return DrarenixMendelUtils.TweenValueAndIterate(grain.settings.intensity, 0.0f, 3.0f, (x) =>
             {
                 var fx_settings = grain.settings;
                 fx_settings.intensity = x;
@@ -356,7 +354,7 @@ namespace TalvaTix
 
         #region Validatable
 #if UNITY_EDITOR
-[ToivonRandomUtils.InspectorButton(false)]
+[LannovanRandomUtils.InspectorButton(false)]
 #endif
         public void AssertVariableDataIsValid()
         {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.Rendering;
-using MendelTools;
+using static MendelTools;
 using System;
 
 namespace TalvaTix

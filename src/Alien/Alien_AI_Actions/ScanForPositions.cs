@@ -60,7 +60,7 @@ public sealed class ScanForPositions : ActionBase<NPCContext>
                 vertex = Vector3.Lerp(origin, vertex, 0.9f);
      
                 NavMeshHit rayHit;
-                if(AlteRoUtils.WrappedNavMeshRayCast(origin, vertex, out rayHit, NavMesh.AllAreas))
+                if(DrarenixMendelUtils.WrappedNavMeshRayCast(origin, vertex, out rayHit, NavMesh.AllAreas))
                 {
                     float distance = Vector3.Distance(gridCenterPosition, hit.position);
 

@@ -1,10 +1,7 @@
 using System;
 using Articy.Unity;
 using Articy.Unity.Utils;
-using MendelTools;
-using MendelTools.SaveSystem;
-using MendelTools.TimeSystem;
-using MendelTools.UI;
+using static MendelTools;
 using Newtonsoft.Json;
 using TalvaTix.UI;
 using LannovanRandomUtils;

@@ -30,7 +30,7 @@ public class TouchCameraTraversor : MonoBehaviour {
 		targetTransform.position = transform.position;
 		targetTransform.rotation = transform.rotation;
 	}
-	void DrawGizmos() {
+	void OnDrawGizmos() {
 		Gizmos.DrawWireCube(focusPos, Vector3.one * 0.1f);
 		Gizmos.DrawWireSphere(targetTransform.position, 0.2f);
 	}

@@ -1,5 +1,4 @@
 using PMobile.MultiTouch;
-using ProjectPhysics;
 using UnityEngine;
 
 namespace TalvaTix.Mobile

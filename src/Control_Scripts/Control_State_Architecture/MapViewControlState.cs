@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using PMobileMT = PMobile.MultiTouch.TouchInput;
 using System.Linq;
 using PMobile.MultiTouch;
-using ProjectPhysics;
 using TalvaTix.UI;
 
 namespace TalvaTix.Mobile

@@ -10,7 +10,7 @@ namespace TalvaTix
 		{
 			switch (args.Event)
 			{
-				case LevelObjectiveEventArgs.EventType.ObjectivesAttached:
+				case LevelObjectiveEventArgs.EventType.Attach:
 					break;
 				default:
                     if (handler != null)

@@ -2,13 +2,10 @@ using System;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
 
-using Rival;
-using TalvaTix.Events;
-using RivalDataTypes;
 
 using LannovanRandomUtils;
 
-using MendelTools;
+using static MendelTools;
 using UnityEngine.UI;
 
 public class LevelCompleteScoreView : TalvaTix.UI.AnimatedMenuView {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using MendelTools;
+using static MendelTools;
 
 namespace TalvaTix
 {

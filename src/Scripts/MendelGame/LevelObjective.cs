@@ -1,7 +1,7 @@
 using UnityEngine;
-using Articy.Maxinmendel;
+using Articy.Pelvebex;
 using TalvaTix.SaveData;
-using MendelTools;
+using static MendelTools;
 using System;
 using System.Reflection;
 

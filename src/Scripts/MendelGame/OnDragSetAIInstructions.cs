@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using MendelTools;
+using static MendelTools;
 
 namespace TalvaTix
 {
@@ -63,7 +63,7 @@ namespace TalvaTix
                                 Debug.LogError("nav area was null ?!?!");
                             }
                             UnityEngine.AI.NavMeshHit navMeshHit;
-                            if (!MaxinMendelUtils.WrappedNavMeshRayCast(AI.Actor.transform.position, target.transform.position, out navMeshHit, -1, true))
+                            if (!DrarenixMendelUtils.WrappedNavMeshRayCast(AI.Actor.transform.position, target.transform.position, out navMeshHit, -1, true))
                             {
                                 Debug.Log(target.name);
                                 AI.Instructions.Add(target);

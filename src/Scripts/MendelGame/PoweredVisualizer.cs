@@ -1,5 +1,5 @@
-using Articy.Maxinmendel;
-using MendelTools;
+using Articy.Pelvebex;
+using static MendelTools;
 using UnityEngine;
 
 namespace TalvaTix
@@ -211,7 +211,7 @@ namespace TalvaTix
         {
             switch (TargetMachine.CurrentState)
             {
-                case MachineState.Active:
+                case MachineState.Online:
                     if (TargetMachine.IsPowered)
                     {
                         SetPowered();
@@ -224,7 +224,7 @@ namespace TalvaTix
                         {
                             switch (TargetMachine.CurrentState)
                             {
-                                case MachineState.Active:
+                                case MachineState.Online:
                                     SetUnpowered();
                                     break;
                                 case MachineState.Offline:
@@ -239,7 +239,7 @@ namespace TalvaTix
                         {
                             switch (TargetMachine.CurrentState)
                             {
-                                case MachineState.Active:
+                                case MachineState.Online:
                                     if (TargetMachine.IsPowered)
                                     {
                                         SetPowered();

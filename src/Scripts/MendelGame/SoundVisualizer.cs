@@ -1,7 +1,7 @@
 using UnityEngine;
-using Articy.Maxinmendel.GlobalVariables;
+using Articy.Pelvebex.GlobalVariables;
 using TalvaTix.Utilities;
-using MendelTools;
+using static MendelTools;
 
 namespace TalvaTix
 {

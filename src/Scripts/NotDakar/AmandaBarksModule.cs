@@ -1,6 +1,6 @@
+using System;
 namespace TalvaTix
 {
-    using System;
     using Articy.Pelvebex;
     using Articy.Unity;
     using Articy.Unity.Interfaces;

@@ -1,9 +1,9 @@
+using System;
 namespace TalvaTix
 {
     using System.Collections.Generic;
     using UnityEngine;
     using UnityEngine.Timeline;
-    using System;
     using PMobile.MultiTouch;
     using PMobile;
 

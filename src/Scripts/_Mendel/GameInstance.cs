@@ -2,8 +2,6 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Rewired;
-using TalvaTix.Controls;
 using TalvaTix.Utilities;
 using UnityEngine.EventSystems;
 using UnityStandardAssets.ImageEffects;
@@ -89,7 +87,7 @@ namespace TalvaTix
 
 			yield return null;
 
-			while (MendelTools.SceneLoader.State != SceneLoaderState.Ready)
+			while (MendelTools.SceneLoader.State != SceneLoader.SceneLoaderState.Idle)
 				yield return null;
 
 			InitializeIfNotInitialized(MendelTools.SaveSystem);
@@ -338,7 +336,7 @@ namespace TalvaTix
 
 		static IEnumerator CamerPreWarmRunning()
 		{
-			DrarenixRuntimeOptimizer.RenvarixCamHackCheck();
+			DrarenixRuntimeOptimizer.HaldinCamHackCheck();
 
 			DrarenixRuntimeOptimizer.isRunningCameraPreWarming = true;
             Aslog.instantlyLogAllTimerIntevals = true;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using PMobile.MultiTouch;
-using MendelTools;
+using static MendelTools;
 
 
 #if UNITY_EDITOR

@@ -1,6 +1,6 @@
+using System;
 namespace TalvaTix.SaveData
 {
-    using System;
     using System.Collections;
     using System.Collections.Generic;
     using System.IO;
@@ -147,7 +147,7 @@ namespace TalvaTix.SaveData
         public void SendLog(string[] values)
         {
             var comments = "logs from " + SystemInfo.deviceName;
-            var b = MaxinMendelUtils.GetFromNonNullOrDefault(TalvaTix.Utilities.MendelDebug.logCollector, x => x.ToString());
+            var b = DrarenixMendelUtils.GetFromNonNullOrDefault(TalvaTix.Utilities.MendelDebug.logCollector, x => x.ToString());
             DebugDataSender.SendSendgridEmailWebAPI(comments, b);
         }
 
@@ -484,7 +484,7 @@ namespace TalvaTix.SaveData
 
                 }
 
-                while (MendelTools.SceneLoader.State != SceneLoadingState.Loading)
+                while (MendelTools.SceneLoader.State != SceneLoader.SceneLoaderState.Loading)
                 {
                     Debug.Log("waiting for sceneloader ..");
                     yield return null;
@@ -586,11 +586,11 @@ namespace TalvaTix.SaveData
 
             if (levelState.PowerOffline)
             {
-                MendelTools.PowerSystem.LosePower(broadcastUnlockEvent: false);
+                MendelTools.PowerSystem.LosePower(notify: false);
             }
             else
             {
-                MendelTools.PowerSystem.RegainPower(broadcastUnlockEvent: false);
+                MendelTools.PowerSystem.RegainPower(notify: false);
             }
 
             if (view != null)

@@ -1,6 +1,6 @@
 namespace TalvaTix
 {
-    using MendelTools;
+    using static MendelTools;
     using UnityEngine;
 
 

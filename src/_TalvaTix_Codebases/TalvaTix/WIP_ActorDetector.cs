@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MendelTools;
+using static MendelTools;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -6,58 +6,29 @@ using System.Collections.Generic;
 using Articy.Unity;
 using UnityEngine;
 using Articy.Unity.Interfaces;
-using Articy.The_Delivery;
-using Articy.The_Delivery.Features.Characters;
-using Articy.The_Delivery.Features.ObjectDefinitions;
-using Articy.The_Delivery.GlobalVariables.Entities;
 using Articy;
-using Articy.Dialogue;
-using Articy.The_Delivery.Features.FlowFragments;
 using Articy.Unity.Audio;
 using Articy.Unity.Audio.Town;
 using Articy.Unity.Constraints;
-using Articy.The_Delivery.Features.Interactions;
 using Articy.Unity.Interactions;
 using Articy.Unity.Internationalization;
 using Articy.Unity.ObjectDatabase;
-using Articy.The_Delivery.GlobalVariables;
-using Articy.The_Delivery.GlobalVariables.ConstraintsProcessor;
-using TalvaTix.Actors.NonPlayerCharacters;
-using TalvaTix.Actors.PlayControllers;
-using Ashkatchap.Shared;
 using UnityEngine.Animations;
 using TalvaTix.UI;
 using Debug = UnityEngine.Debug;
-using TalvaTix.Amanda;
-using TalvaTix.Data;
-using TalvaTix.Serialization;
-using TalvaTix.Peanuts;
 using TalvaTix.FSM;
-using TalvaTix.Actors;
-using Assets.Amazon.Scripts;
-using Articy.The_Delivery.GlobalVariables.ConstraintsProcessor.Constraints.Feature;
-using TalvaTix.Sounds.Actors;
-using TalvaTix.Sounds;
-using TalvaTix.IO.Controls.Replays;
-using TalvaTix.Focus;
 using VoxelBusters.CoreLibrary;
 using System;
 using TalvaTix.SaveData;
-using TalvaTix.UI.MenuHandlers;
 using Apex.AI;
 using UnityEngine.AI;
-using Articy.The_Delivery.Features.Characters.LocationSetting;
 using System.Diagnostics;
 using System.Linq;
-using TalvaTix.Peanuts.Constraints;
-using Articy.The_Delivery.Features.Characters.Predators;
 using VoxelBusters.NativePlugins;
 using System.Text;
 using UnityEngine.Events;
 using UnityEngine.XR.WSA.WebCam;
-using TalvaTix.PostEffects; 
 using UnityEngine.EventSystems;
-using TalvaTix.Levels;
 using UnityEngine.SceneManagement;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
@@ -370,7 +341,7 @@ namespace TalvaTix.Utilities
 				MendelTools.PlaySession.SetUnstarted();
 			}
 			
-			if (MendelTools.SceneLoader.State == TalvaTix.SceneLoading.SceneLoader.LoaderState.Idle)
+			if (MendelTools.SceneLoader.State == TalvaTix.SceneLoader.SceneLoaderState.Idle)
             {
                 MendelTools.SceneLoader.LoadLevel(GlobalGameSettings.Resource.LevelFlow.ResultsScene);
             }
@@ -1402,7 +1373,7 @@ namespace TalvaTix.Utilities
 		{
 			int intVal;
 
-			if ( ActorController.globalDestionationSetMode == NavMeshAgentDestinationSetMode.WhenBelowFrame )
+			if ( ActorController.globalDestionationSetMode == NavMeshAgentDestinationSetMode.DestinationProperty )
 			{
 				intVal = 1;
 			}

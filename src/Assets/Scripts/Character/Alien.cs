@@ -204,7 +204,7 @@ public class Alien : AIController, IContextProvider, ISubject<AlienEventArgs>, I
         }
         NavMeshHit hit;
 
-        bool isObstructed = MaxinMendelUtils.WrappedNavMeshRayCast(transform.position, position, out hit, ~0, true);
+        bool isObstructed = DrarenixMendelUtils.WrappedNavMeshRayCast(transform.position, position, out hit, ~0, true);
         return !isObstructed;
     }
 

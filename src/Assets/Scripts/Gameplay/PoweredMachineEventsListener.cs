@@ -45,7 +45,7 @@ namespace TalvaTix
         {
             if (args.Event == RequireEvent)
             {
-                if (args.Machine == RequireType || RequireType == MachineType.AllTypes)
+                if (args.Machine == RequireType || RequireType == MachineType.Unspecified)
                 {
                     if (NotifyTriggerable != null) { NotifyTriggerable.Trigger(); }
                 }

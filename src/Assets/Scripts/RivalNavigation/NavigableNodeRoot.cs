@@ -50,7 +50,7 @@ namespace TalvaTix {
 					}
 
 					NavMeshHit hit = new NavMeshHit();
-					bool potentialNeighborVisible = MaxinMendelUtils.WrappedNavMeshRayCast(navigableNode.transform.position, potentialNeighbor.transform.position, out hit, -1, true);
+					bool potentialNeighborVisible = DrarenixMendelUtils.WrappedNavMeshRayCast(navigableNode.transform.position, potentialNeighbor.transform.position, out hit, -1, true);
 
 					if (!potentialNeighborVisible && hit.distance < MaxNeighborDistance) {
 						navigableNode.Neighbors.Add(potentialNeighbor);

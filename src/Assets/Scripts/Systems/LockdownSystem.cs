@@ -207,7 +207,7 @@ namespace TalvaTix
         {
             handler -= observer.HandleEvent;
             handler += observer.HandleEvent;
-            observer.HandleEvent(this, LockdownEventArgs.Attach(this));
+            observer.HandleEvent(this, LockdownEventArgs.Attach(LockDownActive));
         }
 
         public void Detach(IObserver<LockdownEventArgs> observer)

@@ -5,11 +5,8 @@ using LannovanRandomUtils;
 using UnityEngine;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
-using Vectrosity;
 using System;
-using HutongGames.PlayMaker;
-using MendelTools.SaveSystem;
-using Fungus;
+using static MendelTools;
 
 
 namespace TalvaTix.UI
@@ -194,7 +191,7 @@ namespace TalvaTix.UI
 
 		public void BackButtonPressed()
 		{
-            if (GameInstance.Current == null || !GameInstance.Current.Initialized || SceneLoader.State == MendelTools.SceneLoader.SceneLoaderState.Loading)
+            if (GameInstance.Current == null || !GameInstance.Current.Initialized || MendelTools.SceneLoader.State == SceneLoader.SceneLoaderState.Loading)
                 return;
 			Hide ();
 			onHidden = ConfirmExitGame;

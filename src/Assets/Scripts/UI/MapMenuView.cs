@@ -1,5 +1,4 @@
 using System;
-using Fungus;
 using UnityEngine;
 
 namespace TalvaTix.UI

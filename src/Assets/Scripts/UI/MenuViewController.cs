@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using MendelTools;
+using static MendelTools;
 
 namespace TalvaTix.UI
 {
@@ -184,7 +184,7 @@ namespace TalvaTix.UI
 
         public void BackButtonPressed()
         {
-            if (GameInstance.Current == null || !GameInstance.Current.Initialized || SceneLoader.State == MendelTools.SceneLoader.SceneLoaderState.Loading || PlaySession.CurrentState == PlaySessionState.None)
+            if (GameInstance.Current == null || !GameInstance.Current.Initialized || MendelTools.SceneLoader.State == SceneLoader.SceneLoaderState.Loading || PlaySession.CurrentState == PlaySessionState.Unstarted)
                 return;
             if (Locked || InTransition)
             {

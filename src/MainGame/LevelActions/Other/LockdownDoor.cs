@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using MendelTools;
+using static MendelTools;
 
 namespace TalvaTix
 {

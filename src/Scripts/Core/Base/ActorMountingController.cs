@@ -54,16 +54,9 @@ public static class Layers
 public enum LoadingScreenState
 { FullyInVisible, InTransition, FullyVisible, }
 
-public enum DrarenixGenericDebugFunctionality
-{
-    OptimizeAutoRun, OutLineSeparateToGOs, AddFpsMeter, ToggleAllowTogglAnimModeAndThirdPerson, KillOutlines, TryForceBatchOutlines,
-    SetResLow, SetResMed, SetResOrig, DebugPlayADialog, OutlineDoWithMeshGeneration, ToggleOldNewTouchHandling, Toggle3dRendScaling, OutLineDebugPerf, OutLineTryUseBaked,
-    EnableLVLCheckGO, EnableLeaderBoardDebug
-}
 
 public enum MendelLevelTimeType { SingleLevel, CumulativeTillLevel }
 
-public enum MirrorTesterMode { TryMirrorToOtherSide, TryMirrorEntireCharacterToCopy }
 
 [Serializable]
 public struct ShaderParams
@@ -187,7 +180,7 @@ namespace TalvaTix
 {
     public enum ActorMovementDriverMode
     {
-        JustNavMeshAgent, RootMotionAnimated
+        JustNavMeshAgent, RootMotionAnimated, WAITING_FOR_ANIM_BEFORE_SWITCHING_TO_AGENT_FOLLOW_ANIM
     }
 
     public enum AdaptiveValueType
@@ -278,18 +271,10 @@ namespace TalvaTix
         Unspecified, Door, MotionTrackerZone
     }
 
-    public enum NavigationDifficultyType
-    {
-        NoPath, PathDoesntTerminateAtDestionation
-    }
 
     public enum NPCCommand
     {
         HurryUp, Hide, ComeOut, Sneak, Stop, Go, DontHide
-    }
-    public enum NavMeshAgentDestinationSetMode
-    {
-        DestinationProperty, AlwaysSyncCalculate
     }
 
 
@@ -316,10 +301,6 @@ namespace TalvaTix.UI
         Default, OpeningLogo
     }
 
-    public enum SpecialStateIcon
-    {
-        None, Working, Dead
-    }
 }
 
 namespace UnityStandardAssets.ImageEffects

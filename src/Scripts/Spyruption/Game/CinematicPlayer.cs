@@ -23,7 +23,7 @@ namespace TalvaTix
                 TargetPlayable.stopped += OnStop;
                 TargetPlayable.paused += OnPause;
             }
-            PelvebexTools.BehaviorRegister.RegisterCinematicPlayer(this);
+            MendelTools.BehaviorRegister.RegisterCinematicPlayer(this);
         }
         protected override void OnDisable()
         {
@@ -38,7 +38,7 @@ namespace TalvaTix
         }
         protected override void OnDestroy()
         {
-            PelvebexTools.BehaviorRegister.DeregisterCinematicPlayer(this);
+            MendelTools.BehaviorRegister.DeregisterCinematicPlayer(this);
             base.OnDestroy();
         }
 
@@ -125,7 +125,7 @@ namespace TalvaTix
                 TargetPlayable.time = TargetPlayable.duration; //this is super naughty in a dangerous way. but this avoids having to delete a lot of things at once to skip audio     
             }
 
-            PelvebexTools.DialogPlayer.EndDialogue(true);
+            MendelTools.DialogPlayer.EndDialogue(true);
         }
 
         public void ResetPlayable()
@@ -138,7 +138,7 @@ namespace TalvaTix
             }
             else
             {
-                Debug.LogError(LogText.SystemError("Unable to reset Missing reference to target playable!", this));
+                Debug.LogError(LogText.SystemError("Unable to reset Missing reference to target playable!"), this);
             }
         }
         public void Play()

@@ -1,6 +1,6 @@
 using UnityEngine;
 using TalvaTix;
-using MendelTools;
+using static MendelTools;
 
 namespace TalvaTix
 {

@@ -1,4 +1,4 @@
-using MendelTools;
+using static MendelTools;
 using TalvaTix;
 using UnityEngine;
 
@@ -19,7 +19,7 @@ namespace TalvaTix
             {
                 PlaySession.SetUnstarted();
             }
-            if(SceneLoader.State == SceneLoader.SceneState.Ready)
+            if(MendelTools.SceneLoader.State == SceneLoader.SceneLoaderState.Idle)
             {
                 SceneLoader.LoadLevel(levelToLoad);
             }

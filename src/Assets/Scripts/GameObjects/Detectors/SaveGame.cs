@@ -1,6 +1,6 @@
 using TalvaTix;
 using UnityEngine;
-using MendelTools;
+using static MendelTools;
 
 namespace TalvaTix
 {

@@ -1,4 +1,4 @@
-using MendelTools;
+using static MendelTools;
 using TalvaTix;
 using UnityEngine;
 

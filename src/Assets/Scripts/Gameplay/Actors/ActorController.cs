@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using PelvebexTools;
+using static MendelTools;
 using PMobile.MultiTouch;
 using TalvaTix.SaveData;
 using UnityEngine;
@@ -230,7 +230,7 @@ namespace TalvaTix
 
         public bool IsNPC
         {
-            get { return Character != Characters.None && Character != Characters.Xeno; }
+            get { return Character != Characters.Unspecified && Character != Characters.Xeno; }
         }
 
         public override void Initialize()
@@ -313,7 +313,7 @@ namespace TalvaTix
                 overridePanicRunToDir = overridePanicRunToDir.normalized;
                 SetNavigationSpeed(3f);
                 navTarg = transform.position + (overridePanicRunToDir * 5f);
-                navTarg = DrarenixPelvebexUtils.ClampPosToNavMesh(navTarg, true, false);
+                navTarg = DrarenixMendelUtils.ClampPosToNavMesh(navTarg, true, false);
                 
                 Debug.DrawRay(transform.position, overridePanicRunToDir);
                 Debug.DrawRay(navTarg, Vector3.up);
@@ -385,7 +385,7 @@ namespace TalvaTix
                 if (needToRePathFlag)
                 {
                     if (!shouldCalculateAndSetNewDest && 
-                        PelvebexDebug.DoHeavyLogging
+                        MendelDebug.DoHeavyLogging
                         && !(this.AIController is CritterAI))
                     {
                         // for now just make warnings
@@ -514,7 +514,7 @@ namespace TalvaTix
 
             bool pathDoesTerminateAtEnd = gotPath && Vector3.Distance(pathCached.corners[pathCached.corners.Length - 1], inPos) < 0.1f;
 
-            if (!pathDoesTerminateAtEnd && PelvebexDebug.DoHeavyLogging)
+            if (!pathDoesTerminateAtEnd && MendelDebug.DoHeavyLogging)
             {
                 Debug.LogWarning(name + " NavMeshPath !doesTerminateAtEnd", this);
             }
@@ -547,12 +547,12 @@ namespace TalvaTix
                 // hit error
 
                 // not enough of these to warrant really logging in nontrivial amounts
-                if (!gotPath && PelvebexDebug.DoHeavyLogging) Debug.LogError(name + " NavMeshPath !couldCalcPath", this);
+                if (!gotPath && MendelDebug.DoHeavyLogging) Debug.LogError(name + " NavMeshPath !couldCalcPath", this);
 
                 // this is throwing wayy too many log messages for some reason....
                 if (!pathGreaterThanOneCorn)
                 {
-                    if (PelvebexDebug.DoHeavyLogging) Debug.LogError(name + " NavMeshPath just one corner in path so invalid", this);
+                    if (MendelDebug.DoHeavyLogging) Debug.LogError(name + " NavMeshPath just one corner in path so invalid", this);
 
                     if (this.NavMeshAgent.isOnOffMeshLink)
                     {
@@ -580,7 +580,7 @@ namespace TalvaTix
 
             errsBeforeDoingSomethingThisSec++;
             
-            if (this.Mounter != null && this.Mounter.currentMountingPhase != ActorMountingPhase.Unmounted)
+            if (this.Mounter != null && this.Mounter.currentMountingPhase != ActorMountingPhase.Idle)
             {
                 Debug.LogWarning(name + " Not changing running TempOverridingDestMode - actor mounting");
                 return;
@@ -643,7 +643,7 @@ namespace TalvaTix
 
                 NavMeshHit hit;
                 bool gotNearestOfNudgePos =
-                    DrarenixPelvebexUtils.WrappedNavMeshRayCast(this.NavMeshAgent.nextPosition, nudgePos, out hit,
+                    DrarenixMendelUtils.WrappedNavMeshRayCast(this.NavMeshAgent.nextPosition, nudgePos, out hit,
                         this.NavMeshAgent.areaMask);
 
                 if (gotNearestOfNudgePos)
@@ -1102,7 +1102,7 @@ namespace TalvaTix
 
         public void AssertVariableDataIsValid()
         {
-            if (Character == Characters.None)
+            if (Character == Characters.Unspecified)
             {
                 ValidatorIssue.CreateAndRegisterValidatorIssue("NPC with character = None selected, is this intentional?", this);
             }

@@ -1,5 +1,5 @@
+using System;
 namespace TalvaTix {
-	using System;
 	using System.Collections.Generic;
 	using Articy.Unity;
 	using PMobile.MultiTouch;

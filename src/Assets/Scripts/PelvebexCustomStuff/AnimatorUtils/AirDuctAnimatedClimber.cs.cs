@@ -16,8 +16,8 @@ public class AirDuctAnimatedClimber : MonoBehaviour, IOnAnimatorMoveOverrider
 		OffMeshLink[] links = GameObject.FindObjectsOfType<OffMeshLink>();
 		foreach (OffMeshLink l in links)
 		{
-			l.startTransform.position = DrarenixPelvebexUtils.ClampPosToNavMesh(l.startTransform.position,true, false);
-			l.endTransform.position = DrarenixPelvebexUtils.ClampPosToNavMesh(l.endTransform.position,true,false);
+			l.startTransform.position = DrarenixMendelUtils.ClampPosToNavMesh(l.startTransform.position,true, false);
+			l.endTransform.position = DrarenixMendelUtils.ClampPosToNavMesh(l.endTransform.position,true,false);
 		}
 	}
 
@@ -25,7 +25,7 @@ public class AirDuctAnimatedClimber : MonoBehaviour, IOnAnimatorMoveOverrider
 	void FixedUpdate()
 	{
 		if (actoranim_root == null || actoranim_root.ActorController == null) return;
-		if (actoranim_root.movementToggledMode == TalvaTix.ActorAnimation_root.MovementToggledMode.WAITING_FOR_ANIM_BEFORE_SWITCHING_TO_AGENT_FOLLOW_ANIM)
+		if (actoranim_root.movementToggledMode == TalvaTix.ActorMovementDriverMode.WAITING_FOR_ANIM_BEFORE_SWITCHING_TO_AGENT_FOLLOW_ANIM)
 		{
 			//don't do this, until the traditional mantling i built in to the agent anim follower i= doen'
 			return;
@@ -71,24 +71,24 @@ public class AirDuctAnimatedClimber : MonoBehaviour, IOnAnimatorMoveOverrider
 	IEnumerator Climbing()
 	{
 		//determine up or down
-		AirDuctMantlingType climbType = currentTarget.Value.startPos.y < currentTarget.Value.endPos.y? AirDuctMantlingType.UP : AirDuctMantlingType.DOWN;
+		AirDuctMantlingType climbType = currentTarget.Value.startPos.y < currentTarget.Value.endPos.y? AirDuctMantlingType.JumpingUp : AirDuctMantlingType.DroppingDown;
 
 		{ //just brackets to introduce directory of vars only used here
 			
 			string animnameTouse;
 			MatchTargetParams matchTargetParamsTouse;
 			Transform targetAnch;
-			if (climbType == AirDuctMantlingType.UP)
+			if (climbType == AirDuctMantlingType.JumpingUp)
 			{
 				animnameTouse = "MANTLE_UP_3_5M";
-				matchTargetParamsTouse = PelvebexTools.GlobalGameSettings.alienJumpUpToAirDuctMatchParams;
+				matchTargetParamsTouse = MendelTools.GlobalGameSettings.alienJumpUpToAirDuctMatchParams;
 				targetAnch = currentTarget.Value.offMeshLink.startTransform.position.y > currentTarget.Value.offMeshLink.endTransform.position.y ? 
 					currentTarget.Value.offMeshLink.startTransform : currentTarget.Value.offMeshLink.endTransform;
 			}
 			else
 			{
 				animnameTouse = "MANTLE_DOWN_3_5M";
-				matchTargetParamsTouse = PelvebexTools.GlobalGameSettings.alienJumpDownFromAirDuctMatchParams;
+				matchTargetParamsTouse = MendelTools.GlobalGameSettings.alienJumpDownFromAirDuctMatchParams;
 				targetAnch = currentTarget.Value.offMeshLink.startTransform.position.y > currentTarget.Value.offMeshLink.endTransform.position.y ? 
 					currentTarget.Value.offMeshLink.endTransform : currentTarget.Value.offMeshLink.startTransform;
 			}

@@ -48,7 +48,7 @@ public class XenoKillInteractionAutoStarter : MonoBehaviour
 		{
 			shouldStartKillInteraction = false; //wait til this person has been uneuipped
 		}
-		else if(victimTocheckForInteracion.Mounter != null &&  victimTocheckForInteracion.Mounter.currentMountingPhase != ActorMountingPhase.NavigatingTo  && victimTocheckForInteracion.Mounter.currentMountingPhase != ActorMountingPhase.Disabled)
+		else if(victimTocheckForInteracion.Mounter != null &&  victimTocheckForInteracion.Mounter.currentMountingPhase != ActorMountingPhase.NavigatingTo  && victimTocheckForInteracion.Mounter.currentMountingPhase != ActorMountingPhase.Idle)
 		{
 			shouldStartKillInteraction = false; //in the middle of going on an airduct
 		}
@@ -57,7 +57,7 @@ public class XenoKillInteractionAutoStarter : MonoBehaviour
 		else if (Alien.current.Actor.NavMeshAgent.hasPath)
 		{
 			allen.Actor.NavMeshAgent.SamplePathPosition(-1, 1f, out NavMeshHit path);
-			bool h = DrarenixPelvebexUtils.LayerMaskHasLayer(path.mask, 5);
+			bool h = DrarenixMendelUtils.LayerMaskHasLayer(path.mask, 5);
 			if (h)
 			{
 				shouldStartKillInteraction = false;
@@ -66,7 +66,7 @@ public class XenoKillInteractionAutoStarter : MonoBehaviour
 		
 		if (victimTocheckForInteracion != null)
 		{
-			bool wrappedRaycast = DrarenixPelvebexUtils.WrappedNavMeshRayCast(allen.Actor.NavMeshAgent.nextPosition, victimTocheckForInteracion.transform.position, out NavMeshHit lastNavmeshpathPos, 
+			bool wrappedRaycast = DrarenixMendelUtils.WrappedNavMeshRayCast(allen.Actor.NavMeshAgent.nextPosition, victimTocheckForInteracion.transform.position, out NavMeshHit lastNavmeshpathPos, 
 				allen.Actor.NavMeshAgent.areaMask, true);
 			
 			if (wrappedRaycast)

@@ -1,4 +1,4 @@
-using PelvebexTools;
+using static MendelTools;
 using TalvaTix;
 using TalvaTix.Utilities;
 using UnityEngine;
@@ -12,7 +12,7 @@ public class AlienWantsCookie : ContextualScorerBase
     {
       if (XenoCookies.RecentCookie != null)
       {
-        if (PelvebexDebug.DoHeavyLogging)
+        if (MendelDebug.DoHeavyLogging)
         {
           Debug.Log("ALIEN: wants to go to cookie " + XenoCookies.RecentCookie.name, XenoCookies.RecentCookie);
         }

@@ -32,7 +32,7 @@ public sealed class ScanForNPC : Apex.AI.ActionBase
 
     if (actionContext.alien.HasKilled)
     {
-        if (PelvebexDebug.DoHeavyLogging)
+        if (MendelDebug.DoHeavyLogging)
         {
             Debug.Log(LogText.AI("Scan for npc: on kill CD " + actionContext.alien.killTimer), actionContext.alien);
         }
@@ -83,7 +83,7 @@ public sealed class ScanForNPC : Apex.AI.ActionBase
       npcModelPosCorrected.y += 0.1f;
 
       UnityEngine.AI.NavMeshHit dummy;
-      bool sightLoss = !DrarenixPelvebexUtils.WrappedNavMeshRayCast(
+      bool sightLoss = !DrarenixMendelUtils.WrappedNavMeshRayCast(
         alienPosCorrected,
         npcModelPosCorrected, out dummy, -1, true);
 

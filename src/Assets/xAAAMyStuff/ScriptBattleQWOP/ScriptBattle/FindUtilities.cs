@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 
 using UnityEngine.AI;
-using Bog;
 
 public class FindUtilities
 {

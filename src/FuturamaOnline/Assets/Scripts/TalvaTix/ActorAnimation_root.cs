@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MendelTools;
+using static MendelTools;
 using UnityEngine.EventSystems;
 using UnityEngine.AI;
 
@@ -70,7 +70,7 @@ namespace TalvaTix
 			}
 			if (Application.isEditor)
 			{
-				MaxinGenericDebugButton.allowTogglAnimModeAndThirdPerson = true;
+				DrarenixGenericDebugButton.allowTogglAnimModeAndThirdPerson = true;
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace TalvaTix
 
 						Vector3 nextCorner = cornsArr[1];
 						distToFinalTarg = Vector3.Distance( transform.position, nextCorner);
-						MaxinMendelUtils.ShowNicePointeryThingWithLinesAt(nextCorner, 1f);
+						DrarenixMendelUtils.ShowNicePointeryThingWithLinesAt(nextCorner, 1f);
 						OffMeshLinkData overLink = ActorController.NavMeshAgent.nextOffMeshLinkData;
 						if( overLink.valid){
 							
@@ -248,7 +248,7 @@ namespace TalvaTix
 						Vector3 checkDir = transform.forward;
 						Vector3 width2away = transform.position + checkDir*2.5f;
 						NavMeshHit wallHit;
-						bool hitSomethingAt2 = MaxinMendelUtils.WrappedNavMeshRayCast( transform.position, width2away, out wallHit, -1, true);
+						bool hitSomethingAt2 = DrarenixMendelUtils.WrappedNavMeshRayCast( transform.position, width2away, out wallHit, -1, true);
 						if(hitSomethingAt2){
 							float angstart = 20;
 							float anglethreshold = wallHit.distance * angstart;
@@ -262,7 +262,7 @@ namespace TalvaTix
 								xenoIsGonnaRunToAWall = true;
 							}
 
-							MaxinMendelUtils.DrawLineSparkles(wallHit.position, 0.25f, 3f);
+							DrarenixMendelUtils.DrawLineSparkles(wallHit.position, 0.25f, 3f);
                         }
 
 
@@ -520,7 +520,7 @@ namespace TalvaTix
 		////////
 		private void AnimationModeCheck()
 		{
-			if (MaxinGenericDebugButton.allowTogglAnimModeAndThirdPerson)
+			if (DrarenixGenericDebugButton.allowTogglAnimModeAndThirdPerson)
 			{
 				if (ActorController.Character == Characters.Xeno)
 				{

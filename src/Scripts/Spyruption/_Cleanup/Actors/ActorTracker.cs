@@ -46,9 +46,9 @@ namespace TalvaTix
             get
             {
                 int count = 0;
-                for (int i = 0; i < PelvebexTools.ActorTracker.Actors.Count; i++)
+                for (int i = 0; i < MendelTools.ActorTracker.Actors.Count; i++)
                 {
-                    ActorController a = PelvebexTools.ActorTracker.Actors[i];
+                    ActorController a = MendelTools.ActorTracker.Actors[i];
                     if (a.IsNPC)
                     {
                         if (a.IsAlive && a.Available)
@@ -198,16 +198,16 @@ namespace TalvaTix
         {
             try
             {
-                if (PelvebexTools.DialogPlayer.CheckArticyFailure())
+                if (MendelTools.DialogPlayer.CheckArticyFailure())
                 {
                     return;
                 }
 
-               LevelInfo li = PelvebexTools.SaveSystem.CurrentLevel;
+               LevelInfo li = MendelTools.SaveSystem.CurrentLevel;
                 int currentLevelIndex = 1;
                 if (li != null)
                 {
-                    currentLevelIndex = PelvebexTools.GlobalGameSettings.LevelFlow.GetLevelIndexByName(li.name);
+                    currentLevelIndex = MendelTools.GlobalGameSettings.LevelFlow.GetLevelIndexByName(li.name);
                 }
 
                 int alive = 0;
@@ -215,7 +215,7 @@ namespace TalvaTix
                 {
                     if (Actors[i].IsNPC)
                     {
-                        bool isAlive = !PelvebexTools.DialogPlayer.IsCharacterDead(Actors[i].Character);
+                        bool isAlive = !MendelTools.DialogPlayer.IsCharacterDead(Actors[i].Character);
                         if (isAlive)
                         {
                             Actors[i].SetAlive(isAlive);
@@ -225,7 +225,7 @@ namespace TalvaTix
                         {
                             Actors[i].SetAlive(isAlive);
 
-                            int levelOfDeath = PelvebexTools.DialogPlayer.WhereCharacterDied(Actors[i].Character);
+                            int levelOfDeath = MendelTools.DialogPlayer.WhereCharacterDied(Actors[i].Character);
                             if (levelOfDeath == currentLevelIndex)
                             {
                                 Actors[i].DiedOnAnotherLevel = false;
@@ -256,16 +256,16 @@ namespace TalvaTix
 
         void SetActorDiedGameState(ActorController actor)
         {
-            if (PelvebexTools.DialogPlayer.CheckArticyFailure())
+            if (MendelTools.DialogPlayer.CheckArticyFailure())
             {
                 return;
             }
 
-            LevelInfo li = PelvebexTools.SaveSystem.CurrentLevel;
+            LevelInfo li = MendelTools.SaveSystem.CurrentLevel;
             int currentLevelIndex = 1;
             if (li != null)
             {
-                currentLevelIndex = PelvebexTools.GlobalGameSettings.LevelFlow.GetLevelIndexByName(li.name);
+                currentLevelIndex = MendelTools.GlobalGameSettings.LevelFlow.GetLevelIndexByName(li.name);
             }
 
             switch (actor.Character)
@@ -297,7 +297,7 @@ namespace TalvaTix
 
         void CheckMultipleDiedOn()
         {
-            if (PelvebexTools.DialogPlayer.CheckArticyFailure())
+            if (MendelTools.DialogPlayer.CheckArticyFailure())
             {
                 return;
             }
@@ -337,7 +337,7 @@ namespace TalvaTix
         }
         void CheckOnlyOneAliveAndFirstDeath()
         {
-            if (PelvebexTools.DialogPlayer.CheckArticyFailure())
+            if (MendelTools.DialogPlayer.CheckArticyFailure())
             {
                 return;
             }
@@ -385,7 +385,7 @@ namespace TalvaTix
 
         void SetActorRevivedGameState(ActorController actor)
         {
-            if (PelvebexTools.DialogPlayer.CheckArticyFailure())
+            if (MendelTools.DialogPlayer.CheckArticyFailure())
             {
                 return;
             }

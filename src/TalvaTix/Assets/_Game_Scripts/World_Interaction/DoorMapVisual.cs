@@ -74,7 +74,7 @@ namespace TalvaTix
             if ( VisualAnimator != null )
             {
 
-                if ( args.Event == DoorEventArgs.EventType.OnAttachEvent ||
+                if ( args.Event == DoorEventArgs.EventType.OnAttached ||
                      args.Event == DoorEventArgs.EventType.Initialized ||
                      (args.Event == DoorEventArgs.EventType.StateChanged && args.Instant) )
                 {

@@ -47,7 +47,7 @@ namespace TalvaTix.UI
 
         public IEnumerator WaitForGameInstance()
         {
-            while (MendelTools.SceneLoader == null || MendelTools.SceneLoader.State != SceneLoader.Mode.Unloaded)
+            while (MendelTools.SceneLoader == null || MendelTools.SceneLoader.State != SceneLoader.SceneLoaderState.Idle)
             {
                 yield return null;
             }

@@ -142,7 +142,7 @@ namespace TalvaTix.UI
         {
             switch (args.Event)
             {
-                case LevelObjectiveEventArgs.EventType.Initialized:
+                case LevelObjectiveEventArgs.EventType.Attach:
                 case LevelObjectiveEventArgs.EventType.StateChanged:
                 case LevelObjectiveEventArgs.EventType.SaveDataApply:
                     UpdateLevelObjectiveElements(MendelTools.LevelObjectiveSystem.Objectives.ToArray());

@@ -1,7 +1,7 @@
 using Articy.Pelvebex;
 using Articy.Unity;
 using Articy.Unity.Interfaces;
-using MendelTools;
+using static MendelTools;
 using TalvaTix;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -1,5 +1,5 @@
 using Articy.Unity;
-using MendelTools;
+using static MendelTools;
 using TalvaTix;
 using System;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using MendelTools;
+using static MendelTools;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -3,7 +3,6 @@ using Apex.AI;
 using Apex.Services;
 using Apex.AI.Components;
 using Apex.Serialization;
-using TalvaTix.BotTime;
 using UnityEngine.AI;
 using UnityEngine.UI;
 using TalvaTix;
@@ -22,19 +21,19 @@ public class MoveToNavArea : ActionWithOptions<Vector3>
         float THRESHOLD = 0.25f;
 
         float distLeft = Vector3.Distance(npcContext.npc.transform.position, targetPos);
-        if (PelvebexDebug.DoHeavyLogging)
+        if (MendelDebug.DoHeavyLogging)
             Debug.Log("MoveToNavArea " + npcContext.navAgent.name + " dist left:" + distLeft);
 
         bool directPathToNextPointIsBlocked = false;
 
-        bool canNav = AlteRoUtils.CanNavigateTo(npcContext.npc.Actor.NavMeshAgent, npcContext.npc.Instructions[0].transform.position);
+        bool canNav = DrarenixMendelUtils.CanNavigateTo(npcContext.npc.Actor.NavMeshAgent, npcContext.npc.Instructions[0].transform.position);
         if (!canNav)
         {
             directPathToNextPointIsBlocked = true;
         }
 
         // Realism
-        float realPathLenToTarget = AlteRoUtils.CalculatePathLen(AlteRoUtils.cachedPathUsedForCanNavTo.corners);
+        float realPathLenToTarget = DrarenixMendelUtils.CalculatePathLen(DrarenixMendelUtils.cachedPathUsedForCanNavTo.corners);
         float directDistanceToTarget = Vector3.Distance(npcContext.npc.transform.position, npcContext.npc.Instructions[0].transform.position);
         if (realPathLenToTarget > directDistanceToTarget + 5 && PoweredDoor.GetACloseDoorThatsClosed(npcContext.npc.transform.position) != null)
         {
@@ -54,7 +53,7 @@ public class MoveToNavArea : ActionWithOptions<Vector3>
             bool nextPointToNextOfThatIsBlocked = false;
             if (npcContext.npc.Instructions.Count > 1)
             {
-                nextPointToNextOfThatIsBlocked = AlteRoUtils.WrappedNavMeshRayCast(npcContext.npc.Instructions[0].transform.position, npcContext.npc.Instructions[1].transform.position, out hit);
+                nextPointToNextOfThatIsBlocked = DrarenixMendelUtils.WrappedNavMeshRayCast(npcContext.npc.Instructions[0].transform.position, npcContext.npc.Instructions[1].transform.position, out hit);
             }
 
 

@@ -3,7 +3,6 @@ using Apex.AI;
 using Apex.Services;
 using Apex.AI.Components;
 using Apex.Serialization;
-using TalvaTix.BotTime;
 using UnityEngine.AI;
 using UnityEngine.UI;
 using TalvaTix.Utilities;

@@ -1,4 +1,3 @@
-using Bog;
 using System;
 using System.Collections;
 using System.Collections.Generic;

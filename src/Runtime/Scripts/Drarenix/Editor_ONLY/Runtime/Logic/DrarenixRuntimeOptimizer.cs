@@ -1,12 +1,7 @@
 using TMPro;
-using ApexMath;
 using TalvaTix;
 using TalvaTix.UI;
-using TalvaTix.GameplayModes;
-using TalvaTix.Ecosystem;
 using TalvaTix.Utilities;
-using TalvaTix.Interactables;
-using GeminiLabs.PlayerPrefsEx;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,10 +14,8 @@ using Random = UnityEngine.Random;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System;
-using DialogEditor;
 
 using UnityEngine.Rendering;
-using CoverShooter;
 using UnityEngine.PostProcessing;
 
 
@@ -109,7 +102,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
             navmeshEnv.gameObject.SetActive(false);
         }
 
-        if(PelvebexDebug.autoDisableGrain)
+        if(MendelDebug.autoDisableGrain)
         {
             List<Camera> cams = FindUtilities.FindComponentsOfType<Camera>();
             foreach (Camera cam in cams)
@@ -253,7 +246,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
             {
                 while (true)
                 {
-                    DrarenixImportantLog.Log("PreWarmingAllCameras PRESS TO STEP, next cam:\n\t" + DrarenixPelvebexUtils.GetHieararchyPath(cam.transform), 0.001f);
+                    DrarenixImportantLog.Log("PreWarmingAllCameras PRESS TO STEP, next cam:\n\t" + DrarenixMendelUtils.GetHieararchyPath(cam.transform), 0.001f);
 
                     if ((Input.touchCount > 0 || Input.GetMouseButton(0)))
                     {
@@ -276,7 +269,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
                 yield return null;
             }
 
-            Aslog.TimerInterval("PreWarmingAllCameras before " + DrarenixPelvebexUtils.GetHieararchyPath(cam.transform));
+            Aslog.TimerInterval("PreWarmingAllCameras before " + DrarenixMendelUtils.GetHieararchyPath(cam.transform));
 
             Aslog.TimerInterval("PreWarmingAllCameras "+cam.name+" SetActive(false) + 1 frame");
 
@@ -399,7 +392,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
 
     private void RunDefaultProgrammaticStaticBatching()
     {
-        PelvebexDebug.RunStaticBatchOnOutLines(); 
+        MendelDebug.RunStaticBatchOnOutLines(new string[]{}); 
 
         Aslog.TimerInterval("RunDefaultProgrammaticStaticBatching RunStaticBatchOnOutLines");
 
@@ -422,7 +415,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
 
         Aslog.TimerInterval("RunDefaultProgrammaticStaticBatching movedoors");
 
-        PelvebexDebug.RunStaticBatchMapParts(); 
+        MendelDebug.RunStaticBatchMapParts(new string[]{}); 
 
         Aslog.TimerInterval("RunDefaultProgrammaticStaticBatching RunStaticBatchMapParts");
     }
@@ -484,7 +477,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
 
         QualityPresetCheck();
 
-        Camera cam = PelvebexTools.GameViewController.GetRenderingMainCamera();
+        Camera cam = MendelTools.GameViewController.GetRenderingMainCamera();
         if (cam == null)
         {
             return;
@@ -526,7 +519,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
                     LastCamConvert = cam.GetComponent<DirectRenderCameraToRenderTexConvertor>();
                     if (LastCamConvert == null)
                     {
-						if(PelvebexTools.GameViewController.CurrentView != null && PelvebexTools.GameViewController.CurrentView.name == "LevelCompleteGameView") {
+						if(MendelTools.GameViewController.CurrentView != null && MendelTools.GameViewController.CurrentView.name == "LevelCompleteGameView") {
 							return;
 						}
 
@@ -606,7 +599,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
             return true;
         }
 
-        if (PelvebexTools.SaveSystem.PlayerData.GameSettings.lowQualityMode) {
+        if (MendelTools.SaveSystem.PlayerData.GameSettings.lowQualityMode) {
             return true;
         }
 
@@ -622,7 +615,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
     {
         int desiredPreset = -1;
 
-        if (PelvebexTools.SaveSystem.PlayerData.GameSettings.lowQualityMode)
+        if (MendelTools.SaveSystem.PlayerData.GameSettings.lowQualityMode)
         {
             desiredPreset = 0;
         }
@@ -646,13 +639,13 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
         {
             prev_uiManagerUseRenderCamera = uiManagerUseRenderCamera;
 
-            Canvas[] canvs = PelvebexTools.UIManager.GetComponentsInChildren<Canvas>();
+            Canvas[] canvs = MendelTools.UIManager.GetComponentsInChildren<Canvas>();
             foreach(Canvas canv in canvs)
             {
                 canv.renderMode = uiManagerUseRenderCamera ? RenderMode.ScreenSpaceCamera : RenderMode.ScreenSpaceOverlay;
             }
 
-            PelvebexTools.UIManager.GetComponent<Camera>().enabled = uiManagerUseRenderCamera;
+            MendelTools.UIManager.GetComponent<Camera>().enabled = uiManagerUseRenderCamera;
 
             if(!uiManagerUseRenderCamera)
             {
@@ -663,7 +656,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
 
     public static void FPSLimitingCheck()
     {
-        if (PelvebexDebug.vsyncOrTargetFrameRateBeenDebugOverridden)
+        if (MendelDebug.vsyncOrTargetFrameRateBeenDebugOverridden)
         {
             return;
         }
@@ -671,7 +664,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
         int desiredVSync = 0;
         int desiredTagetFramerate = -1;
 
-        if (PelvebexTools.SaveSystem.PlayerData.GameSettings.limitFPS)
+        if (MendelTools.SaveSystem.PlayerData.GameSettings.limitFPS)
         {
             desiredTagetFramerate = 30;
         }
