@@ -1,1 +1,184 @@
-class P{static void Main(){}}
+// The start of the game: does the Unity engine's part (see README.md): registers the scenes and prefabs
+// that the game loads by name, loads the first scene, runs frames and passes typed commands on as input.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string data = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+            Boot(data);
+            string line;
+            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                if (!Run(line))
+                    break;
+            }
+            Application.Quit();
+            return 0;
+        }
+
+        /// <summary>Registers the builders and loads the first scene; data is the persistent data folder (null: the default).</summary>
+        public static void Boot(string data)
+        {
+            if (!string.IsNullOrEmpty(data))
+            {
+                Directory.CreateDirectory(data);
+                Engine.PersistentDataPath = data;
+            }
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.First);
+            Engine.Frame();
+        }
+
+        /// <summary>Runs one typed command; false on quit.</summary>
+        public static bool Run(string line)
+        {
+            string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return true;
+            string rest = words.Length > 1 ? words[1].Trim() : "";
+            switch (words[0])
+            {
+                case "tap":
+                    Tap(Find(rest));
+                    break;
+                case "drag":
+                    Drag(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Find).ToList());
+                    break;
+                case "key":
+                    Input.InjectKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+                    Engine.Frame();
+                    break;
+                case "console":
+                    Console(rest);
+                    break;
+                case "wait":
+                    Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+                    break;
+                case "show":
+                    System.Console.WriteLine(Show(Find(rest)));
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    System.Console.WriteLine("unknown command: " + words[0]);
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>The object at a hierarchy path "Scene/Root/Child" (the scene part may be left out).</summary>
+        public static GameObject Find(string path)
+        {
+            string[] parts = path.Split('/');
+            for (int i = 0; i < SceneManager.sceneCount; i++)
+            {
+                Scene scene = SceneManager.GetSceneAt(i);
+                bool named = parts[0] == scene.name;
+                if (named && parts.Length == 1)
+                    continue;
+                string[] rest = named ? parts.Skip(1).ToArray() : parts;
+                foreach (GameObject root in scene.GetRootGameObjects())
+                {
+                    if (root.name != rest[0])
+                        continue;
+                    Transform t = rest.Length == 1 ? root.transform : root.transform.Find(string.Join("/", rest.Skip(1)));
+                    if (t != null)
+                        return t.gameObject;
+                }
+            }
+            System.Console.WriteLine("no object at " + path);
+            return null;
+        }
+
+        static bool IsUI(GameObject go)
+        {
+            return go.GetComponentInParent<IPointerClickHandler>() != null || go.GetComponent<RectTransform>() != null;
+        }
+
+        public static void Tap(GameObject go)
+        {
+            if (go == null)
+                return;
+            if (IsUI(go))
+            {
+                EventSystem.SimulateClick(go);
+                Engine.Frame();
+                return;
+            }
+            Vector2 at = ScreenPoint(go);
+            Input.InjectTouch(at, TouchPhase.Began);
+            Engine.Frame();
+            Input.InjectTouch(at, TouchPhase.Ended);
+            Engine.Frame();
+        }
+
+        public static void Drag(List<GameObject> through)
+        {
+            if (through.Count == 0 || through.Any(g => g == null))
+                return;
+            Vector2 last = ScreenPoint(through[0]);
+            Input.InjectTouch(last, TouchPhase.Began);
+            Engine.Frame();
+            foreach (GameObject go in through.Skip(1))
+            {
+                Vector2 to = ScreenPoint(go);
+                for (int i = 1; i <= 5; i++)
+                {
+                    Input.InjectTouch(Vector2.Lerp(last, to, i / 5f), TouchPhase.Moved);
+                    Engine.Frame();
+                }
+                last = to;
+            }
+            Input.InjectTouch(last, TouchPhase.Ended);
+            Engine.Frame();
+        }
+
+        static Vector2 ScreenPoint(GameObject go)
+        {
+            Camera cam = Camera.main;
+            return cam == null ? Vector2.zero : (Vector2)cam.WorldToScreenPoint(go.transform.position);
+        }
+
+        static void Console(string text)
+        {
+            var console = MendelTools.DebugConsole;
+            if (console == null)
+                return;
+            console.Show();
+            Engine.Frame();
+            if (!console.Visible)
+            {
+                System.Console.WriteLine("the debug console is disabled");
+                return;
+            }
+            console.commandField.text = text;
+            console.commandField.onEndEdit.Invoke(text);
+            Engine.Frame();
+        }
+
+        /// <summary>The texts of the active Text components under an object: what the screen says.</summary>
+        public static string Show(GameObject go)
+        {
+            if (go == null)
+                return "";
+            var sb = new StringBuilder();
+            foreach (var text in go.GetComponentsInChildren<UnityEngine.UI.Text>())
+            {
+                if (text.enabled && !string.IsNullOrEmpty(text.text))
+                    sb.AppendLine(text.name + ": " + text.text);
+            }
+            return sb.ToString().TrimEnd();
+        }
+    }
+}

@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
+using Debug = UnityEngine.Debug;
 using System.Reflection;
 using System.Text;
 using System.Threading;

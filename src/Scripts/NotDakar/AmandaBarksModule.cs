@@ -9,7 +9,6 @@ namespace TalvaTix
     using System.Collections.Generic;
     using PMobile.MultiTouch;
     using Articy.Unity.Utils;
-    using PMobile.UI.ConnectedScrollViews;
 
     public class AmandaBarksModule : ExtendedBehavior, IObserver<NightFallEventArgs>, IObserver<ActorEventArgs>, IObserver<NPCEventArgs>
     {

@@ -3,7 +3,6 @@ namespace TalvaTix
     using UnityEngine;
     using PMobile.MultiTouch;
     using PMobile;
-    using PMobile.UI.ConnectedScrollViews;
 
     /// <summary>
     /// Shows the Amanda game view when this element is tapped.

@@ -162,8 +162,8 @@ namespace TalvaTix.Mobile
             {
                 if(_firstPersonCamera == null)
                 {
-                    if (GameViewController.AmandaGameView != null)
-                        _firstPersonCamera = GameViewController.AmandaGameView.GetComponent<FirstPersonCamera>();
+                    if (MendelTools.GameViewController.AmandaGameView != null)
+                        _firstPersonCamera = MendelTools.GameViewController.AmandaGameView.GetComponent<FirstPersonCamera>();
                 }
                 return _firstPersonCamera;
             }

@@ -69,7 +69,7 @@ public class Alien : AIController, IContextProvider, ISubject<AlienEventArgs>, I
     private ChaseState previousState = ChaseState.NotChasing;
     public bool hasAmandaLocation = false;
     public bool movingTo = false;
-    private EventHandler<AlienEventArgs> handler;
+    private System.EventHandler<AlienEventArgs> handler;
     public bool HasKilled = false;
     public float amandaInterest = 0f;
     public float slackTime = 0;

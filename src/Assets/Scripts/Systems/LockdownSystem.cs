@@ -11,8 +11,8 @@ namespace TalvaTix
         ISubject<LockdownEventArgs>,
         IObserver<LockdownEventArgs>
     {
-        EventHandler<LockdownEventArgs> handler;
-        EventHandler<CollectionEventArgs<LockdownMachine>> collectionHandler;
+        System.EventHandler<LockdownEventArgs> handler;
+        System.EventHandler<CollectionEventArgs<LockdownMachine>> collectionHandler;
 
         private List<LockdownMachine> _machines = new List<LockdownMachine>();
 

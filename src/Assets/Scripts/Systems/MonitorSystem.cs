@@ -11,8 +11,8 @@ namespace TalvaTix
     {
         #region Event Handling
 
-        EventHandler<MonitorEventArgs> handler;
-        EventHandler<CollectionEventArgs<MonitorCamera>> collectionHandler;
+        System.EventHandler<MonitorEventArgs> handler;
+        System.EventHandler<CollectionEventArgs<MonitorCamera>> collectionHandler;
         #endregion
 
         private List<MonitorCamera> _monitorCameras = new List<MonitorCamera>();

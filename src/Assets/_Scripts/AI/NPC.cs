@@ -744,7 +744,7 @@ public class NPC : AIController, IContextProvider, ISubject<NPCEventArgs>, ISubj
         }
     }
 
-    public override void ApplySavedData( SaveData.ActorData data ) {
+    public override void ApplySavedData( TalvaTix.SaveData.ActorData data ) {
         base.ApplySavedData( data );
         if( data.detailedAIData == null ) {
             OnReset();

@@ -8,21 +8,21 @@ public class AlienWantsCookie : ContextualScorerBase
 {
   public override float Score(IAIContext context)
   {
-    if (XenoCookies.Initialized)
+    if (MendelTools.XenoCookies.Initialized)
     {
-      if (XenoCookies.RecentCookie != null)
+      if (MendelTools.XenoCookies.RecentCookie != null)
       {
         if (MendelDebug.DoHeavyLogging)
         {
-          Debug.Log("ALIEN: wants to go to cookie " + XenoCookies.RecentCookie.name, XenoCookies.RecentCookie);
+          Debug.Log("ALIEN: wants to go to cookie " + MendelTools.XenoCookies.RecentCookie.name, MendelTools.XenoCookies.RecentCookie);
         }
         return score;
       }
       else
       {
-        if (XenoCookies.GetCookie(Alien.current.transform.position) != null)
+        if (MendelTools.XenoCookies.GetCookie(Alien.current.transform.position) != null)
         {
-          Debug.Log("ALIEN: Seeing " + XenoCookies.RecentCookie.name, XenoCookies.RecentCookie);
+          Debug.Log("ALIEN: Seeing " + MendelTools.XenoCookies.RecentCookie.name, MendelTools.XenoCookies.RecentCookie);
           return score;
         }
       }

@@ -1,0 +1,108 @@
+// Stand-in for UnityEngine.Color and Color32 (Unity engine): RGBA colours, float and byte.
+using System;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    [Serializable, JsonObject(MemberSerialization.Fields)]
+    public struct Color : IEquatable<Color>
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public Color(float r, float g, float b) : this(r, g, b, 1f)
+        {
+        }
+
+        public static Color red { get { return new Color(1f, 0f, 0f); } }
+        public static Color green { get { return new Color(0f, 1f, 0f); } }
+        public static Color blue { get { return new Color(0f, 0f, 1f); } }
+        public static Color white { get { return new Color(1f, 1f, 1f); } }
+        public static Color black { get { return new Color(0f, 0f, 0f); } }
+        public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f); } }
+        public static Color cyan { get { return new Color(0f, 1f, 1f); } }
+        public static Color magenta { get { return new Color(1f, 0f, 1f); } }
+        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
+        public static Color grey { get { return gray; } }
+        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
+
+        public static Color Lerp(Color a, Color b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+        }
+
+        public static Color operator *(Color c, float f) { return new Color(c.r * f, c.g * f, c.b * f, c.a * f); }
+        public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
+        public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
+        public static bool operator ==(Color a, Color b) { return a.Equals(b); }
+        public static bool operator !=(Color a, Color b) { return !a.Equals(b); }
+
+        public bool Equals(Color other)
+        {
+            return r == other.r && g == other.g && b == other.b && a == other.a;
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Color c && Equals(c);
+        }
+
+        public override int GetHashCode()
+        {
+            return HashCode.Combine(r, g, b, a);
+        }
+
+        public override string ToString()
+        {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+        }
+    }
+
+    [Serializable, JsonObject(MemberSerialization.Fields)]
+    public struct Color32
+    {
+        public byte r;
+        public byte g;
+        public byte b;
+        public byte a;
+
+        public Color32(byte r, byte g, byte b, byte a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public static implicit operator Color32(Color c)
+        {
+            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
+        }
+
+        public static implicit operator Color(Color32 c)
+        {
+            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
+        }
+
+        static byte ToByte(float f)
+        {
+            return (byte)Math.Round(Mathf.Clamp01(f) * 255f);
+        }
+
+        public override string ToString()
+        {
+            return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
+        }
+    }
+}
