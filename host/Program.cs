@@ -18,7 +18,7 @@ namespace Host
             string data = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_DATA_PATH");
             Boot(data);
             string line;
-            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+            while (!Engine.QuitRequested && (line = System.Console.ReadLine()) != null)
             {
                 if (!Run(line))
                     break;
@@ -60,7 +60,7 @@ namespace Host
                     Engine.Frame();
                     break;
                 case "console":
-                    Console(rest);
+                    ConsoleCommand(rest);
                     break;
                 case "wait":
                     Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
@@ -150,7 +150,7 @@ namespace Host
             return cam == null ? Vector2.zero : (Vector2)cam.WorldToScreenPoint(go.transform.position);
         }
 
-        static void Console(string text)
+        static void ConsoleCommand(string text)
         {
             var console = MendelTools.DebugConsole;
             if (console == null)

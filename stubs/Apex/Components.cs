@@ -60,7 +60,7 @@ namespace Apex.AI.Components
             IContextProvider provider = GetComponent<IContextProvider>();
             foreach (UtilityAIClient client in clients.ToArray())
             {
-                if (time >= client.nextTime && provider != null)
+                if (time + 0.0001f >= client.nextTime && provider != null)
                 {
                     client.nextTime = time + client.interval;
                     client.Execute(provider);

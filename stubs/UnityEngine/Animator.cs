@@ -4,15 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum AvatarTarget
-    {
-        Root = 0,
-        Body = 1,
-        LeftFoot = 2,
-        RightFoot = 3,
-        LeftHand = 4,
-        RightHand = 5
-    }
+    public enum AvatarTarget { Root = 0, Body = 1, LeftFoot = 2, RightFoot = 3, LeftHand = 4, RightHand = 5 }
 
     public struct MatchTargetWeightMask
     {

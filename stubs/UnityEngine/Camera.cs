@@ -4,23 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
-    }
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
-    public enum RenderingPath
-    {
-        UsePlayerSettings = -1,
-        VertexLit = 0,
-        Forward = 1,
-        DeferredLighting = 2,
-        DeferredShading = 3
-    }
+    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
 
     public class Camera : Behaviour
     {

@@ -4,28 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus
-    {
-        PathComplete = 0,
-        PathPartial = 1,
-        PathInvalid = 2
-    }
+    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
 
-    public enum ObstacleAvoidanceType
-    {
-        NoObstacleAvoidance = 0,
-        LowQualityObstacleAvoidance = 1,
-        MedQualityObstacleAvoidance = 2,
-        GoodQualityObstacleAvoidance = 3,
-        HighQualityObstacleAvoidance = 4
-    }
-
-    public enum OffMeshLinkType
-    {
-        LinkTypeManual = 0,
-        LinkTypeDropDown = 1,
-        LinkTypeJumpAcross = 2
-    }
+    public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4 }
 
     public struct NavMeshHit
     {
@@ -53,7 +34,6 @@ namespace UnityEngine.AI
     {
         public bool valid { get; set; }
         public bool activated { get; set; }
-        public OffMeshLinkType linkType { get; set; }
         public Vector3 startPos { get; set; }
         public Vector3 endPos { get; set; }
         public OffMeshLink offMeshLink { get; set; }
@@ -203,12 +183,10 @@ namespace UnityEngine.AI
         public float stoppingDistance { get; set; }
         public bool autoBraking { get; set; } = true;
         public bool autoTraverseOffMeshLink { get; set; } = true;
-        public bool autoRepath { get; set; } = true;
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public float baseOffset { get; set; }
         public int areaMask { get; set; } = NavMesh.AllAreas;
-        public int agentTypeID { get; set; }
         public int avoidancePriority { get; set; } = 50;
         public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
         public bool updateRotation { get; set; } = true;

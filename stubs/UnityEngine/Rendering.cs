@@ -7,47 +7,14 @@ using UnityEngine.Rendering;
 
 namespace UnityEngine.Rendering
 {
-    public enum LightProbeUsage
-    {
-        Off = 0,
-        BlendProbes = 1,
-        UseProxyVolume = 2,
-        CustomProvided = 4
-    }
+    public enum LightProbeUsage { Off = 0, BlendProbes = 1, UseProxyVolume = 2, CustomProvided = 4 }
 
-    public enum ReflectionProbeUsage
-    {
-        Off = 0,
-        BlendProbes = 1,
-        BlendProbesAndSkybox = 2,
-        Simple = 3
-    }
-
-    public enum ShadowCastingMode
-    {
-        Off = 0,
-        On = 1,
-        TwoSided = 2,
-        ShadowsOnly = 3
-    }
+    public enum ReflectionProbeUsage { Off = 0, BlendProbes = 1, BlendProbesAndSkybox = 2, Simple = 3 }
 }
 
 namespace UnityEngine
 {
-    public enum LightType
-    {
-        Spot = 0,
-        Directional = 1,
-        Point = 2,
-        Area = 3
-    }
-
-    public enum LightShadows
-    {
-        None = 0,
-        Hard = 1,
-        Soft = 2
-    }
+    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
 
     public class Shader : Object
     {
@@ -239,18 +206,10 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices = new Vector3[0];
-        public int[] triangles = new int[0];
     }
 
     public class Sprite : Object
     {
-    }
-
-    public class MeshFilter : Component
-    {
-        public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Renderer : Component
@@ -258,11 +217,8 @@ namespace UnityEngine
         Material[] shared = new Material[0];
 
         public bool enabled { get; set; } = true;
-        public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-        public bool receiveShadows { get; set; } = true;
         public LightProbeUsage lightProbeUsage { get; set; } = LightProbeUsage.BlendProbes;
         public ReflectionProbeUsage reflectionProbeUsage { get; set; } = ReflectionProbeUsage.BlendProbes;
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 
         public Material[] sharedMaterials
@@ -312,17 +268,11 @@ namespace UnityEngine
     {
         Vector3[] points = new Vector3[0];
 
-        public bool useWorldSpace { get; set; } = true;
-        public float widthMultiplier { get; set; } = 1f;
-
         public int positionCount
         {
             get { return points.Length; }
             set { Array.Resize(ref points, value); }
         }
-
-        public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) { return points[index]; }
 
         public void SetPositions(Vector3[] positions)
         {
@@ -334,7 +284,6 @@ namespace UnityEngine
     {
         public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
-        public int fontSize { get; set; }
     }
 
     public class Light : Behaviour
@@ -343,22 +292,18 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
-        public LightShadows shadows { get; set; }
         public int cullingMask { get; set; } = -1;
     }
 
     public class ReflectionProbe : Behaviour
     {
         public int cullingMask { get; set; } = -1;
-        public float intensity { get; set; } = 1f;
     }
 
     public static class RenderSettings
     {
         public static float ambientIntensity { get; set; } = 1f;
         public static float reflectionIntensity { get; set; } = 1f;
-        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f);
-        public static bool fog { get; set; }
     }
 
     public static class ScreenCapture
@@ -379,13 +324,6 @@ namespace UnityEngine
     public static class StaticBatchingUtility
     {
         public static void Combine(GameObject staticBatchRoot)
-        {
-        }
-    }
-
-    public static class Graphics
-    {
-        public static void Blit(Texture source, RenderTexture dest)
         {
         }
     }

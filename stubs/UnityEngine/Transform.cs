@@ -384,6 +384,11 @@ namespace UnityEngine
             position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
         }
 
+        public void Translate(float x, float y, float z, Transform relativeTo)
+        {
+            Translate(new Vector3(x, y, z), relativeTo);
+        }
+
         #endregion
     }
 

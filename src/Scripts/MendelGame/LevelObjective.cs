@@ -54,6 +54,8 @@ namespace TalvaTix
         {
             ChangeState(StartState);
             Initialized = true;
+            if (initializationHandler != null)
+                initializationHandler(this, InitializationEventArgs.Initialized());
         }
 
         [ContextMenu("test set completed")]
@@ -173,6 +175,15 @@ namespace TalvaTix
             handler += observer.HandleEvent;
 
             observer.HandleEvent(this, LevelObjectiveEventArgs.Attach());
+        }
+
+        System.EventHandler<InitializationEventArgs> initializationHandler;
+
+        public void Attach(IObserver<InitializationEventArgs> observer)
+        {
+            initializationHandler -= observer.HandleEvent;
+            initializationHandler += observer.HandleEvent;
+            observer.HandleEvent(this, Initialized ? InitializationEventArgs.Initialized() : InitializationEventArgs.Attach());
         }
 
         public void Detach(IObserver<LevelObjectiveEventArgs> observer)

@@ -18,7 +18,7 @@ namespace TalvaTix
             base.OnEnable();
             if (TargetObjective != null)
             {
-                TargetObjective.Attach(this);
+                TargetObjective.Attach(this as IObserver<LevelObjectiveEventArgs>);
                 TargetObjective.Attach(this as IObserver<InitializationEventArgs>);
             }
             else

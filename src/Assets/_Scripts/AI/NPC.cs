@@ -7,7 +7,6 @@ using static MendelTools;
 using TalvaTix;
 using TalvaTix.Utilities;
 using UnityEngine;
-using UnityEngine.SocialPlatforms.Impl;
 using Object = System.Object;
 
 public class HeartRateEventArgs : EventArgs {

@@ -15,14 +15,6 @@ public enum AxisLetter { X, Y, Z, W }
 
 public enum HelpBoxMessageType { None, Info, Warning, Error }
 
-public interface IGooglePlayObbDownloader
-{
-    string PublicKey { get; set; }
-    string GetExpansionFilePath();
-    string GetMainOBBPath();
-    string GetPatchOBBPath();
-    void FetchOBB();
-}
 
 public interface IObserver<T>
 {

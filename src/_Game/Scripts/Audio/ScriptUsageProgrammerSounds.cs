@@ -50,7 +50,7 @@ class ScriptUsageProgrammerSounds : MonoBehaviour
                     if( key.Contains( "." ) ) // Load by filename
                     {
                         FMOD.Sound newSound = new FMOD.Sound();
-                        FMOD.RESULT createResult = FMODUnity.RuntimeManager.LowlevelSystem.createSound(Application.streamingAssetsPath + "/" + key, mode, ref newSound);
+                        FMOD.RESULT createResult = FMODUnity.RuntimeManager.LowlevelSystem.createSound(Application.streamingAssetsPath + "/" + key, mode, out newSound);
                         if (createResult == FMOD.RESULT.OK)
                         {
                             parameter.sound = newSound.handle;
@@ -61,11 +61,11 @@ class ScriptUsageProgrammerSounds : MonoBehaviour
                     else if (key.StartsWith("0x")) // Load from FSB
                     {
                         FMOD.Studio.SOUND_INFO soundInfo = new FMOD.Studio.SOUND_INFO();
-                        FMOD.RESULT infoResult = FMODUnity.RuntimeManager.StudioSystem.getSoundInfo(key, ref soundInfo);
+                        FMOD.RESULT infoResult = FMODUnity.RuntimeManager.StudioSystem.getSoundInfo(key, out soundInfo);
                         if (infoResult == FMOD.RESULT.OK)
                         {
                             FMOD.Sound newSound = new FMOD.Sound();
-                            FMOD.RESULT createResult = FMODUnity.RuntimeManager.LowlevelSystem.createSound(soundInfo.name_or_data, mode | soundInfo.mode, ref soundInfo.exinfo, ref newSound);
+                            FMOD.RESULT createResult = FMODUnity.RuntimeManager.LowlevelSystem.createSound(soundInfo.name_or_data, mode | soundInfo.mode, ref soundInfo.exinfo, out newSound);
                             if (createResult == FMOD.RESULT.OK)
                             {
                                 parameter.sound = newSound.handle;

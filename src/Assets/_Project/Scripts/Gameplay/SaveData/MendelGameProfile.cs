@@ -136,7 +136,7 @@ namespace TalvaTix.SaveData
 
                 if (SaveSystem.dSave)
                 {
-                    DebugConsole.AddMessage("dsave can be found at: " + savePath);
+                    MendelTools.DebugConsole.AddMessage("dsave can be found at: " + savePath);
                     PlayerPrefs.SetString("lastdsavepath", savePath);
                 }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Apex.AI;
-using Apex.Services;
 using Apex.AI.Components;
 using Apex.Serialization;
 using UnityEngine.AI;
