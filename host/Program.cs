@@ -66,7 +66,7 @@ namespace Host
                     Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
                     break;
                 case "show":
-                    System.Console.WriteLine(Show(Find(rest)));
+                    System.Console.WriteLine(Show(rest));
                     break;
                 case "quit":
                     return false;
@@ -86,7 +86,7 @@ namespace Host
                 Scene scene = SceneManager.GetSceneAt(i);
                 bool named = parts[0] == scene.name;
                 if (named && parts.Length == 1)
-                    continue;
+                    return null;
                 string[] rest = named ? parts.Skip(1).ToArray() : parts;
                 foreach (GameObject root in scene.GetRootGameObjects())
                 {
@@ -168,14 +168,15 @@ namespace Host
         }
 
         /// <summary>The texts of the active Text components under an object: what the screen says.</summary>
-        public static string Show(GameObject go)
+        public static string Show(string path)
         {
-            if (go == null)
-                return "";
+            Scene scene = SceneManager.GetSceneByName(path);
+            var roots = scene.IsValid() ? scene.GetRootGameObjects() : new[] { Find(path) };
             var sb = new StringBuilder();
-            foreach (var text in go.GetComponentsInChildren<UnityEngine.UI.Text>())
+            foreach (var text in roots.Where(r => r != null).SelectMany(r => r.GetComponentsInChildren<UnityEngine.UI.Text>()))
             {
-                if (text.enabled && !string.IsNullOrEmpty(text.text))
+                bool faded = text.GetComponentsInParent<CanvasGroup>().Any(g => g.alpha <= 0f);
+                if (text.enabled && !faded && !string.IsNullOrEmpty(text.text))
                     sb.AppendLine(text.name + ": " + text.text);
             }
             return sb.ToString().TrimEnd();

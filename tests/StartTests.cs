@@ -6,15 +6,24 @@ namespace Game.Tests
     public class StartTests
     {
         [Fact]
-        public void BootsToTheMainMenuAndTheLicenceCheckIsRefused()
+        public void BootsToTheMainMenuTheLicenceIsRefusedAndTheNextRunReadsThePlayerData()
         {
             string data = HostRun.NewDataFolder();
-            string output = HostRun.Run("wait 10\nshow MAIN_MENU", data);
+            string output = HostRun.Run("wait 10\nshow UI_SCENE\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptPolicyToggle\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptButton\nwait 2\nshow MAIN_MENU", data);
 
             Assert.Contains("LOADING ENTRYSCENE", output);
             Assert.Contains("Loaded : UI_SCENE", output);
-            Assert.Contains("MendelLicenseChecker isValid:False", output);
-            Assert.True(File.Exists(Path.Combine(data, "PlayerData.json")) || Directory.GetFiles(data, "*", SearchOption.AllDirectories).Length > 0);
+            Assert.Contains("Loaded : MAIN_MENU", output);
+            Assert.Contains("PlaySession : changing state Unstarted => MainMenu", output);
+            Assert.Contains("MendelLicenseChecker isValid:False from:NOT_LICENSED", output);
+            Assert.Contains("TitleText: PRIVACY POLICY", output);
+            Assert.Contains("NewGameText: NEW GAME", output);
+            string playerData = File.ReadAllText(Path.Combine(data, "SaveData", "PlayerData.txt"));
+            Assert.Contains("\"InitialLicenseCheckBeenDone\": false", playerData);
+
+            string second = HostRun.Run("wait 2", data);
+            Assert.Contains("Loaded player data.", second);
+            Assert.DoesNotContain("No saved player data found", second);
         }
     }
 }

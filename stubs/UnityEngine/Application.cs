@@ -265,11 +265,11 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level = 2;
+        static int level = 3;
 
         public static string[] names
         {
-            get { return new[] { "Low", "Medium", "High" }; }
+            get { return new[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" }; }
         }
 
         public static int GetQualityLevel()
