@@ -138,7 +138,26 @@ namespace Host
             GameObject checkpoint = Obj("Checkpoint", logic, 0f, 0f, 0f);
             Listener(checkpoint, corridor, both);
             checkpoint.AddComponent<SaveGameAction>().IsSkipIntroSave = true;
+
+            // Each job's own scripted objects (the Level*.cs files beside this one).
+            AddSessionParts(logic);
+            AddMenuParts(logic);
+            AddMachineParts(logic);
+            AddViewParts(logic);
+            AddCrewParts(logic);
+            AddXenoParts(logic);
+            AddScriptingParts(logic);
+            AddStoryParts(logic);
         }
+
+        static partial void AddSessionParts(Transform logic);
+        static partial void AddMenuParts(Transform logic);
+        static partial void AddMachineParts(Transform logic);
+        static partial void AddViewParts(Transform logic);
+        static partial void AddCrewParts(Transform logic);
+        static partial void AddXenoParts(Transform logic);
+        static partial void AddScriptingParts(Transform logic);
+        static partial void AddStoryParts(Transform logic);
 
         // Amanda's office with her first person view, the portable monitor and the lockdown button; the map and monitor views
         // (before the monitor cameras, which the monitor view turns off when it wakes).
@@ -422,7 +441,7 @@ namespace Host
             UtilityAI ai = new UtilityAI("CrewAI");
             MoveToBestPosition follow = new MoveToBestPosition();
             follow.scorers.Add(new ProximityToPath());
-            follow.scorers.Add(new PositionProximityToSelf());
+            follow.scorers.Add(new PositionProximityToSelf { factor = 0.001f });
             ai.rootSelector
                 .Add(new CompositeAction(), new IsPartOfXenoKill { score = 100f })
                 .Add(new RunAndHide(), new HideCommandActive { score = 60f })
