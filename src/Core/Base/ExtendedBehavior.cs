@@ -31,7 +31,10 @@ namespace TalvaTix
         public static void InitializeIfNotInitialized(ExtendedBehavior behavior)
         {
             if (behavior != null && !behavior.Initialized)
+            {
+                Debug.Log(LogText.System("Initializing " + behavior.GetType().Name));
                 behavior.Initialize();
+            }
         }
         #endregion
 
