@@ -62,6 +62,9 @@ namespace Host
                 case "console":
                     ConsoleCommand(rest);
                     break;
+                case "slide":
+                    Slide(rest);
+                    break;
                 case "wait":
                     Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
                     break;
@@ -141,6 +144,17 @@ namespace Host
                 last = to;
             }
             Input.InjectTouch(last, TouchPhase.Ended);
+            Engine.Frame();
+        }
+
+        /// <summary>A drag of a slider's handle to that value: "slide PATH VALUE".</summary>
+        static void Slide(string rest)
+        {
+            int space = rest.LastIndexOf(' ');
+            GameObject go = Find(rest.Substring(0, space));
+            if (go == null)
+                return;
+            go.GetComponent<UnityEngine.UI.Slider>().value = float.Parse(rest.Substring(space + 1), System.Globalization.CultureInfo.InvariantCulture);
             Engine.Frame();
         }
 

@@ -38,36 +38,48 @@ namespace Host
             RegisterMenuTexts();
         }
 
-        // The menus' and the HUD's texts of the articy export's string table (English).
+        // The menus' and the HUD's texts of the articy export's string tables: key, English, French.
         static void RegisterMenuTexts()
         {
             string[] texts =
             {
-                "MenuLabel.Yes", "YES",
-                "MenuLabel.No", "NO",
-                "MenuLabel.Back", "BACK",
-                "MenuLabel.Continue", "CONTINUE",
-                "MenuLabel.Next", "NEXT",
-                "MenuLabel.QuitGame", "Quit the game?",
-                "MenuLabel.ConfirmNewGame", "Start a new game? The progress of this profile will be lost.",
-                "MenuLabel.ConfirmHardcore", "Start a hardcore game? There are no checkpoints.",
-                "MenuLabel.GoogleLicenseCheckResultProbablyNoLicense", "This copy of the game is not licensed. Please get the game from Google Play.",
-                "MenuLabel.GoogleLicenseCheckResultCheckConnection", "The license could not be checked. Please check your internet connection.",
-                "MenuLabel.iOSGenuineCheckFail", "This copy of the game could not be verified.",
-                "Level.LEVEL_01", "LEVEL 1: THE LAB",
-                "LevelCompleteScoreView.LevelResultsHeader", "LEVEL {0} RESULTS",
-                "LevelCompleteScoreView.Rank", "RANK {0}",
-                "Command.Stop", "STOP",
-                "Command.Go", "GO",
-                "Command.HurryUp", "HURRY UP",
-                "Command.Sneak", "SNEAK",
-                "Command.Hide", "HIDE",
-                "Command.DontHide", "DON'T HIDE",
-                "Command.ComeOut", "COME OUT"
+                "MenuLabel.Yes", "YES", "OUI",
+                "MenuLabel.No", "NO", "NON",
+                "MenuLabel.Back", "BACK", "RETOUR",
+                "MenuLabel.Continue", "CONTINUE", "CONTINUER",
+                "MenuLabel.Next", "NEXT", "SUIVANT",
+                "MenuLabel.NewGame", "NEW GAME", "NOUVELLE PARTIE",
+                "MenuLabel.Settings", "SETTINGS", "PARAMÈTRES",
+                "MenuLabel.Hardcore", "HARDCORE", "HARDCORE",
+                "MenuLabel.Quit", "QUIT", "QUITTER",
+                "MenuLabel.SelectProfile", "SELECT PROFILE", "CHOISIR UN PROFIL",
+                "MenuLabel.Audio", "AUDIO", "AUDIO",
+                "MenuLabel.Language", "LANGUAGE", "LANGUE",
+                "MenuLabel.Game", "GAME", "JEU",
+                "MenuLabel.Music", "MUSIC", "MUSIQUE",
+                "MenuLabel.Dialogue", "DIALOGUE", "DIALOGUES",
+                "MenuLabel.SoundEffects", "SOUND EFFECTS", "EFFETS SONORES",
+                "MenuLabel.QuitGame", "Quit the game?", "Quitter le jeu ?",
+                "MenuLabel.ConfirmNewGame", "Start a new game? The progress of this profile will be lost.", "Commencer une nouvelle partie ? La progression de ce profil sera perdue.",
+                "MenuLabel.ConfirmHardcore", "Start a hardcore game? There are no checkpoints.", "Commencer une partie hardcore ? Il n'y a pas de points de contrôle.",
+                "MenuLabel.GoogleLicenseCheckResultProbablyNoLicense", "This copy of the game is not licensed. Please get the game from Google Play.", "Cette copie du jeu n'a pas de licence. Veuillez obtenir le jeu sur Google Play.",
+                "MenuLabel.GoogleLicenseCheckResultCheckConnection", "The license could not be checked. Please check your internet connection.", "La licence n'a pas pu être vérifiée. Veuillez vérifier votre connexion internet.",
+                "MenuLabel.iOSGenuineCheckFail", "This copy of the game could not be verified.", "Cette copie du jeu n'a pas pu être vérifiée.",
+                "Level.LEVEL_01", "LEVEL 1: THE LAB", "NIVEAU 1 : LE LABO",
+                "LevelCompleteScoreView.LevelResultsHeader", "LEVEL {0} RESULTS", "RÉSULTATS DU NIVEAU {0}",
+                "LevelCompleteScoreView.Rank", "RANK {0}", "RANG {0}",
+                "Command.Stop", "STOP", "STOP",
+                "Command.Go", "GO", "EN AVANT",
+                "Command.HurryUp", "HURRY UP", "VITE",
+                "Command.Sneak", "SNEAK", "EN DOUCE",
+                "Command.Hide", "HIDE", "CACHE-TOI",
+                "Command.DontHide", "DON'T HIDE", "NE TE CACHE PAS",
+                "Command.ComeOut", "COME OUT", "SORS"
             };
-            for (int i = 0; i < texts.Length; i += 2)
+            for (int i = 0; i < texts.Length; i += 3)
             {
                 ArticyDatabase.Localization.Add("en", texts[i], texts[i + 1]);
+                ArticyDatabase.Localization.Add("fr", texts[i], texts[i + 2]);
             }
         }
 
@@ -189,29 +201,29 @@ namespace Host
             ui.SettingsMenu = settings;
             Btn(pause.transform, "SettingsButton", "SETTINGS", settings.ShowMenuView);
             Btn(pause.transform, "MainMenuButton", "MAIN MENU", confirmMainMenu.ShowMenuView);
-            Label(settings.transform, "TitleText", "SETTINGS");
-            Btn(settings.transform, "AudioButton", "AUDIO", settings.ShowAudioSettings);
-            Btn(settings.transform, "LanguageButton", "LANGUAGE", settings.ShowLanguageSettings);
-            Btn(settings.transform, "GameButton", "GAME", settings.ShowGameSettings);
-            Btn(settings.transform, "BackButton", "BACK", settings.ShowPreviousView);
+            Loc(Label(settings.transform, "TitleText", "SETTINGS"), "MenuLabel.Settings");
+            Loc(Btn(settings.transform, "AudioButton", "AUDIO", settings.ShowAudioSettings), "MenuLabel.Audio");
+            Loc(Btn(settings.transform, "LanguageButton", "LANGUAGE", settings.ShowLanguageSettings), "MenuLabel.Language");
+            Loc(Btn(settings.transform, "GameButton", "GAME", settings.ShowGameSettings), "MenuLabel.Game");
+            Loc(Btn(settings.transform, "BackButton", "BACK", settings.ShowPreviousView), "MenuLabel.Back");
 
             AudioSettingsMenuView audio = View<AudioSettingsMenuView>(canvas, "AudioSettings", false);
             settings.AudioSettingsMenu = audio;
-            Label(audio.transform, "TitleText", "AUDIO");
-            audio.MusicSlider = Slide(audio.transform, "MusicSlider", "MUSIC", audio.SetMusicVolume);
-            audio.DialogSlider = Slide(audio.transform, "DialogSlider", "DIALOGUE", audio.SetDialogueVolume);
-            audio.SFXSlider = Slide(audio.transform, "SFXSlider", "SOUND EFFECTS", audio.SetSFXVolume);
+            Loc(Label(audio.transform, "TitleText", "AUDIO"), "MenuLabel.Audio");
+            audio.MusicSlider = Slide(audio.transform, "MusicSlider", "MUSIC", "MenuLabel.Music", audio.SetMusicVolume);
+            audio.DialogSlider = Slide(audio.transform, "DialogSlider", "DIALOGUE", "MenuLabel.Dialogue", audio.SetDialogueVolume);
+            audio.SFXSlider = Slide(audio.transform, "SFXSlider", "SOUND EFFECTS", "MenuLabel.SoundEffects", audio.SetSFXVolume);
             GameObject mute = Make("MuteToggle", audio.transform, true);
             audio.MuteToggle = mute.AddComponent<MendelToggle>();
             audio.MuteToggle.OnGraphic = Label(mute.transform, "SoundOnText", "SOUND ON").gameObject;
             audio.MuteToggle.OffGraphic = Label(mute.transform, "SoundOffText", "SOUND OFF").gameObject;
             audio.MuteToggle.OnChanged = new MendelToggle.OnValueChanged();
             audio.MuteToggle.OnChanged.AddListener(audio.MuteGeneral);
-            Btn(audio.transform, "BackButton", "BACK", audio.ShowPreviousView);
+            Loc(Btn(audio.transform, "BackButton", "BACK", audio.ShowPreviousView), "MenuLabel.Back");
 
             LanguageSettingsMenuView language = View<LanguageSettingsMenuView>(canvas, "LanguageSettings", false);
             settings.LanguageSettingsMenu = language;
-            Label(language.transform, "TitleText", "LANGUAGE");
+            Loc(Label(language.transform, "TitleText", "LANGUAGE"), "MenuLabel.Language");
             Btn(language.transform, "EnglishButton", "ENGLISH", language.SetEnglish);
             Btn(language.transform, "FrenchButton", "FRANÇAIS", language.SetFrench);
             Btn(language.transform, "SpanishButton", "ESPAÑOL", language.SetSpanish);
@@ -221,7 +233,7 @@ namespace Host
             Btn(language.transform, "RussianButton", "РУССКИЙ", language.SetRussian);
             Btn(language.transform, "JapaneseButton", "日本語", language.SetJapanese);
             Btn(language.transform, "KoreanButton", "한국어", language.SetKorean);
-            language.BackButton = Btn(language.transform, "BackButton", "BACK", language.ShowPreviousView).gameObject;
+            language.BackButton = Loc(Btn(language.transform, "BackButton", "BACK", language.ShowPreviousView), "MenuLabel.Back").gameObject;
 
             GameSettingsMenuView game = View<GameSettingsMenuView>(canvas, "GameSettings", false);
             settings.GameSettingsMenu = game;
@@ -272,16 +284,16 @@ namespace Host
 
             main.ConfirmDialog = confirm;
             main.ProfileMenuView = profile;
-            main.NeGameButton = Btn(main.transform, "NewGameButton", "NEW GAME", select.ShowMenuView);
-            main.SettingsButton = Btn(main.transform, "SettingsButton", "SETTINGS", main.ShowSettingsMenu);
-            main.HardcoreButton = Btn(main.transform, "HardcoreButton", "HARDCORE", main.PlayHardcorePressed);
-            Btn(main.transform, "QuitButton", "QUIT", main.BackButtonPressed);
+            main.NeGameButton = Loc(Btn(main.transform, "NewGameButton", "NEW GAME", select.ShowMenuView), "MenuLabel.NewGame");
+            main.SettingsButton = Loc(Btn(main.transform, "SettingsButton", "SETTINGS", main.ShowSettingsMenu), "MenuLabel.Settings");
+            main.HardcoreButton = Loc(Btn(main.transform, "HardcoreButton", "HARDCORE", main.PlayHardcorePressed), "MenuLabel.Hardcore");
+            Loc(Btn(main.transform, "QuitButton", "QUIT", main.BackButtonPressed), "MenuLabel.Quit");
             GameObject blocker = Make("GameServicesBlocker", main.transform, true);
             main.gameServicesBlocker = blocker.AddComponent<CanvasGroup>();
             Label(blocker.transform, "GameServicesText", "SIGNING IN");
             blocker.SetActive(false);
 
-            Label(select.transform, "TitleText", "SELECT PROFILE");
+            Loc(Label(select.transform, "TitleText", "SELECT PROFILE"), "MenuLabel.SelectProfile");
             select.ProfilesText = Label(select.transform, "ProfilesText", "");
             select.ProfileMenu = profile;
             for (int i = 0; i < 3; i++)
@@ -289,13 +301,13 @@ namespace Host
                 int index = i;
                 Btn(select.transform, "Profile" + (i + 1) + "Button", "PROFILE " + (i + 1), () => select.SelectProfile(index));
             }
-            Btn(select.transform, "BackButton", "BACK", select.ShowPreviousView);
+            Loc(Btn(select.transform, "BackButton", "BACK", select.ShowPreviousView), "MenuLabel.Back");
 
             profile.ConfirmDialog = confirm;
             profile.LevelNameLabel = Label(profile.transform, "LevelNameText", "");
-            profile.ContinueButton = Btn(profile.transform, "ContinueButton", "CONTINUE", profile.ContinuePressed);
-            Btn(profile.transform, "NewGameButton", "NEW GAME", profile.NewGamePressed);
-            Btn(profile.transform, "BackButton", "BACK", profile.ShowPreviousView);
+            profile.ContinueButton = Loc(Btn(profile.transform, "ContinueButton", "CONTINUE", profile.ContinuePressed), "MenuLabel.Continue");
+            Loc(Btn(profile.transform, "NewGameButton", "NEW GAME", profile.NewGamePressed), "MenuLabel.NewGame");
+            Loc(Btn(profile.transform, "BackButton", "BACK", profile.ShowPreviousView), "MenuLabel.Back");
             // the opening cinematic's timeline ends with a signal that starts the new game
             profile.NewGameCinematic = Cinematic("OpeningCinematic", 3f, false);
             profile.NewGameCinematic.gameObject.AddComponent<UnityEventAction>().Calls.AddListener(profile.StartNewGame);
@@ -448,14 +460,29 @@ namespace Host
             return button;
         }
 
+        // A text of the string table: it follows the language (the designer's LocalizeUGUIText component).
+        static Text Loc(Text text, string id)
+        {
+            LocalizeUGUITextDebug localize = text.gameObject.AddComponent<LocalizeUGUITextDebug>();
+            localize.TextMesh = text;
+            localize.ID = id;
+            return text;
+        }
+
+        static Button Loc(Button button, string id)
+        {
+            Loc(LabelOf(button), id);
+            return button;
+        }
+
         static Text LabelOf(Button button)
         {
             return button.transform.GetChild(0).GetComponent<Text>();
         }
 
-        static Slider Slide(Transform parent, string name, string label, UnityAction<float> onChanged)
+        static Slider Slide(Transform parent, string name, string label, string id, UnityAction<float> onChanged)
         {
-            Label(parent, name.Replace("Slider", "") + "Text", label);
+            Loc(Label(parent, name.Replace("Slider", "") + "Text", label), id);
             Slider slider = Ui<Slider>(name, parent);
             slider.onValueChanged.AddListener(onChanged);
             return slider;

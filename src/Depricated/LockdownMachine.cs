@@ -76,6 +76,10 @@ namespace TalvaTix
             {
                 StartLockDown();
             }
+            else
+            {
+                Debug.Log(LogText.Gameplay("Player tapped " + gameObject.name + " but lockdown is not available."));
+            }
         }
 
         #region ISubject implementation

@@ -57,6 +57,9 @@ namespace UnityEngine
         readonly Dictionary<int, int> ints = new Dictionary<int, int>();
         readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
         AnimatorStateInfo state;
+        float lastTime;
+        readonly List<(int parameter, bool value, string state)> transitions = new List<(int, bool, string)>();
+        readonly List<(string state, float time, string method)> events = new List<(string, float, string)>();
 
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
@@ -99,8 +102,32 @@ namespace UnityEngine
         public void SetInteger(int id, int value) { ints[id] = value; }
         public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public int GetInteger(int id) { return ints.TryGetValue(id, out int v) ? v : 0; }
-        public void SetBool(string name, bool value) { bools[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { bools[id] = value; }
+        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
+
+        public void SetBool(int id, bool value)
+        {
+            bool changed = GetBool(id) != value;
+            bools[id] = value;
+            foreach (var t in transitions)
+            {
+                if (changed && t.parameter == id && t.value == value)
+                {
+                    Play(t.state, 0, 0f);
+                }
+            }
+        }
+
+        // Host: the designer's controller, in short: setting the bool parameter to the value enters the state.
+        public void AddTransition(string parameter, bool value, string stateName)
+        {
+            transitions.Add((StringToHash(parameter), value, stateName));
+        }
+
+        // Host: the state's clip calls the method (an animation event) on this object's components at that normalized time.
+        public void AddEvent(string stateName, float normalizedTime, string method)
+        {
+            events.Add((stateName, normalizedTime, method));
+        }
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { return bools.TryGetValue(id, out bool v) && v; }
         public void SetTrigger(string name) { bools[StringToHash(name)] = true; }
@@ -116,6 +143,7 @@ namespace UnityEngine
             state.length = 1f;
             state.speed = 1f;
             state.normalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
+            lastTime = state.normalizedTime > 0f ? state.normalizedTime : -1f;
         }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -165,6 +193,19 @@ namespace UnityEngine
         private void Update()
         {
             state.normalizedTime += Time.deltaTime * speed / (state.length > 0f ? state.length : 1f);
+            string entered = state.name;
+            float now = state.normalizedTime;
+            foreach (var e in events.ToArray())
+            {
+                if (e.state == entered && state.name == entered && state.normalizedTime == now && lastTime < e.time && e.time <= now)
+                {
+                    gameObject.SendMessage(e.method);
+                }
+            }
+            if (state.name == entered && state.normalizedTime == now)
+            {
+                lastTime = now;
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AI (Unity engine): a flat, open NavMesh (a floor plus area regions such as air ducts) and agents that walk straight to their destination.
+// Stand-in for UnityEngine.AI (Unity engine): a flat NavMesh (a floor plus area regions such as air ducts) carved by box obstacles (walls, shut doors), paths around them on a grid, and agents that walk them.
 using System;
 using System.Collections.Generic;
 
@@ -46,6 +46,27 @@ namespace UnityEngine.AI
         public bool activated { get; set; } = true;
         public bool biDirectional { get; set; } = true;
         public int area { get; set; }
+    }
+
+    // A box cut out of the NavMesh while active (a wall, a shut door).
+    public class NavMeshObstacle : Behaviour
+    {
+        internal static readonly List<NavMeshObstacle> Active = new List<NavMeshObstacle>();
+
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+
+        internal Bounds WorldBounds { get { return new Bounds(transform.position + center, size); } }
+
+        private void OnEnable()
+        {
+            Active.Add(this);
+        }
+
+        private void OnDisable()
+        {
+            Active.Remove(this);
+        }
     }
 
     public sealed class NavMeshPath
@@ -113,11 +134,52 @@ namespace UnityEngine.AI
             return SamplePosition(sourcePosition, out hit, maxDistance, filter.areaMask);
         }
 
+        // Stops at the first carving obstacle on the straight line.
         public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
         {
-            hit = At(targetPosition, Vector3.Distance(sourcePosition, targetPosition));
-            hit = new NavMeshHit { position = targetPosition, distance = hit.distance, mask = hit.mask };
-            return false;
+            float t = Blocked(sourcePosition, targetPosition, 0f);
+            Vector3 p = Vector3.Lerp(sourcePosition, targetPosition, Math.Min(t, 1f));
+            hit = new NavMeshHit { position = p, distance = Vector3.Distance(sourcePosition, p), mask = 1 << AreaAt(p), hit = t <= 1f };
+            return t <= 1f;
+        }
+
+        // Where (0..1) the segment first enters an active obstacle grown by margin; above 1 when it enters none.
+        static float Blocked(Vector3 a, Vector3 b, float margin)
+        {
+            float first = 2f;
+            foreach (NavMeshObstacle o in NavMeshObstacle.Active)
+            {
+                if (o == null)
+                {
+                    continue;
+                }
+                Bounds box = o.WorldBounds;
+                Vector3 min = box.min - new Vector3(margin, 0f, margin);
+                Vector3 max = box.max + new Vector3(margin, 0f, margin);
+                float t0 = 0f;
+                float t1 = 1f;
+                for (int i = 0; i < 3 && t0 <= t1; i++)
+                {
+                    float d = b[i] - a[i];
+                    if (Math.Abs(d) < 1e-6f)
+                    {
+                        if (a[i] < min[i] || a[i] > max[i])
+                        {
+                            t1 = -1f;
+                        }
+                        continue;
+                    }
+                    float u = (min[i] - a[i]) / d;
+                    float v = (max[i] - a[i]) / d;
+                    t0 = Math.Max(t0, Math.Min(u, v));
+                    t1 = Math.Min(t1, Math.Max(u, v));
+                }
+                if (t0 <= t1 && t0 < first)
+                {
+                    first = t0;
+                }
+            }
+            return first;
         }
 
         public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, NavMeshQueryFilter filter)
@@ -125,10 +187,80 @@ namespace UnityEngine.AI
             return Raycast(sourcePosition, targetPosition, out hit, filter.areaMask);
         }
 
+        const float Cell = 0.5f;
+        const float AgentRadius = 0.3f;
+
+        // A straight line when nothing is in the way, else a grid search around the obstacles, pulled straight; partial when the
+        // target can't be reached (it ends at the nearest reachable point).
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
         {
-            path.points = new[] { sourcePosition, targetPosition };
             path.status = NavMeshPathStatus.PathComplete;
+            if (Blocked(sourcePosition, targetPosition, 0f) > 1f)
+            {
+                path.points = new[] { sourcePosition, targetPosition };
+                return true;
+            }
+            int w = (int)(Floor.width / Cell);
+            int h = (int)(Floor.height / Cell);
+            Func<int, Vector3> at = c => new Vector3(Floor.xMin + (c % w + 0.5f) * Cell, FloorHeight, Floor.yMin + (c / w + 0.5f) * Cell);
+            Func<Vector3, int> cell = p => Mathf.Clamp((int)((p.z - Floor.yMin) / Cell), 0, h - 1) * w + Mathf.Clamp((int)((p.x - Floor.xMin) / Cell), 0, w - 1);
+            int start = cell(sourcePosition);
+            int goal = cell(targetPosition);
+            int[] from = new int[w * h];
+            float[] cost = new float[w * h];
+            Array.Fill(from, -2);
+            from[start] = -1;
+            PriorityQueue<int, float> open = new PriorityQueue<int, float>();
+            open.Enqueue(start, 0f);
+            int best = start;
+            while (open.Count > 0)
+            {
+                int c = open.Dequeue();
+                if (Vector3.Distance(at(c), targetPosition) < Vector3.Distance(at(best), targetPosition))
+                {
+                    best = c;
+                }
+                if (c == goal)
+                {
+                    break;
+                }
+                foreach (int n in new[] { c % w > 0 ? c - 1 : -1, c % w < w - 1 ? c + 1 : -1, c - w, c + w })
+                {
+                    if (n < 0 || n >= w * h || from[n] != -2 || Blocked(at(n), at(n), AgentRadius) <= 1f)
+                    {
+                        continue;
+                    }
+                    from[n] = c;
+                    cost[n] = cost[c] + Cell;
+                    open.Enqueue(n, cost[n] + Vector3.Distance(at(n), targetPosition));
+                }
+            }
+            List<Vector3> cells = new List<Vector3>();
+            for (int c = best; c >= 0; c = from[c])
+            {
+                cells.Insert(0, at(c));
+            }
+            cells[0] = sourcePosition;
+            if (best == goal)
+            {
+                cells[cells.Count - 1] = targetPosition;
+            }
+            else
+            {
+                path.status = NavMeshPathStatus.PathPartial;
+            }
+            List<Vector3> corners = new List<Vector3> { sourcePosition };
+            for (int i = 0; i < cells.Count - 1;)
+            {
+                int j = cells.Count - 1;
+                while (j > i + 1 && Blocked(cells[i], cells[j], 0f) <= 1f)
+                {
+                    j--;
+                }
+                corners.Add(cells[j]);
+                i = j;
+            }
+            path.points = corners.ToArray();
             return true;
         }
 

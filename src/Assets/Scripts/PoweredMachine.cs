@@ -86,8 +86,8 @@ namespace TalvaTix
                 return false;
             }
             SetPowered(true);
-            Debug.Log(LogText.Gameplay(name + " powered up " + PowerSystem.StatusText));
             Send(PoweredMachineEventArgs.PoweredUp(Type), notify);
+            Debug.Log(LogText.Gameplay(name + " powered up " + PowerSystem.StatusText));
             return true;
         }
 
@@ -98,8 +98,8 @@ namespace TalvaTix
                 return;
             }
             SetPowered(false);
-            Debug.Log(LogText.Gameplay(name + " powered down"));
             Send(PoweredMachineEventArgs.PoweredDown(Type), notify);
+            Debug.Log(LogText.Gameplay(name + " powered down " + PowerSystem.StatusText));
         }
 
         public virtual void OnReset()

@@ -20,7 +20,7 @@ public sealed class NPCContext : IAIContext
     public float timeLastEnteredHidingSpot;
     public float TimeBeenInHidingSpot { 
         get {
-            if (recentHidingThought.chosenHidingSpot.currentOccupierInside != npc)
+            if (recentHidingThought.chosenHidingSpot == null || recentHidingThought.chosenHidingSpot.currentOccupierInside != npc)
                 return 0f;
             return Time.time - timeLastEnteredHidingSpot;
         } 
@@ -104,7 +104,7 @@ public sealed class NPCContext : IAIContext
     public void GetOutOfHidingSpot()
     {
         Debug.Log(LogText.AI((npc.gameObject.name + " leaving shelter")), npc);
-        if (recentHidingThought != null)
+        if (recentHidingThought != null && recentHidingThought.chosenHidingSpot != null)
         {
             if (recentHidingThought.chosenHidingSpot.mountable != null)
             {

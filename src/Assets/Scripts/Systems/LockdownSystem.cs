@@ -65,9 +65,10 @@ namespace TalvaTix
             LockDownAvailable = true;
         }
 
-        public void StartLockdown()
+        public void StartLockdown(LockdownMachine machine = null)
         {
             LockDownAvailable = false;
+            LockDownActive = true;
             _lockDownTimer.Start(Duration);
 
             if (LockdownAll)
@@ -77,10 +78,16 @@ namespace TalvaTix
                     Machines[i].StartLockDown();
                 }
             }
+
+            if (handler != null)
+            {
+                handler(this, LockdownEventArgs.StartLockDown(machine));
+            }
         }
 
         public void EndLockdown()
         {
+            LockDownActive = false;
             for (int i = 0; i < Machines.Count; i++)
             {
                 Machines[i].EndLockdown();
@@ -195,11 +202,7 @@ namespace TalvaTix
         {
             if (LockDownAvailable && args.Event == LockdownEventArgs.EventType.StartLockdown)
             {
-                StartLockdown();
-                if (handler != null)
-                {
-                    handler(this, args);
-                }
+                StartLockdown(args.Machine);
             }
         }
 

@@ -25,7 +25,7 @@ namespace TalvaTix
             {
                 ElapsedTimeSpan = TimeSpan.FromSeconds(timer.Elapsed),
                 ElapsedTime = timer.Elapsed,
-                Remaining = timer.Elapsed
+                Remaining = timer.Remaining
             };
             return newTimerEvent;
         }

@@ -166,7 +166,7 @@ namespace TalvaTix
             Debug.Log(LogText.Gameplay("Nightfall ends."));
             if (handler != null)
             {
-                handler(this, NightFallEventArgs.NightfallBegins(Timer));
+                handler(this, NightFallEventArgs.NightfallEnds(Timer));
             }
         }
 
@@ -193,11 +193,12 @@ namespace TalvaTix
                     else
                     {
                         Timer.Reset();
+                        MendelTools.PlaySession.SetGameOver(GameOverType.Blackout);
                     }
                 }
                 else
                 {
-                    if (!NightFallActive && Timer.Elapsed > DaylightDuration)
+                    if (!NightFallActive && UntilNightfall < 0)
                     {
                         NightFallBegins();
                     }

@@ -12,8 +12,7 @@ namespace TalvaTix.UI
             if (PowerText == null)
                 return;
 
-            PowerSystem power = MendelTools.PowerSystem;
-            PowerText.text = power.MaxiniumPower > 0 ? "POWER " + power.StatusText : "NO POWER";
+            PowerText.text = "POWER " + MendelTools.PowerSystem.StatusText;
         }
 
         public void HandleEvent(object sender, PoweredMachineEventArgs args)

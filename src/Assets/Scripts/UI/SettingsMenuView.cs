@@ -9,7 +9,6 @@ namespace TalvaTix.UI
 
         public override void Initialize()
         {
-            InitializeIfNotInitialized(AudioSettingsMenu);
             InitializeIfNotInitialized(LanguageSettingsMenu);
             InitializeIfNotInitialized(GameSettingsMenu);
             Initialized = true;

@@ -59,7 +59,7 @@ public class WantsToHideThought : MonoBehaviour {
 		}
 
 
-		var reallyInChosenHidingSpotRoot = npcContext.npc.Actor.IsInHidingSpot(npcContext.recentHidingThought.chosenHidingSpot);
+		var reallyInChosenHidingSpotRoot = chosenHidingSpot != null && npcContext.npc.Actor.IsInHidingSpot(npcContext.recentHidingThought.chosenHidingSpot);
 		if(!reallyInChosenHidingSpotRoot) {
 			var valid = EnsureHaveTargetHidingSpotThatsFine();
 			if(!valid) reallyInChosenHidingSpotRoot = false;
@@ -68,6 +68,7 @@ public class WantsToHideThought : MonoBehaviour {
 
 
 		npcContext.npc.Actor.TryingToGetToHidingSpotTick(chosenHidingSpot, gotThoughBecauseAmandaCommand);
+		if(chosenHidingSpot == null) return;
 		if(npcContext.recentHidingThought.chosenHidingSpot.currentOccupierInside == null && reallyInChosenHidingSpotRoot) {
 			npcContext.recentHidingThought.chosenHidingSpot.currentOccupierInside = npcContext.npc;
 			npcContext.timeLastEnteredHidingSpot = Time.time;
@@ -95,7 +96,7 @@ public class WantsToHideThought : MonoBehaviour {
 		return true;
 	}
 
-	public bool InTheHidingSpot { get { return chosenHidingSpot.currentOccupierInside == npcContext.npc; } }
+	public bool InTheHidingSpot { get { return chosenHidingSpot != null && chosenHidingSpot.currentOccupierInside == npcContext.npc; } }
 	public float TimeSinceGotThought { get { return Time.time - gotThoughtAtTime; } }
 	public static WantsToHideThought GetNewThought(NPCContext inContext) {
 		var ret = new GameObject().AddComponent<WantsToHideThought>();

@@ -794,6 +794,12 @@ public class NPC : AIController, IContextProvider, ISubject<NPCEventArgs>, ISubj
         hrHandler -= observer.HandleEvent;
     }
 
+    protected override string DecisionReason( Apex.AI.IAIContext context ) {
+        string xeno = alien != null ? Vector3.Distance( transform.position, alien.transform.position ).ToString( "0.0" ) + "m" : "none";
+        return "state " + myState + ", danger " + NpcContext.dangerLevel.ToString( "0.00" ) + ", hide command " + HideCommandFromPCActive +
+               ", route " + Instructions.Count + ", task " + (NpcContext.TargetLocation != null ? NpcContext.TargetLocation.name : "none") + ", xeno " + xeno;
+    }
+
     public bool doDebugDangerLevel;
     private float timeStampLastTriedToMoveToChillAtWorkablePosition;
 }

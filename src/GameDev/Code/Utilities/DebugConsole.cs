@@ -66,7 +66,7 @@ namespace TalvaTix.Utilities
 
         public void SubmitCommand()
         {
-            string command = commandField.text.ToLower();
+            string command = commandField.text;
             bool empty = command == string.Empty;
 
             ProcessCommand(command);
@@ -79,7 +79,6 @@ namespace TalvaTix.Utilities
 
         public void SubmitCommand(string command)
         {
-            command = command.ToLower();
             bool empty = command == string.Empty;
 
             ProcessCommand(command);
@@ -242,6 +241,7 @@ namespace TalvaTix.Utilities
                 commandBrowsingIndex = processedCommands.Count;
 
 
+                inputSplit[0] = inputSplit[0].ToLower();
                 if (Commands.ContainsKey(inputSplit[0]))
                 {
                     try

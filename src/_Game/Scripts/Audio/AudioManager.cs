@@ -130,6 +130,7 @@ namespace TalvaTix.Audio
 
         public override void Initialize()
         {
+            StartCoroutine( LoadMasterBank() );
             Initialized = true;
         }
 

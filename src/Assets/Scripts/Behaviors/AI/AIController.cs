@@ -22,6 +22,7 @@ namespace TalvaTix
 
         private ActorController _actor;
         private float _lastDecisionTime = -1f;
+        private string _lastDecision;
 
         public static bool DetailedAIDebugMode { get; private set; }
 
@@ -76,12 +77,25 @@ namespace TalvaTix
 
         public void DebugExecutedAction(object action, IAIContext context)
         {
-            if (_lastDecisionTime >= 0f)
+            if (_lastDecisionTime >= 0f && Time.time != _lastDecisionTime)
             {
                 AIDeltaTime = Time.time - _lastDecisionTime;
             }
+            string actionName = action.GetType().Name;
+            // A decision's first action (a composite runs more at the same time) is printed when it changes, with what led to it.
+            if (DetailedAIDebugMode && Time.time != _lastDecisionTime && actionName != _lastDecision)
+            {
+                _lastDecision = actionName;
+                Debug.Log(LogText.AI(Actor.name + " decides " + actionName + " (" + DecisionReason(context) + ")"), this);
+            }
             _lastDecisionTime = Time.time;
-            debugLatestExecutedAction = new KeyValuePair<string, float>(action.GetType().Name, Time.time);
+            debugLatestExecutedAction = new KeyValuePair<string, float>(actionName, Time.time);
+        }
+
+        // What the AI's choice rests on, for the printed decisions.
+        protected virtual string DecisionReason(IAIContext context)
+        {
+            return "";
         }
 
         public virtual void OnReset()

@@ -1,4 +1,4 @@
-// A trigger point of the level logic: when triggered it runs the TriggerableActions on its GameObject; a one-shot one runs once until restored (saved as TriggerableData).
+// A trigger point of the level logic: when triggered (and its TriggerableConditions hold) it runs the TriggerableActions on its GameObject; a one-shot one runs once until restored (saved as TriggerableData).
 using UnityEngine;
 using TalvaTix.SaveData;
 
@@ -35,6 +35,15 @@ namespace TalvaTix
             {
                 Debug.Log(LogText.Triggerable(name + " already triggered once, ignoring"), this);
                 return;
+            }
+            TriggerableCondition[] conditions = GetComponents<TriggerableCondition>();
+            for (int i = 0; i < conditions.Length; i++)
+            {
+                if (conditions[i].enabled && !conditions[i].CanTrigger)
+                {
+                    Debug.Log(LogText.Triggerable(name + " not triggered, " + conditions[i].GetType().Name + " does not hold"), this);
+                    return;
+                }
             }
             Triggered = true;
             Debug.Log(LogText.Triggerable(name + " triggered" + (triggerer != null ? " by " + triggerer.name : "")), this);

@@ -36,7 +36,7 @@ public class ShouldStayHiding : ContextualScorerBase<NPCContext>
       return 0f;
 
     // in this case we want to get out for sure!
-    if (context.recentHidingThought.chosenHidingSpot.currentOccupierInside == null)
+    if (context.recentHidingThought.chosenHidingSpot == null || context.recentHidingThought.chosenHidingSpot.currentOccupierInside == null)
     {
       if (context.recentHidingThought.gotThoughBecauseAmandaCommand) // this has priority
       {

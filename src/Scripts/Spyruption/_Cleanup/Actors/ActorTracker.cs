@@ -72,6 +72,10 @@ namespace TalvaTix
             {
                 Actors.Add(actor);
                 actor.Attach(this);
+                if (actor.Character == Characters.Xeno)
+                {
+                    Alien = actor;
+                }
 
                 //this is extremely hacky. but maybe I just dont have the brain power to solve it otherwise            
                 if (actor.IsNPC)

@@ -361,6 +361,7 @@ namespace TalvaTix
             protected virtual void OnDoorOpenDone()
             {
                   CurrentState = DoorState.Open;
+                  Debug.Log(LogText.Gameplay(name + " : door open"));
 
                   if (NavMeshObstacle)
                   {
@@ -397,6 +398,7 @@ namespace TalvaTix
             protected virtual void OnDoorCloseDone()
             {
                   CurrentState = DoorState.Closed;
+                  Debug.Log(LogText.Gameplay(name + " : door closed"));
 
                   if (doorEventHandler != null)
                   {

@@ -56,7 +56,12 @@ namespace TalvaTix
                 Debug.LogError(LogText.SystemError(name + " : PoweredDoor has no door to drive"), this);
                 return;
             }
-            Door.SetDoor(powered ? DoorState.Closed : DoorState.Open);
+            DoorState state = powered == MendelTools.GlobalGameSettings.DoorsCloseWhenPowered ? DoorState.Closed : DoorState.Open;
+            if (state != Door.CurrentState)
+            {
+                Debug.Log(LogText.Gameplay(name + " : door " + state));
+            }
+            Door.SetDoor(state);
         }
 
         protected override void OnPlayerToggled(bool powered)

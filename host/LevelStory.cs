@@ -1,0 +1,98 @@
+// The level's story parts (designer data): voice-over lengths, two branching dialogues read by the game-state variables (the pumps,
+// played from the console; the gas, queued behind the intro after a SetGameStateAction vents it), Amanda's barks and a debug button.
+using System.Collections.Generic;
+using Articy.Pelvebex;
+using Articy.Unity;
+using TalvaTix;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    static partial class Scenes
+    {
+        static partial void AddStoryParts(Transform logic)
+        {
+            // The voice-over events hold each line for two seconds.
+            FMODUnity.RuntimeManager.EventLengths["event:/Events/Dialogue_Events/NPC_Master_Dialogue_Event"] = 2f;
+            FMODUnity.RuntimeManager.EventLengths["event:/Events/Dialogue_Events/PC_Master_Dialogue_Event"] = 2f;
+
+            Entity amanda = ArticyDatabase.GetObject<Entity>(0x4C30310000000001UL);
+            Entity yutani = ArticyDatabase.GetObject<Entity>(0x4C30310000000002UL);
+            Entity thorncroft = new Entity { Id = 0x4C30310000000003UL, TechnicalName = "Chr_Thorncroft", DisplayName = "Thorncroft" };
+            ArticyDatabase.Register(thorncroft);
+            // GENERAL.L4PUMPS1: the first time the pumps are off and Thorncroft starts them (the instruction sets it), then they run.
+            StoryDialogue(0x4C30310000000100UL, "Dlg_Story_Pumps", amanda, "Thorncroft, check the pumps.",
+                thorncroft, "The pumps are off. Starting them now.", -594449967, -1151914421,
+                thorncroft, "The pumps are already running.", -582444194);
+            // GENERAL.L7GAS1, set by the level event below before the dialogue reads it.
+            ulong gas = StoryDialogue(0x4C30310000000200UL, "Dlg_Story_Gas", amanda, "Yutani, what about the gas?",
+                yutani, "The gas is vented, the air is clean.", -137307072, 0,
+                yutani, "The gas is still in the vents.", -142848198);
+            ulong bark = StoryDialogue(0x4C30310000000300UL, "Dlg_Story_Bark_Time", amanda, "Nightfall is coming. Move, people!", null, null, 0, 0, null, null, 0);
+            ulong hide = StoryDialogue(0x4C30310000000400UL, "Dlg_Story_Bark_Hide", amanda, "Hide, now!", null, null, 0, 0, null, null, 0);
+
+            GameObject vent = Obj("GasVented", logic, 0f, 0f, 0f);
+            PlaySessionEventsListener started = vent.AddComponent<PlaySessionEventsListener>();
+            started.RequireEvent = PlaySessionEventArgs.EventType.SessionStarted;
+            started.NotifyTriggerable = Guid(vent.AddComponent<Triggerable>());
+            SetGameStateAction state = vent.AddComponent<SetGameStateAction>();
+            state.GameState = new ArticyGameState { GameStatePath = "GENERAL.L7GAS1", State = new AdaptiveValue { boolValue = true } };
+            vent.AddComponent<PlayDialogueAction>().TargetDialogue = new ArticyRef { id = gas };
+
+            AmandaBarksModule barks = GameObject.Find("AmandaOffice/AmandaView").AddComponent<AmandaBarksModule>();
+            barks.Remaining2m = new ArticyRef { id = bark };
+            barks.Remaining1m = new ArticyRef { id = bark };
+            barks.HideCommand = new ArticyRef { id = hide };
+
+            // A testers' debug button: lowers the rendering resolution.
+            Button button = Btn(logic, "DebugResLowButton", "RES LOW", null);
+            DrarenixGenericDebugButton debug = button.gameObject.AddComponent<DrarenixGenericDebugButton>();
+            debug.thisFunc = DrarenixGenericDebugFunctionality.SetResLow;
+            button.onClick.AddListener(debug.OnPress);
+        }
+
+        // A dialogue: a first line, then (when given) two lines behind the conditions ifHash and elseHash (the first may run an
+        // instruction), then the [END] fragment.
+        static ulong StoryDialogue(ulong id, string name, Entity speaker, string text, Entity ifSpeaker, string ifText, int ifHash,
+            int instructionHash, Entity elseSpeaker, string elseText, int elseHash)
+        {
+            Dialogue dialogue = new Dialogue { Id = id, TechnicalName = name, DisplayName = name };
+            dialogue.InputPins = new List<InputPin> { Pin<InputPin>(id + 1, name + "_In") };
+            dialogue.OutputPins = new List<OutputPin> { Pin<OutputPin>(id + 2, name + "_Out") };
+            DialogueFragment first = Fragment(id + 0x10, name + "_01", speaker, text);
+            DialogueFragment end = Fragment(id + 0x40, name + "_End", null, "[END]");
+            dialogue.InputPins[0].Connections.Add(new OutgoingConnection(first, first.InputPins[0]));
+            List<DialogueFragment> fragments = new List<DialogueFragment> { first, end };
+            if (ifText == null)
+            {
+                first.OutputPins[0].Connections.Add(new OutgoingConnection(end, end.InputPins[0]));
+            }
+            else
+            {
+                DialogueFragment yes = Fragment(id + 0x20, name + "_If", ifSpeaker, ifText);
+                DialogueFragment no = Fragment(id + 0x30, name + "_Else", elseSpeaker, elseText);
+                yes.InputPins[0].Text = new ArticyScriptCondition(ifHash, "if");
+                no.InputPins[0].Text = new ArticyScriptCondition(elseHash, "else");
+                yes.OutputPins[0].Text = new ArticyScriptInstruction(instructionHash, "instruction");
+                foreach (DialogueFragment line in new[] { yes, no })
+                {
+                    first.OutputPins[0].Connections.Add(new OutgoingConnection(line, line.InputPins[0]));
+                    line.OutputPins[0].Connections.Add(new OutgoingConnection(end, end.InputPins[0]));
+                    fragments.Add(line);
+                }
+            }
+            ArticyDatabase.Register(dialogue);
+            ArticyDatabase.Register(dialogue.InputPins[0]);
+            ArticyDatabase.Register(dialogue.OutputPins[0]);
+            foreach (DialogueFragment fragment in fragments)
+            {
+                dialogue.Children.Add(fragment);
+                ArticyDatabase.Register(fragment);
+                ArticyDatabase.Register(fragment.InputPins[0]);
+                ArticyDatabase.Register(fragment.OutputPins[0]);
+            }
+            return id;
+        }
+    }
+}

@@ -1,0 +1,47 @@
+// LEVEL_01's Xeno events: at the start the level sends the Xeno running to the Quarters; the Amanda attack (a cinematic the
+// debug command `aa` triggers), after which the Xeno loses interest in Amanda and waits; a lure (cookie) and a repellent.
+using TalvaTix;
+using UnityEngine;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
+
+namespace Host
+{
+    static partial class Scenes
+    {
+        static partial void AddXenoParts(Transform logic)
+        {
+            GameObject command = Obj("XenoToQuarters", logic, 0f, 0f, 0f);
+            PlaySessionEventsListener started = command.AddComponent<PlaySessionEventsListener>();
+            started.RequireEvent = PlaySessionEventArgs.EventType.SessionStarted;
+            started.NotifyTriggerable = Guid(command.AddComponent<Triggerable>());
+            CommandAlienAction run = command.AddComponent<CommandAlienAction>();
+            run.Command = CommandAlienAction.AlienCommands.RunTo;
+            run.TargetWaypoint = Obj("Target", command.transform, -26f, 0f, 4f).AddComponent<Waypoint>();
+
+            GameObject attack = Obj("XenoAttacksAmanda", logic, 0f, 0f, -44f);
+            GameObject start = Obj("Play", attack.transform, 0f, 0f, -44f);
+            Guid(start.AddComponent<Triggerable>()).OneShot = false;
+            PlayableDirector director = attack.AddComponent<PlayableDirector>();
+            director.playOnAwake = false;
+            director.extrapolationMode = DirectorWrapMode.None;
+            TimelineAsset timeline = ScriptableObject.CreateInstance<TimelineAsset>();
+            timeline.fixedDuration = 4;
+            director.playableAsset = timeline;
+            SetPlayableDirectorAction play = start.AddComponent<SetPlayableDirectorAction>();
+            play.TargetPlayable = director;
+            CinematicPlayer player = attack.AddComponent<CinematicPlayer>();
+            player.TargetPlayable = director;
+            GameObject after = Obj("Aftermath", attack.transform, 0f, 0f, -44f);
+            PlayableDirectorEventsListener finished = after.AddComponent<PlayableDirectorEventsListener>();
+            finished.RequireEvent = PlayableDirectorEventArgs.EventType.FinishedPlaying;
+            finished.Player = player;
+            finished.NotifyTriggerable = Guid(after.AddComponent<Triggerable>());
+            finished.NotifyTriggerable.OneShot = false;
+            after.AddComponent<ForceSetAmandaInterestAction>().setXenoWaitAfterAttack = 10f;
+
+            Obj("XenoCookie_Lab", logic, 36f, 0f, -4f).tag = XenoCookies.CookieTag;
+            Obj("XenoRepellent_Corridor", logic, 10f, 0f, -4f).AddComponent<XenoRepellent>().Radius = 6f;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System.IO;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SessionTests
+    {
+        const string EnterLevel = "wait 3\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptPolicyToggle\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptButton\nwait 2\n"
+            + "tap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\ntap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\n"
+            + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 8\n";
+
+        static string Debug()
+        {
+            string data = HostRun.NewDataFolder();
+            File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
+            return data;
+        }
+
+        static int Line(string output, string text)
+        {
+            int at = output.IndexOf(text);
+            Assert.True(at >= 0, "missing: " + text);
+            return at;
+        }
+
+        [Fact]
+        public void NightfallCountsDownWarnsPausesIsSavedAndEndsTheGameInABlackout()
+        {
+            string output = HostRun.Run(EnterLevel
+                + "console setnightfalltime 100\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\nshow UI_SCENE/Canvas/MapMenu/Eclipse\nwait 4\n"
+                + "console save\nwait 1\nconsole load\nwait 8\n"
+                + "console setnightfalltime 40\nwait 65\nshow UI_SCENE/Canvas/GameOver", Debug());
+
+            Assert.Contains("Day begins! seconds to nightfall: 480", output);
+            Assert.Contains("TimeText: 01:3", output);
+            int saved = Line(output, "Saved GameState for LEVEL_01");
+            int restored = Line(output, "Day begins! seconds to nightfall: 9");
+            int warning30 = Line(output, "Nightfall_30s triggered");
+            int paused = Line(output, "NIGHTFALL PAUSED True");
+            int resumed = Line(output, "NIGHTFALL PAUSED False", paused);
+            int warning15 = Line(output, "Nightfall_15s triggered");
+            int distortion = output.IndexOf("Nightfall_Distortion triggered", warning15);
+            int nightfall = Line(output, "Nightfall_Begins triggered");
+            int power = Line(output, "PowerSystem Lost power");
+            int gameOver = Line(output, "changing state InProgress => GameOver");
+            Assert.True(saved < restored && restored < warning30 && warning30 < paused && paused < resumed && resumed < warning15);
+            Assert.True(warning15 < distortion && distortion < nightfall && nightfall < power && power < gameOver);
+            Assert.Contains("ReasonText: The station went dark.", output);
+        }
+
+        static int Line(string output, string text, int after)
+        {
+            int at = output.IndexOf(text, after);
+            Assert.True(at >= 0, "missing after " + after + ": " + text);
+            return at;
+        }
+    }
+}

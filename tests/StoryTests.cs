@@ -1,0 +1,79 @@
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StoryTests
+    {
+        const string IntoLevel = "wait 3\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptPolicyToggle\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptButton\nwait 2\n"
+            + "tap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\ntap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\n"
+            + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 5.5\n";
+
+        static void InOrder(string output, params string[] lines)
+        {
+            int at = 0;
+            foreach (string line in lines)
+            {
+                int next = output.IndexOf(line, at);
+                Assert.True(next >= 0, "missing, or out of order: " + line);
+                at = next + line.Length;
+            }
+        }
+
+        [Fact]
+        public void DialoguesShowTheirLinesInTurnTakeTheBranchOfTheVariablesQueueAndBark()
+        {
+            string data = HostRun.NewDataFolder();
+            File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
+            string output = HostRun.Run(IntoLevel + "show UI_SCENE/Canvas/Subtitles\nwait 8\nconsole dia Dlg_Story_Pumps\nwait 8\n"
+                + "console dia Dlg_Story_Pumps\nwait 8\nconsole nightfall 125\nwait 8\nconsole dialoghistory", data);
+
+            InOrder(output,
+                "SubtitleText: Amanda: Yutani, Thorncroft, get to the Lab.",
+                "Playing  [Level 01 intro] : On our way.",
+                "End dialogue for Dlg_Level01_Intro",
+                "Starting to play dialogue : Dlg_Story_Gas",
+                "Playing  [Dlg_Story_Gas] : The gas is vented",
+                "Playing  [Dlg_Story_Pumps] : The pumps are off. Starting them now.",
+                "Playing  [Dlg_Story_Pumps] : The pumps are already running.",
+                "Playing  [Dlg_Story_Bark_Time] : Nightfall is coming.",
+                "DialogPlayer History:");
+            Assert.DoesNotContain("Playing  [Dlg_Story_Gas] : The gas is still", output);
+            // The second line comes when the first one's voice-over (two seconds) is over.
+            float first = float.Parse(Regex.Match(output, @"\[DIALOG\]\[([\d.]+)\] :  Playing  \[Level 01 intro\] : Yutani").Groups[1].Value, CultureInfo.InvariantCulture);
+            float second = float.Parse(Regex.Match(output, @"\[DIALOG\]\[([\d.]+)\] :  Playing  \[Level 01 intro\] : On our way").Groups[1].Value, CultureInfo.InvariantCulture);
+            Assert.InRange(second - first, 2f, 3f);
+        }
+
+        [Fact]
+        public void TheDebugConsoleRunsTheTestersCommandsOnlyWhenEnabled()
+        {
+            Assert.Contains("Debugs are disabled in this build", HostRun.Run("wait 3\nconsole help"));
+
+            string data = HostRun.NewDataFolder();
+            File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
+            string output = HostRun.Run(IntoLevel + "console help\nconsole timescale 2\nconsole nosuchthing\nconsole detailedaidebug\nwait 5\n"
+                + "tap LEVEL_01/Logic/DebugResLowButton\nconsole dsavebig\nconsole freecam\nwait 1", data);
+            InOrder(output,
+                "DrarenixRuntimeOptimizer.RunOptimizations",
+                "PreWarmingAllCameras: DONE",
+                "AVAILABLE CONSOLE COMMANDS: ",
+                "DebugConsole AddMessage nukesaves",
+                "TimeScale set to: 2",
+                "No command \"nosuchthing\" found.",
+                "detailed debugmode set to: True",
+                "Yutani decides ",
+                "DrarenixImportantLog:trying to set resolution to 422x237",
+                "dsave can be found at: ",
+                "adding DirectRenderCameraToRenderTexConvertor to altfreecam");
+            // The actor debug overlay's history of the crew's states goes into the debug save.
+            string dsave = Regex.Match(output, "dsave can be found at: (.*)").Groups[1].Value.Trim();
+            Assert.Matches(@"""state"": ""Thorncroft\\n\w+ [\d.]+\\nState :\w+", File.ReadAllText(dsave));
+
+            Assert.Contains("NukeAllSaveData", HostRun.Run("wait 3\nconsole nukesaves\nwait 1", data));
+            Assert.False(File.Exists(dsave));
+        }
+    }
+}

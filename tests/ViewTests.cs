@@ -1,0 +1,50 @@
+using System.IO;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ViewTests
+    {
+        const string IntoLevel = "wait 3\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptPolicyToggle\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptButton\nwait 2\n"
+            + "tap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\ntap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\n"
+            + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 8\n";
+
+        static int Count(string text, string part)
+        {
+            return text.Split(part).Length - 1;
+        }
+
+        [Fact]
+        public void MonitorCamerasSelectSightTheXenoGetDisabledAndTheMonitorFollowsNightfall()
+        {
+            string data = HostRun.NewDataFolder();
+            File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
+            string output = HostRun.Run(IntoLevel + "tap AmandaOffice/PortableMonitor\nwait 1\ntap Cameras/Camera2_Lab/MapVisual\nwait 5\n"
+                + "tap Cameras/Camera2_Lab/MapVisual\nwait 1\ntap Cameras/Camera1_Corridor/MapVisual\nwait 1\nconsole Nightfall 3\nwait 12", data);
+
+            Assert.Contains("GameViewController : new view MonitorView", output);
+            Assert.Equal(1, Count(output, "Selecting Camera2_Lab monitor camera."));
+            Assert.Contains("Player sighted Xeno in camera Camera2_Lab", output);
+            Assert.Contains("XenoSightedInLab triggered", output);
+            Assert.Contains("XenoLostInLab triggered", output);
+            Assert.Contains("LabCameraDisabled triggered", output);
+            Assert.Contains("CorridorCameraHighlighted triggered", output);
+            Assert.Contains("Selecting Camera1_Corridor monitor camera.", output);
+            Assert.Contains("monitor disabledTrue", output);
+        }
+
+        [Fact]
+        public void GameViewsSwitchByTouchesAndLevelEvents()
+        {
+            string output = HostRun.Run(IntoLevel + "tap AmandaOffice/PortableMonitor\nwait 1\npinch 2\ndrag Rooms/Lab Rooms/Quarters\nswipe2 0 0.3\nwait 1\n"
+                + "tap AmandaOffice/PortableMonitor\nwait 1");
+
+            Assert.Contains("Start view found AmandaView setting it as active game view!", output);
+            Assert.Contains("GameViewController : new view MapView", output);
+            Assert.Contains("START PINCH", output);
+            Assert.Contains("GameViewController : new view AmandaView", output);
+            Assert.Contains("BackInAmandaView triggered", output);
+            Assert.Contains("Unable to change view. View has been locked", output);
+        }
+    }
+}
