@@ -291,7 +291,7 @@ namespace Host
         // A door with its animator and the obstacle it raises when shut, tappable on the map; its map marker follows it.
         static GameObject Door(Transform parent, string name, float x, float z, System.Type doorType)
         {
-            GameObject go = Obj(name, parent, x, 3f, z);
+            GameObject go = Obj(name, parent, x, 0f, z);
             go.layer = TouchElement;
             Box(go, new Vector3(2f, 3f, 4f), false);
             DoorAnimationControl animation = go.AddComponent<DoorAnimationControl>();
@@ -368,7 +368,7 @@ namespace Host
         // A locker a crew member can hide in.
         static void Locker(Transform parent, string name, float x, float z)
         {
-            GameObject go = Obj(name, parent, x, 3f, z);
+            GameObject go = Obj(name, parent, x, 0f, z);
             ActorMountable mountable = go.AddComponent<ActorMountable>();
             mountable.entryAnchor = Obj("Entry", go.transform, x, 0f, z - 1.5f).transform;
             mountable.fullyMountedAnchor = Obj("Inside", go.transform, x, 0f, z).transform;
@@ -380,10 +380,10 @@ namespace Host
         // An actor's body: what it looks like, its marker on the map and the collider it is hit and detected by.
         static ActorController Actor(Transform parent, string name, Characters character, float x, float z, int collisionLayer, bool touchable)
         {
-            GameObject go = Obj(name, parent, x, 3f, z);
+            GameObject go = Obj(name, parent, x, 0f, z);
             Kinematic(go);
             go.AddComponent<NavMeshAgent>();
-            go.AddComponent<ActorMountingHandler>();
+            if (character != Characters.Xeno) go.AddComponent<ActorMountingHandler>();
             ActorController actor = Guid(go.AddComponent<ActorController>());
             actor.Character = character;
             actor.Visual = Obj("Visual", go.transform, x, 0f, z);

@@ -1,10 +1,12 @@
 // The level's story parts (designer data): voice-over lengths, two branching dialogues read by the game-state variables (the pumps,
-// played from the console; the gas, queued behind the intro after a SetGameStateAction vents it), Amanda's barks and a debug button.
+// played from the console; the gas, queued behind the intro after a SetGameStateAction vents it), Amanda's barks, a debug button and a cinematic.
 using System.Collections.Generic;
 using Articy.Pelvebex;
 using Articy.Unity;
 using TalvaTix;
 using UnityEngine;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
 using UnityEngine.UI;
 
 namespace Host
@@ -50,6 +52,49 @@ namespace Host
             DrarenixGenericDebugButton debug = button.gameObject.AddComponent<DrarenixGenericDebugButton>();
             debug.thisFunc = DrarenixGenericDebugFunctionality.SetResLow;
             button.onClick.AddListener(debug.OnPress);
+
+            AddCinematic(logic, StoryDialogue(0x4C30310000000500UL, "Dlg_Story_AfterCinematic", amanda, "What was that on the camera?", null, null, 0, 0, null, null, 0));
+        }
+
+        // Thirty seconds before nightfall a four second cinematic plays in the locked cinematic view (a tap on its skip button ends
+        // it early); a dialogue queued meanwhile waits; when it finishes Amanda's view comes back.
+        static void AddCinematic(Transform logic, ulong dialogue)
+        {
+            GameObject go = Obj("Cinematic", logic, 0f, 3f, 0f);
+            PlayableDirector director = go.AddComponent<PlayableDirector>();
+            director.playOnAwake = false;
+            director.extrapolationMode = DirectorWrapMode.Hold;
+            TimelineAsset timeline = ScriptableObject.CreateInstance<TimelineAsset>();
+            timeline.fixedDuration = 4;
+            director.playableAsset = timeline;
+            CinematicPlayer player = go.AddComponent<CinematicPlayer>();
+            player.TargetPlayable = director;
+            CinematicGameView view = go.AddComponent<CinematicGameView>();
+            view.CinematicPlayer = player;
+            view.SetViewOnEnable = false;
+            view.GameViewCamera = Obj("Camera", go.transform, 0f, 3f, 0f).AddComponent<Camera>();
+            Btn(go.transform, "SkipButton", "SKIP", player.Skip);
+
+            GameObject start = Obj("CinematicStart", logic, 0f, 0f, 0f);
+            NightFallEventsListener warning = start.AddComponent<NightFallEventsListener>();
+            warning.RequireEvent = NightFallEventArgs.EventType.Remaining30s;
+            warning.NotifyTriggerable = Guid(start.AddComponent<Triggerable>());
+            start.AddComponent<PauseAutoplayDialogs>().SetPaused = true;
+            start.AddComponent<PlayDialogueAction>().TargetDialogue = new ArticyRef { id = dialogue };
+            start.AddComponent<SetGameViewAction>().TargetView = view;
+            start.AddComponent<SetGameViewLocked>().SetLocked = true;
+            SetPlayableDirectorAction play = start.AddComponent<SetPlayableDirectorAction>();
+            play.TargetPlayable = director;
+            play.Command = SetPlayableDirectorAction.PlayableCommands.Play;
+
+            GameObject end = Obj("CinematicEnd", logic, 0f, 0f, 0f);
+            PlayableDirectorEventsListener finished = end.AddComponent<PlayableDirectorEventsListener>();
+            finished.Player = player;
+            finished.RequireEvent = PlayableDirectorEventArgs.EventType.FinishedPlaying;
+            finished.NotifyTriggerable = Guid(end.AddComponent<Triggerable>());
+            end.AddComponent<SetGameViewLocked>().SetLocked = false;
+            end.AddComponent<SetGameViewAction>().TargetView = GameObject.Find("AmandaOffice/AmandaView").GetComponent<GameView>();
+            end.AddComponent<PauseAutoplayDialogs>().SetPaused = false;
         }
 
         // A dialogue: a first line, then (when given) two lines behind the conditions ifHash and elseHash (the first may run an

@@ -55,6 +55,11 @@ namespace Host
                 case "drag":
                     Drag(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Find).ToList());
                     break;
+                case "swipe2":
+                case "pinch":
+                case "mousedrag":
+                    Gesture(words[0], rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(w => float.Parse(w, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
+                    break;
                 case "key":
                     Input.InjectKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
                     Engine.Frame();
@@ -145,6 +150,30 @@ namespace Host
             }
             Input.InjectTouch(last, TouchPhase.Ended);
             Engine.Frame();
+        }
+
+        // Gestures at the screen's centre, in fractions of the screen: "swipe2 DX DY" two fingers moved together, "pinch FACTOR" two
+        // fingers spread (above 1) or brought together, "mousedrag DX DY" the mouse moved with its button held.
+        static void Gesture(string name, float[] a)
+        {
+            Vector2 size = new Vector2(Screen.width, Screen.height), centre = size * 0.5f, gap = new Vector2(Screen.width * 0.1f, 0f);
+            Vector2 move = name == "pinch" ? Vector2.zero : new Vector2(a[0] * size.x, a[1] * size.y);
+            Vector2 spread = name == "pinch" ? gap * (a[0] - 1f) : Vector2.zero;
+            for (int i = 0; i <= 6; i++)
+            {
+                float f = Mathf.Clamp01((i - 1) / 4f);
+                TouchPhase phase = i == 0 ? TouchPhase.Began : i == 6 ? TouchPhase.Ended : TouchPhase.Moved;
+                if (name == "mousedrag")
+                {
+                    Input.InjectMouse(centre + move * f, i < 6);
+                }
+                else
+                {
+                    Input.InjectTouch(centre - gap - spread * f + move * f, phase, 0);
+                    Input.InjectTouch(centre + gap + spread * f + move * f, phase, 1);
+                }
+                Engine.Frame();
+            }
         }
 
         /// <summary>A drag of a slider's handle to that value: "slide PATH VALUE".</summary>
