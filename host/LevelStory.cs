@@ -1,6 +1,7 @@
 // The level's story parts (designer data): voice-over lengths, two branching dialogues read by the game-state variables (the pumps,
 // played from the console; the gas, queued behind the intro after a SetGameStateAction vents it), Amanda's barks, a debug button and a cinematic.
 using System.Collections.Generic;
+using System.Reflection;
 using Articy.Pelvebex;
 using Articy.Unity;
 using TalvaTix;
@@ -42,9 +43,19 @@ namespace Host
             state.GameState = new ArticyGameState { GameStatePath = "GENERAL.L7GAS1", State = new AdaptiveValue { boolValue = true } };
             vent.AddComponent<PlayDialogueAction>().TargetDialogue = new ArticyRef { id = gas };
 
+            // Unity deserializes the references left empty in the inspector as empty ArticyRefs.
             AmandaBarksModule barks = GameObject.Find("AmandaOffice/AmandaView").AddComponent<AmandaBarksModule>();
+            foreach (FieldInfo field in typeof(AmandaBarksModule).GetFields())
+            {
+                if (field.FieldType == typeof(ArticyRef))
+                {
+                    field.SetValue(barks, new ArticyRef());
+                }
+            }
             barks.Remaining2m = new ArticyRef { id = bark };
             barks.Remaining1m = new ArticyRef { id = bark };
+            barks.Remaining30s = new ArticyRef { id = bark };
+            barks.Remaining15s = new ArticyRef { id = bark };
             barks.HideCommand = new ArticyRef { id = hide };
 
             // A testers' debug button: lowers the rendering resolution.
@@ -53,10 +64,21 @@ namespace Host
             debug.thisFunc = DrarenixGenericDebugFunctionality.SetResLow;
             button.onClick.AddListener(debug.OnPress);
 
+            // The testers' free first person view (`console fpsview`).
+            Engine.RegisterPrefab("Debug/DebugFirstPerson", () =>
+            {
+                GameObject go = new GameObject("DebugFirstPerson");
+                DebugFPSGameView fps = go.AddComponent<DebugFPSGameView>();
+                fps.Type = GameViewTypes.DebugFPSView;
+                fps.GameViewCamera = new GameObject("Camera").AddComponent<Camera>();
+                fps.GameViewCamera.transform.SetParent(go.transform);
+                return go;
+            });
+
             AddCinematic(logic, StoryDialogue(0x4C30310000000500UL, "Dlg_Story_AfterCinematic", amanda, "What was that on the camera?", null, null, 0, 0, null, null, 0));
         }
 
-        // Thirty seconds before nightfall a four second cinematic plays in the locked cinematic view (a tap on its skip button ends
+        // Fifteen seconds before nightfall a four second cinematic plays in the locked cinematic view (a tap on its skip button ends
         // it early); a dialogue queued meanwhile waits; when it finishes Amanda's view comes back.
         static void AddCinematic(Transform logic, ulong dialogue)
         {
@@ -72,12 +94,14 @@ namespace Host
             CinematicGameView view = go.AddComponent<CinematicGameView>();
             view.CinematicPlayer = player;
             view.SetViewOnEnable = false;
-            view.GameViewCamera = Obj("Camera", go.transform, 0f, 3f, 0f).AddComponent<Camera>();
+            view.Type = GameViewTypes.Cinematic;
+            view.GameViewCamera = ViewCamera(Obj("Camera", go.transform, 0f, 3f, 0f));
+            view.GameViewCamera.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
             Btn(go.transform, "SkipButton", "SKIP", player.Skip);
 
             GameObject start = Obj("CinematicStart", logic, 0f, 0f, 0f);
             NightFallEventsListener warning = start.AddComponent<NightFallEventsListener>();
-            warning.RequireEvent = NightFallEventArgs.EventType.Remaining30s;
+            warning.RequireEvent = NightFallEventArgs.EventType.Remaining15s;
             warning.NotifyTriggerable = Guid(start.AddComponent<Triggerable>());
             start.AddComponent<PauseAutoplayDialogs>().SetPaused = true;
             start.AddComponent<PlayDialogueAction>().TargetDialogue = new ArticyRef { id = dialogue };

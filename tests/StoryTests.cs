@@ -75,5 +75,27 @@ namespace Game.Tests
             Assert.Contains("NukeAllSaveData", HostRun.Run("wait 3\nconsole nukesaves\nwait 1", data));
             Assert.False(File.Exists(dsave));
         }
+
+        [Fact]
+        public void ACinematicLocksItsViewHoldsTheDialoguesAndATapSkipsIt()
+        {
+            string data = HostRun.NewDataFolder();
+            File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
+            string output = HostRun.Run(IntoLevel + "wait 3\nconsole nightfall 17\nwait 8\nconsole fpsview\nwait 1\n"
+                + "tap LEVEL_01/Logic/Cinematic/SkipButton\nwait 4", data);
+
+            InOrder(output,
+                "CinematicStart triggered",
+                "GameViewController : new view Cinematic",
+                "CinematicPlayer Cinematic on play",
+                "Unable to change view. View has been locked",
+                "CinematicEnd triggered",
+                "GameViewController : new view AmandaView",
+                "Starting to play dialogue : Dlg_Story_AfterCinematic");
+            // The skip ends the four second timeline early.
+            float start = float.Parse(Regex.Match(output, @"\[([\d.]+)\] : CinematicStart triggered").Groups[1].Value, CultureInfo.InvariantCulture);
+            float end = float.Parse(Regex.Match(output, @"\[([\d.]+)\] : CinematicEnd triggered").Groups[1].Value, CultureInfo.InvariantCulture);
+            Assert.InRange(end - start, 1f, 3f);
+        }
     }
 }

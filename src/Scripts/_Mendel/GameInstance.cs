@@ -237,6 +237,7 @@ namespace TalvaTix
 						Initialized = true;
 
 						Debug.Log(LogText.System("Game instance initialized!"));
+						GlobalValidation.ValidateLoadedScenes();
 
 						bool saveApplied = false;
 						if (MendelTools.SaveSystem.SaveLoadInProgress)
