@@ -148,6 +148,7 @@ namespace Host
             AddXenoParts(logic);
             AddScriptingParts(logic);
             AddStoryParts(logic);
+            AddObjectiveParts(logic);
         }
 
         static partial void AddSessionParts(Transform logic);
@@ -158,6 +159,7 @@ namespace Host
         static partial void AddXenoParts(Transform logic);
         static partial void AddScriptingParts(Transform logic);
         static partial void AddStoryParts(Transform logic);
+        static partial void AddObjectiveParts(Transform logic);
 
         // Amanda's office with her first person view, the portable monitor and the lockdown button; the map and monitor views
         // (before the monitor cameras, which the monitor view turns off when it wakes).

@@ -35,6 +35,8 @@ namespace Host
                 Directory.CreateDirectory(data);
                 Engine.PersistentDataPath = data;
             }
+            if (int.TryParse(Environment.GetEnvironmentVariable("GAME_SEED"), out int seed))
+                UnityEngine.Random.InitState(seed);
             Scenes.Register();
             SceneManager.LoadScene(Scenes.First);
             Engine.Frame();

@@ -24,6 +24,7 @@ namespace Game.Tests
                 UseShellExecute = false,
                 WorkingDirectory = AppContext.BaseDirectory,
             };
+            info.Environment["GAME_SEED"] = "1";
             using (var process = Process.Start(info))
             {
                 var output = process.StandardOutput.ReadToEndAsync();

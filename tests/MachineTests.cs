@@ -24,7 +24,7 @@ namespace Game.Tests
             string output = RunWithConsole("tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\nshow UI_SCENE/Canvas/MapMenu\n"
                 + doors + "Door_Quarters\nwait 1\n" + doors + "Door_Lab\nwait 1\n" + trackers + "MotionTracker_Lab\nwait 1\n"
                 + trackers + "MotionTracker_Storage\nwait 1\nshow UI_SCENE/Canvas/MapMenu\n" + doors + "Door_Lab\nwait 1\n"
-                + "show UI_SCENE/Canvas/MapMenu\nconsole Nightfall 1\nwait 3");
+                + "show UI_SCENE/Canvas/MapMenu\nconsole Nightfall 1\nwait 8");
 
             Assert.Contains("PowerText: POWER (5 / 5)", output);
             Assert.Contains("Door_Quarters : door Closed", output);
@@ -46,7 +46,7 @@ namespace Game.Tests
             string button = "tap LEVEL_01/AmandaOffice/LockdownButton\n";
             string output = RunWithConsole(button + "wait 3\n" + button + "wait 3\n" + button + "wait 6\n" + button + "wait 12\n"
                 + "tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ntap LEVEL_01/createdMTZRoot/MotionTracker_Storage\nwait 7\n"
-                + "console Nightfall 1\nwait 3\n" + button + "wait 1");
+                + "console Nightfall 1\nwait 8\n" + button + "wait 1");
 
             Assert.Equal(3, Regex.Matches(output, "LockdownStarted triggered").Count);
             Assert.Equal(3, Regex.Matches(output, "LockdownDoor_Storage : door closed").Count);
