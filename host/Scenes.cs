@@ -127,6 +127,7 @@ namespace Host
             Make("PlayThroughTracker", null).AddComponent<MendelPlayThroughTracker>();
             MendelLeaderBoardHandler boards = Make("LeaderBoards", null, true).AddComponent<MendelLeaderBoardHandler>();
             boards.overrideBoardIDField = Ui<InputField>("OverrideBoardIDField", boards.transform);
+            boards.postButton = Btn(boards.transform, "PostButton", "POST", boards.PostScoreWithCurrVars);
 
             Transform canvas = MakeCanvas();
             UIManager ui = canvas.gameObject.AddComponent<UIManager>();

@@ -48,6 +48,30 @@ namespace Game.Tests
             Assert.Contains("ReasonText: The station went dark.", output);
         }
 
+        [Fact]
+        public void ACheckpointIsSavedQuitToTheMenuContinueLoadsTheLevelAndTheCheckpointLoads()
+        {
+            string data = Debug();
+            string output = HostRun.Run(EnterLevel
+                + "wait 5\nconsole save\nwait 1\ntap UI_SCENE/Canvas/AmandaMenu/PauseButton\nwait 1\ntap UI_SCENE/Canvas/Pause/MainMenuButton\nwait 1\n"
+                + "tap UI_SCENE/Canvas/ConfirmMainMenu/YesButton\nwait 8\ntap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\n"
+                + "tap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\ntap MAIN_MENU/Canvas/Profile/ContinueButton\nwait 12\n"
+                + "console load\nwait 8", data);
+
+            string saved = File.ReadAllText(Path.Combine(data, "SaveData", "PlayerSaves", "Profile1", "Previous.txt"));
+            Assert.Contains("\"LevelState\"", saved);
+            Assert.Contains("LEVEL_01/Door_Lab/PoweredDoor", saved);
+            int menu = Line(output, "changing state Unstarted => MainMenu", Line(output, "changing state InProgress => Unstarted"));
+            int loading = Line(output, "LEVEL_01 not the current level, starting level load process..", menu);
+            int initialized = Line(output, "Game instance initialized!", loading);
+            int waited = Line(output, "Checking save step: 0", initialized);
+            Line(output, "changing state MainMenu => InProgress", waited);
+            Assert.DoesNotContain("No level by given name", output);
+            int applied = Line(output, "Applied saved level state", waited);
+            int day = Line(output, "Day begins! seconds to nightfall: ", applied);
+            Assert.NotEqual("480", output.Substring(day + 34, 3));
+        }
+
         static int Line(string output, string text, int after)
         {
             int at = output.IndexOf(text, after);

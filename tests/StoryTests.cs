@@ -97,5 +97,26 @@ namespace Game.Tests
             float end = float.Parse(Regex.Match(output, @"\[([\d.]+)\] : CinematicEnd triggered").Groups[1].Value, CultureInfo.InvariantCulture);
             Assert.InRange(end - start, 1f, 3f);
         }
+
+        [Fact]
+        public void CompletingTheLevelPostsTheTimeShowsItsRankAndGoesOn()
+        {
+            string data = HostRun.NewDataFolder();
+            File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
+            string output = HostRun.Run(IntoLevel + "wait 3\nconsole cl\nwait 8\nshow UI_SCENE/Canvas/LevelComplete\n"
+                + "tap UI_SCENE/Canvas/LevelComplete/Score/Debrief/ContinueButton\nwait 4", data);
+
+            InOrder(output,
+                "PlaySession : changing state InProgress => Completed",
+                "Changing Menu view:  => LevelComplete",
+                "MendelLeaderBoardHandler.ReportScoreWithGlobalID(level1CompletionTimesNONHC,",
+                "MendelLeaderBoardHandler.OnScorePosted success:True",
+                "Got player score and it's the one that was posted, success!",
+                "TitleText: LEVEL 1 COMPLETE",
+                "LevelTimeText: 00:0",
+                "LevelRankText: RANK 1",
+                "AllCrewAliveText: ALL CREW ALIVE",
+                "MendelPlayThroughTracker MoveToNextLevel");
+        }
     }
 }

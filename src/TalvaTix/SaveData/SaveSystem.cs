@@ -484,7 +484,7 @@ namespace TalvaTix.SaveData
 
                 }
 
-                while (MendelTools.SceneLoader.State != SceneLoader.SceneLoaderState.Loading)
+                while (MendelTools.SceneLoader.State != SceneLoader.SceneLoaderState.Idle)
                 {
                     Debug.Log("waiting for sceneloader ..");
                     yield return null;
