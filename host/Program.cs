@@ -78,6 +78,9 @@ namespace Host
                 case "show":
                     System.Console.WriteLine(Show(rest));
                     break;
+                case "pose":
+                    System.Console.WriteLine(Pose(Find(rest)));
+                    break;
                 case "quit":
                     return false;
                 default:
@@ -210,6 +213,16 @@ namespace Host
             console.commandField.text = text;
             console.commandField.onEndEdit.Invoke(text);
             Engine.Frame();
+        }
+
+        /// <summary>Where an object is and how it turns (and a camera's zoom): "pose PATH".</summary>
+        public static string Pose(GameObject go)
+        {
+            if (go == null)
+                return "";
+            Camera cam = go.GetComponent<Camera>();
+            string zoom = cam == null ? "" : cam.orthographic ? " size " + cam.orthographicSize.ToString("0.00") : " fov " + cam.fieldOfView.ToString("0.00");
+            return go.name + " at " + go.transform.position + " turned " + go.transform.eulerAngles + zoom;
         }
 
         /// <summary>The texts of the active Text components under an object: what the screen says.</summary>

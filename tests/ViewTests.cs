@@ -36,12 +36,15 @@ namespace Game.Tests
         [Fact]
         public void GameViewsSwitchByTouchesAndLevelEvents()
         {
-            string output = HostRun.Run(IntoLevel + "tap AmandaOffice/PortableMonitor\nwait 1\npinch 2\ndrag Rooms/Lab Rooms/Quarters\nswipe2 0 0.3\nwait 1\n"
-                + "tap AmandaOffice/PortableMonitor\nwait 1");
+            string output = HostRun.Run(IntoLevel + "mousedrag 0.2 0.1\nwait 1\npose AmandaOffice/AmandaView/Body/Head/Camera\n"
+                + "tap AmandaOffice/PortableMonitor\nwait 1\npinch 2\nwait 1\npose Views/MapView/MapCamera\ndrag Rooms/Lab Rooms/Quarters\nwait 1\n"
+                + "pose Views/MapView/MapCamera\nswipe2 0 0.3\nwait 1\ntap AmandaOffice/PortableMonitor\nwait 1");
 
             Assert.Contains("Start view found AmandaView setting it as active game view!", output);
             Assert.Contains("GameViewController : new view MapView", output);
-            Assert.Contains("START PINCH", output);
+            Assert.Contains("Camera at (0.00, 1.60, -45.00) turned (353.33, 23.70, 0.00)", output);
+            Assert.Contains("MapCamera at (0.00, 60.00, 0.00) turned (89.98, 0.00, 0.00) size 20.00", output);
+            Assert.Contains("MapCamera at (36.56, 60.00, 0.00) turned (89.98, 0.00, 0.00) size 20.00", output);
             Assert.Contains("GameViewController : new view AmandaView", output);
             Assert.Contains("BackInAmandaView triggered", output);
             Assert.Contains("Unable to change view. View has been locked", output);
