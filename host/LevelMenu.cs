@@ -1,6 +1,6 @@
 // LEVEL_01's sound as its designers set it: the music state machine (exploration music with the station's ambience, then
 // the chase music when the crew reaches the corridor checkpoint, its "Distance" parameter following the Xeno) and the
-// alarm one-shot that plays when the intro starts.
+// alarm one-shot that plays when the intro starts. The music and ambience loop; the alarm lasts 3 s (the banks' timelines).
 using FMODUnity;
 using TalvaTix;
 using TalvaTix.Audio;
@@ -13,6 +13,11 @@ namespace Host
     {
         static partial void AddMenuParts(Transform logic)
         {
+            foreach (string loop in new[] { "event:/Music/Explore", "event:/Ambience/Station", "event:/Music/Chase" })
+            {
+                RuntimeManager.EventLengths[loop] = float.PositiveInfinity;
+            }
+            RuntimeManager.EventLengths["event:/SFX/Alarm"] = 3f;
             GameObject music = Obj("LevelMusic", logic, 0f, 0f, 0f);
             music.SetActive(false);
             FiniteStateMachine machine = music.AddComponent<FiniteStateMachine>();

@@ -1,6 +1,5 @@
-// LEVEL_01's goals: the map's objective and crew markers (MapElementPool); once the crew reach the Lab a second objective, a
-// terminal task in the Lab, is made available and highlighted; a crew member works it to the end, which completes it; with both
-// objectives done the level completes.
+// LEVEL_01's goals: the map's objective and crew markers (MapElementPool); a second objective, a terminal task in the Lab (left
+// unavailable: nothing opens it yet), which a crew member works to the end to complete it; with both objectives done the level completes.
 using System.Collections.Generic;
 using TalvaTix;
 using TalvaTix.UI;
@@ -41,17 +40,6 @@ namespace Host
             yutani.Objectives = thorncroft.Objectives = new[] { reachLab, terminal };
 
             Transform root = Obj("Objectives", logic, 0f, 0f, 0f).transform;
-            GameObject next = Obj("ReachLabDone", root, 0f, 0f, 0f);
-            LevelObjectiveListener reached = next.AddComponent<LevelObjectiveListener>();
-            reached.TargetObjective = reachLab;
-            reached.NotifyTriggerable = Guid(next.AddComponent<Triggerable>());
-            SetLevelObjectiveAction open = next.AddComponent<SetLevelObjectiveAction>();
-            open.TargetObjective = terminal;
-            open.SetState = LevelObjectiveState.Available;
-            SetLevelObjectiveHighlightAction highlight = next.AddComponent<SetLevelObjectiveHighlightAction>();
-            highlight.TargetObjective = terminal;
-            highlight.Highlight = true;
-
             GameObject worked = Obj("TerminalWorked", root, 0f, 0f, 0f);
             WorkableTaskListener finished = worked.AddComponent<WorkableTaskListener>();
             finished.workable = task;

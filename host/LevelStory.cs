@@ -1,5 +1,6 @@
 // The level's story parts (designer data): voice-over lengths, two branching dialogues read by the game-state variables (the pumps,
-// played from the console; the gas, queued behind the intro after a SetGameStateAction vents it), Amanda's barks, a debug button and a cinematic.
+// played from the console; the gas, queued behind the intro after a SetGameStateAction vents it), Amanda's barks, a crew report a
+// minute before nightfall (one dialogue of a group, then a checkpoint), a debug button and a cinematic.
 using System.Collections.Generic;
 using System.Reflection;
 using Articy.Pelvebex;
@@ -74,6 +75,24 @@ namespace Host
                 fps.GameViewCamera.transform.SetParent(go.transform);
                 return go;
             });
+
+            // A minute before nightfall the first living crew member of the list reports (one dialogue of the group), then a checkpoint saves.
+            GameObject report = Obj("CrewReport", logic, 0f, 0f, 0f);
+            NightFallEventsListener minute = report.AddComponent<NightFallEventsListener>();
+            minute.RequireEvent = NightFallEventArgs.EventType.Remaining1m;
+            minute.NotifyTriggerable = Guid(report.AddComponent<Triggerable>());
+            PlayDialogueFromGroupAction group = report.AddComponent<PlayDialogueFromGroupAction>();
+            group.Prioritize = new[] { Characters.Thorncroft, Characters.Yutani };
+            group.BeginDialogues = new PlayDialogueFromGroupAction.BeginingDialogues();
+            foreach (FieldInfo field in typeof(PlayDialogueFromGroupAction.BeginingDialogues).GetFields())
+            {
+                field.SetValue(group.BeginDialogues, new ArticyRef());
+            }
+            group.BeginDialogues.ThornCroftMany = new ArticyRef { id = StoryDialogue(0x4C30310000000600UL, "Dlg_Story_Report_Thorncroft", thorncroft,
+                "One minute left. We are holding the corridor.", null, null, 0, 0, null, null, 0) };
+            group.BeginDialogues.YutaniMany = new ArticyRef { id = StoryDialogue(0x4C30310000000700UL, "Dlg_Story_Report_Yutani", yutani,
+                "One minute left. I'm still moving.", null, null, 0, 0, null, null, 0) };
+            report.AddComponent<SaveGameAction>().IsSkipIntroSave = true;
 
             AddCinematic(logic, StoryDialogue(0x4C30310000000500UL, "Dlg_Story_AfterCinematic", amanda, "What was that on the camera?", null, null, 0, 0, null, null, 0));
         }

@@ -1,5 +1,6 @@
-// LEVEL_01's scripted view and monitor camera events: looking at the Lab camera shows the Xeno on it; once sighted it leaves
-// again after a while, and losing sight of it disables the Lab camera, highlights the Corridor camera and switches to the map.
+// LEVEL_01's scripted view and monitor camera events: looking at the Lab camera brings the Xeno into the Lab in front of it
+// (the room's detector and the camera's view see it); once sighted it leaves the Lab again after a while, and losing sight of
+// it disables the Lab camera, highlights the Corridor camera and switches to the map.
 // Coming back to Amanda's view turns her look to her portable monitor, shakes her camera, highlights the map view, hides the
 // surveillance HUD and locks the view.
 using TalvaTix;
@@ -17,18 +18,15 @@ namespace Host
             // The Lab camera's map marker sits just outside the Lab motion tracker's zone (LevelMachines.cs), which would take its taps.
             labCamera.MapVisual.transform.position = new Vector3(23f, 0.5f, -7f);
 
-            // The Xeno's scripted appearance on the Lab camera (the camera counts the Xeno in view while it is active).
-            GameObject appearance = Obj("XenoOnLabCamera", labCamera.transform, 32f, 0f, 2f);
-            appearance.SetActive(false);
-            labCamera.XenoInViewIfActive = appearance;
+            // The Xeno comes into the Lab in the camera's view and, once sighted, leaves the Lab after a while.
             GameObject enters = MonitorListener(logic, "XenoEntersLab", labCamera, MonitorEventArgs.EventType.MonitorSelected);
-            enters.AddComponent<UnityEventAction>().Calls.AddListener(() => appearance.SetActive(true));
+            XenoTo(enters, "InLabView", 31f, 1f);
 
             GameObject leaves = Obj("XenoLeavesLab", logic, 0f, 0f, 0f);
             DelayTimer timer = Guid(leaves.AddComponent<DelayTimer>());
             timer.Delay = 2f;
             timer.NotifyTriggerable = Guid(leaves.AddComponent<Triggerable>());
-            leaves.AddComponent<UnityEventAction>().Calls.AddListener(() => appearance.SetActive(false));
+            XenoTo(leaves, "OutOfLab", 0f, 36f);
 
             GameObject sighted = MonitorListener(logic, "XenoSightedInLab", labCamera, MonitorEventArgs.EventType.SightedAlien);
             SetDelayTimerAction start = sighted.AddComponent<SetDelayTimerAction>();
@@ -63,6 +61,13 @@ namespace Host
             hud.TargetMenu = MendelTools.UIManager.SurveilanceMenu;
             hud.Disabled = true;
             back.AddComponent<SetGameViewLocked>().SetLocked = true;
+        }
+
+        static void XenoTo(GameObject go, string place, float x, float z)
+        {
+            SetActorPositionAction move = go.AddComponent<SetActorPositionAction>();
+            move.TargetActor = GameObject.Find("Xeno").GetComponent<ActorController>();
+            move.TargetPosition = Obj(place, go.transform, x, 0f, z).AddComponent<Waypoint>();
         }
 
         static GameObject MonitorListener(Transform logic, string name, MonitorCamera camera, MonitorEventArgs.EventType required)

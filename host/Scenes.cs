@@ -591,7 +591,7 @@ namespace Host
             return command;
         }
 
-        // The level-complete debrief: the level's and the playthrough's times and ranks, and the high scores at the end.
+        // The level-complete debrief: the level's and the playthrough's times and ranks, sharing, and the high scores' placement rows at the end.
         static LevelCompleteScoreView ScoreView(Transform parent, MendelLeaderBoardHandler boards)
         {
             LevelCompleteScoreView score = View<LevelCompleteScoreView>(parent, "Score", false);
@@ -611,12 +611,24 @@ namespace Host
             score.fourNpcMarker = Label(debrief, "AllCrewAliveText", "ALL CREW ALIVE").gameObject;
             score.continueButton = Btn(debrief, "ContinueButton", "CONTINUE", score.PressedContinue);
             score.continueOrNextButtonText = LabelOf(score.continueButton);
+            // Sharing: the buttons leave the screenshot, the game's name comes on it.
+            LevelCompleteSocialStuffHandler social = debrief.gameObject.AddComponent<LevelCompleteSocialStuffHandler>();
+            Button share = Btn(debrief, "ShareButton", "SHARE", social.PressedTakeScreenAndShare);
+            social.stuffTOToggleOffForScreenShot = new List<GameObject> { share.gameObject, score.continueButton.gameObject };
+            social.stuffTOToggleOnOnlyForScreenShot = new List<GameObject> { Label(debrief, "ShareTitleText", Application.productName).gameObject };
 
             GameObject high = Make("HighScores", score.transform, true);
             high.AddComponent<CanvasGroup>();
             GameCompleteHighScoresBoard board = high.AddComponent<GameCompleteHighScoresBoard>();
             board.TitleText = Label(high.transform, "TitleText", "HIGH SCORES");
-            board.ScoresText = Label(high.transform, "ScoresText", "");
+            board.Rows = new ScorePlacingUIItem[3];
+            for (int i = 0; i < board.Rows.Length; i++)
+            {
+                ScorePlacingUIItem row = board.Rows[i] = Make("Row" + (i + 1), high.transform, true).AddComponent<ScorePlacingUIItem>();
+                row.rankText = Label(row.transform, "RankText", "");
+                row.nameText = Label(row.transform, "NameText", "");
+                row.scoreText = Label(row.transform, "ScoreText", "");
+            }
             Btn(high.transform, "ContinueButton", "CONTINUE", score.PressedContinueFromHighScoresScreen);
             high.SetActive(false);
             score.highScoresPanel = high;

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -6,20 +7,63 @@ namespace Game.Tests
     public class CrewTests
     {
         const string EnterLevel = "wait 3\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptPolicyToggle\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptButton\nwait 2\n" +
-            "tap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\ntap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\ntap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 8\n";
+            "tap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\ntap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\ntap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 8\n" +
+            "console detailedaidebug\n";
 
-        // Issue 13: the crew's utility AI runs and prints its decisions (which action and on what) in the detailed AI debug mode.
-        [Fact]
-        public void TheCrewsAIPrintsItsDecisions()
+        static string Run(string commands)
         {
             string data = HostRun.NewDataFolder();
             File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
-            string output = HostRun.Run(EnterLevel + "console detailedaidebug\nwait 10", data);
+            return HostRun.Run(EnterLevel + commands, data);
+        }
 
-            Assert.Contains("detailed debugmode set to: True", output);
+        static string Between(string text, string from, string to)
+        {
+            int start = text.IndexOf(from);
+            return text.Substring(start, text.IndexOf(to, start) - start);
+        }
+
+        // Issue 13: the crew walk to their task's place, then stay put; a drawn route is followed (MoveToNavArea), held at a closed
+        // door until it opens; then, near the Xeno, the AI runs to hide. The printed decisions say which action ran and why.
+        [Fact]
+        public void TheCrewsAIGoesToItsTaskFollowsARouteWaitsAtAClosedDoorAndHides()
+        {
+            string door = "tap LEVEL_01/createdPoweredDoorsRoot/Door_Lab\n";
+            string output = Run("wait 30\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n" + door + "wait 1\n" +
+                "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_LabDoor LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 8\n" +
+                door + "wait 50");
+
             Assert.Contains("Yutani decides ScanForPath (state Waiting, danger 0.00, hide command False, route 0, task Location", output);
-            Assert.Contains("Thorncroft decides ScanForPath (state Waiting", output);
-            Assert.DoesNotContain("ActorDebugGUI", output);
+            Assert.Contains("CrewInLab triggered", output);
+            string idle = Between(output, "CrewInLab triggered", "Door_Lab : door Open");
+            Assert.DoesNotContain("Thorncroft decides", idle);
+            Assert.Contains("Yutani got a route of 3 points", idle);
+            Assert.Contains("Yutani decides MoveToNavArea (state Waiting, danger 0.00, hide command False, route 3, task ", idle);
+            Assert.True(Regex.Matches(idle, "MoveToNavArea - Yutani PATH BLOCKED").Count > 10);
+            Assert.DoesNotContain("Yutani within 0.25m of waypoint", idle);
+            string after = output.Substring(output.IndexOf("Door_Lab : door Open"));
+            Assert.Contains("MoveToNavArea Yutani within 0.25m of waypoint. Deleting.", after);
+            Assert.Contains("Yutani decides RunAndHide (state Waiting, danger 9.00", after);
+            Assert.Contains("Yutani SetState Waiting -> TryingToHide", after);
+        }
+
+        // Issue 12: a tap on a crew member on the map selects them (their PDT slot shows the commands); the slot's Hide sends them
+        // into the nearest free locker, a second Hide brings them out.
+        [Fact]
+        public void ATappedCrewMemberIsSelectedAndTheSlotsHideCommandHidesThemAndBringsThemOut()
+        {
+            string hide = "tap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot1/Selected/HideButton\n";
+            string output = Run("tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ntap LEVEL_01/Crew/Yutani\nwait 1\nshow UI_SCENE/Canvas/MapMenu/Crew\n" +
+                hide + "wait 15\n" + hide + "wait 4");
+
+            Assert.Contains("touched Yutani", output);
+            Assert.Contains("NameText: YUTANI\nStopGoText: STOP\nRunText: HURRY UP\nHideText: HIDE\nNameText: THORNCROFT", output.Replace("\r", ""));
+            Assert.Contains("Yutani : HideCommandFromPCActive => True", output);
+            Assert.Contains("Yutani decides RunAndHide (state Waiting, danger 0.00, hide command True", output);
+            Assert.Contains("Yutani target mountable changed from  to Locker_Quarters", output);
+            Assert.Contains("Yutani SetState TryingToHide -> Hiding", output);
+            Assert.Contains("Yutani : HideCommandFromPCActive => False", output);
+            Assert.Contains("Yutani SetState Hiding -> Waiting", output);
         }
     }
 }

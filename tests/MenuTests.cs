@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -53,13 +55,20 @@ namespace Game.Tests
                 + "slide UI_SCENE/Canvas/AudioSettings/SFXSlider 0.4\ntap UI_SCENE/Canvas/AudioSettings/BackButton\nwait 1", data);
 
             string output = HostRun.Run("wait 3\n" + Profile1 + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 40\n"
-                + "tap UI_SCENE/Canvas/AmandaMenu/PauseButton\nwait 2\ntap UI_SCENE/Canvas/Pause/ResumeButton\nwait 2", data);
-            Assert.Matches(@"\[AUDIO\]\[1\.\d+\] : SFXVolume set to 0\.4", output);
-            Assert.Contains("FiniteStateMachine : state change => Explore", output);
-            Assert.Contains("Checkpoint triggered", output);
-            Assert.Contains("FiniteStateMachine : state change Explore => Chase", output);
-            Assert.Contains("Pausing MasterBus!", output);
-            Assert.Contains("Unpausing MasterBus!", output);
+                + "tap UI_SCENE/Canvas/AmandaMenu/PauseButton\nwait 2\ntap UI_SCENE/Canvas/Pause/ResumeButton\nwait 50", data);
+            Assert.Matches(@"Initializing AudioManager[\s\S]*\[FMOD\] bank loaded: Master Bank\n\[FMOD\] bank loaded: Master Bank.strings", output);
+            Assert.Matches(@"\[AUDIO\]\[1\.\d+\] : SFXVolume set to 0\.4\n\[FMOD\] bus:/SFX volume = 0\.4", output);
+            Assert.Matches(@"state change => Explore\n\[FMOD\] start event:/Music/Explore\n\[FMOD\] start event:/Ambience/Station", output);
+            Assert.Matches(@"Checkpoint triggered[\s\S]*stop event:/Music/Explore\n\[FMOD\] stop event:/Ambience/Station\n.*state change Explore => Chase\n\[FMOD\] start event:/Music/Chase", output);
+            Assert.Matches(@"Intro triggered[\s\S]*\[FMOD\] start event:/SFX/Alarm", output);
+            Assert.Single(Regex.Matches(output, @"start event:/SFX/Alarm"));
+            Assert.Contains("Pausing MasterBus!\n[FMOD] bus:/ paused with its playing events: event:/Music/Chase", output);
+            Assert.Contains("Unpausing MasterBus!\n[FMOD] bus:/ unpaused with its playing events: event:/Music/Chase", output);
+
+            // While the Xeno closes in on the crew member it chases, the chase music's Distance parameter follows it down.
+            Match chase = Regex.Match(output, @"to ChasingVisual[\s\S]*?Xeno caught");
+            float[] distances = Regex.Matches(chase.Value, @"event:/Music/Chase Distance = ([\d.]+)").Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+            Assert.True(distances.Length >= 3 && distances[0] > distances[distances.Length - 1] + 5f, "chase distances: " + string.Join(", ", distances));
         }
     }
 }

@@ -28,7 +28,8 @@ namespace Game.Tests
             string data = HostRun.NewDataFolder();
             File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
             string output = HostRun.Run(IntoLevel + "show UI_SCENE/Canvas/Subtitles\nwait 8\nconsole dia Dlg_Story_Pumps\nwait 8\n"
-                + "console dia Dlg_Story_Pumps\nwait 8\nconsole nightfall 125\nwait 8\nconsole dialoghistory", data);
+                + "console dia Dlg_Story_Pumps\nwait 8\nconsole nightfall 125\nwait 8\nconsole dialoghistory\n"
+                + "console nightfall 62\nwait 4\nconsole load\nwait 12", data);
 
             InOrder(output,
                 "SubtitleText: Amanda: Yutani, Thorncroft, get to the Lab.",
@@ -39,8 +40,17 @@ namespace Game.Tests
                 "Playing  [Dlg_Story_Pumps] : The pumps are off. Starting them now.",
                 "Playing  [Dlg_Story_Pumps] : The pumps are already running.",
                 "Playing  [Dlg_Story_Bark_Time] : Nightfall is coming.",
-                "DialogPlayer History:");
+                "DialogPlayer History:",
+                // A minute before nightfall the first living crew member of the group reports, queued, and a checkpoint saves the queue.
+                "CrewReport triggered",
+                "[Thorncroft : One minute left. We are holding the corridor.]",
+                "Saved GameState for LEVEL_01",
+                "Loading checkpoint",
+                "Playing  [Dlg_Story_Report_Thorncroft] : One minute left.");
             Assert.DoesNotContain("Playing  [Dlg_Story_Gas] : The gas is still", output);
+            Assert.DoesNotContain("Dlg_Story_Report_Yutani", output);
+            // The report after the load comes from the saved queue, not from a second trigger.
+            Assert.Single(Regex.Matches(output, "CrewReport triggered"));
             // The second line comes when the first one's voice-over (two seconds) is over.
             float first = float.Parse(Regex.Match(output, @"\[DIALOG\]\[([\d.]+)\] :  Playing  \[Level 01 intro\] : Yutani").Groups[1].Value, CultureInfo.InvariantCulture);
             float second = float.Parse(Regex.Match(output, @"\[DIALOG\]\[([\d.]+)\] :  Playing  \[Level 01 intro\] : On our way").Groups[1].Value, CultureInfo.InvariantCulture);
@@ -82,7 +92,7 @@ namespace Game.Tests
             string data = HostRun.NewDataFolder();
             File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
             string output = HostRun.Run(IntoLevel + "wait 3\nconsole nightfall 17\nwait 8\nconsole fpsview\nwait 1\n"
-                + "tap LEVEL_01/Logic/Cinematic/SkipButton\nwait 4", data);
+                + "tap LEVEL_01/Logic/Cinematic/SkipButton\nwait 9", data);
 
             InOrder(output,
                 "CinematicStart triggered",
@@ -103,8 +113,10 @@ namespace Game.Tests
         {
             string data = HostRun.NewDataFolder();
             File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
-            string output = HostRun.Run(IntoLevel + "wait 3\nconsole cl\nwait 8\nshow UI_SCENE/Canvas/LevelComplete\n"
-                + "tap UI_SCENE/Canvas/LevelComplete/Score/Debrief/ContinueButton\nwait 4", data);
+            string output = HostRun.Run(IntoLevel + "wait 3\nconsole ths\nconsole cl\nwait 8\nshow UI_SCENE/Canvas/LevelComplete\n"
+                + "tap UI_SCENE/Canvas/LevelComplete/Score/Debrief/ShareButton\nwait 2\n"
+                + "tap UI_SCENE/Canvas/LevelComplete/Score/Debrief/ContinueButton\nwait 4\nshow UI_SCENE/Canvas/LevelComplete/Score/HighScores\n"
+                + "tap UI_SCENE/Canvas/LevelComplete/Score/HighScores/ContinueButton\nwait 4", data);
 
             InOrder(output,
                 "PlaySession : changing state InProgress => Completed",
@@ -116,6 +128,12 @@ namespace Game.Tests
                 "LevelTimeText: 00:0",
                 "LevelRankText: RANK 1",
                 "AllCrewAliveText: ALL CREW ALIVE",
+                "LevelCompleteSocialStuffHandler I completed level LEVEL_01",
+                "OnSharingDone CLOSED",
+                "Showing Score Menuview",
+                "TitleText: BEST TIMES - WHOLE CREW ALIVE",
+                "RankText: 1\nNameText: local\nScoreText: 00:0",
+                "RankText: -\nNameText: -\nScoreText: -",
                 "MendelPlayThroughTracker MoveToNextLevel");
         }
     }

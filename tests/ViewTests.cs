@@ -24,9 +24,13 @@ namespace Game.Tests
 
             Assert.Contains("GameViewController : new view MonitorView", output);
             Assert.Equal(1, Count(output, "Selecting Camera2_Lab monitor camera."));
-            Assert.Contains("Player sighted Xeno in camera Camera2_Lab", output);
-            Assert.Contains("XenoSightedInLab triggered", output);
-            Assert.Contains("XenoLostInLab triggered", output);
+            int inLab = output.IndexOf("Teleported Xeno to point (31.00, 0.00, 1.00)");
+            int sighted = output.IndexOf("Player sighted Xeno in camera Camera2_Lab");
+            int outOfLab = output.IndexOf("Teleported Xeno to point (0.00, 0.00, 36.00)");
+            int lost = output.IndexOf("XenoLostInLab triggered");
+            Assert.True(inLab >= 0 && inLab < sighted && sighted < output.IndexOf("XenoSightedInLab triggered"));
+            Assert.Contains("VHSEffect monitor active", output);
+            Assert.True(sighted < outOfLab && outOfLab < lost);
             Assert.Contains("LabCameraDisabled triggered", output);
             Assert.Contains("CorridorCameraHighlighted triggered", output);
             Assert.Contains("Selecting Camera1_Corridor monitor camera.", output);

@@ -1,4 +1,4 @@
-// Stand-in for FMODUnity.RuntimeManager (FMOD for Unity): the audio device; keeps banks, buses and event instances and advances them each frame.
+// Stand-in for FMODUnity.RuntimeManager (FMOD for Unity): the audio device; keeps banks, buses and event instances and advances them each frame, printing what it does.
 using System.Collections.Generic;
 using FMOD.Studio;
 using UnityEngine;
@@ -114,9 +114,18 @@ namespace FMODUnity
             return false;
         }
 
+        internal static void Log(string line)
+        {
+            System.Console.WriteLine("[FMOD] " + line);
+        }
+
         private void Update()
         {
-            loadedBanks.UnionWith(pendingBanks);
+            foreach (string bank in pendingBanks)
+            {
+                Log("bank loaded: " + bank);
+                loadedBanks.Add(bank);
+            }
             pendingBanks.Clear();
             foreach (EventState e in events.ToArray())
             {

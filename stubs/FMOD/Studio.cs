@@ -1,6 +1,8 @@
 // Stand-in for FMOD.Studio (FMOD Studio API): event instances and buses whose state is kept by FMODUnity.RuntimeManager; nothing sounds.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace FMOD.Studio
@@ -78,6 +80,7 @@ namespace FMOD.Studio
         public EVENT_CALLBACK callback;
         public EVENT_CALLBACK_TYPE callbackMask;
         public readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        public readonly Dictionary<string, float> shownParameters = new Dictionary<string, float>();
         public readonly List<EVENT_CALLBACK_TYPE> pendingCallbacks = new List<EVENT_CALLBACK_TYPE>();
     }
 
@@ -110,6 +113,7 @@ namespace FMOD.Studio
         {
             return Do(s =>
             {
+                FMODUnity.RuntimeManager.Log("start " + s.path);
                 s.playback = PLAYBACK_STATE.PLAYING;
                 s.elapsed = 0f;
                 s.pendingCallbacks.Add(EVENT_CALLBACK_TYPE.STARTED);
@@ -122,6 +126,7 @@ namespace FMOD.Studio
             {
                 if (s.playback != PLAYBACK_STATE.STOPPED)
                 {
+                    FMODUnity.RuntimeManager.Log("stop " + s.path);
                     s.playback = PLAYBACK_STATE.STOPPED;
                     s.pendingCallbacks.Add(EVENT_CALLBACK_TYPE.STOPPED);
                 }
@@ -168,7 +173,17 @@ namespace FMOD.Studio
 
         public RESULT setParameterByName(string name, float value)
         {
-            return Do(s => s.parameters[name] = value);
+            return Do(s =>
+            {
+                s.parameters[name] = value;
+                // Printed when it first gets a value or moves by a step that can be heard: 1 or a tenth of the last value shown.
+                float shown;
+                if (!s.shownParameters.TryGetValue(name, out shown) || Math.Abs(value - shown) >= Math.Max(1f, Math.Abs(shown) / 10f))
+                {
+                    s.shownParameters[name] = value;
+                    FMODUnity.RuntimeManager.Log(s.path + " " + name + " = " + value.ToString("0.0", CultureInfo.InvariantCulture));
+                }
+            });
         }
 
         public RESULT getParameterByName(string name, out float value)
@@ -222,6 +237,10 @@ namespace FMOD.Studio
 
         public RESULT setVolume(float volume)
         {
+            if (state.volume != volume)
+            {
+                FMODUnity.RuntimeManager.Log(state.path + " volume = " + volume.ToString("0.##", CultureInfo.InvariantCulture));
+            }
             state.volume = volume;
             return RESULT.OK;
         }
@@ -234,6 +253,11 @@ namespace FMOD.Studio
 
         public RESULT setPaused(bool paused)
         {
+            if (state.paused != paused)
+            {
+                IEnumerable<string> playing = FMODUnity.RuntimeManager.EventsOn(state).Where(e => e.state.playback == PLAYBACK_STATE.PLAYING).Select(e => e.state.path);
+                FMODUnity.RuntimeManager.Log(state.path + (paused ? " paused" : " unpaused") + " with its playing events: " + string.Join(", ", playing));
+            }
             state.paused = paused;
             return RESULT.OK;
         }
@@ -246,6 +270,10 @@ namespace FMOD.Studio
 
         public RESULT setMute(bool mute)
         {
+            if (state.mute != mute)
+            {
+                FMODUnity.RuntimeManager.Log(state.path + (mute ? " muted" : " unmuted"));
+            }
             state.mute = mute;
             return RESULT.OK;
         }

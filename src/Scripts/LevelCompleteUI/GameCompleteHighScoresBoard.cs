@@ -1,5 +1,4 @@
-// The high-score board after the last level: fetches the whole-playthrough leaderboard (with or without all four crew alive) and lists it.
-using System.Text;
+// The high-score board after the last level: fetches the whole-playthrough leaderboard (with or without all four crew alive) into its placement rows.
 using UnityEngine;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
@@ -7,41 +6,29 @@ using VoxelBusters.NativePlugins;
 public class GameCompleteHighScoresBoard : MonoBehaviour
 {
     public Text TitleText;
-    public Text ScoresText;
+    public ScorePlacingUIItem[] Rows;
 
     public bool FourNPCSAlive { get; private set; }
 
     public void ChangeFourNPCSAlive(bool value)
     {
         FourNPCSAlive = value;
-        if (TitleText != null)
-            TitleText.text = value ? "BEST TIMES - WHOLE CREW ALIVE" : "BEST TIMES";
-        if (ScoresText != null)
-            ScoresText.text = "...";
+        TitleText.text = value ? "BEST TIMES - WHOLE CREW ALIVE" : "BEST TIMES";
+        OnGotScores(null, null, null);
 
         MendelLeaderBoardHandler board = MendelLeaderBoardHandler.instance;
-        if (board == null)
-            return;
         board.fourNPCSAlive = value;
         board.timingType = MendelLevelTimeType.CumulativeTillLevel;
         board.StartGetLeaderBoard(OnGotScores);
     }
 
+    // Each row shows the score of its rank, or dashes when the board has fewer scores (or failed to load).
     void OnGotScores(Score[] scores, Score localScore, string error)
     {
-        if (ScoresText == null)
-            return;
-        if (!string.IsNullOrEmpty(error) || scores == null)
+        for (int i = 0; i < Rows.Length; i++)
         {
-            ScoresText.text = error;
-            return;
+            Rows[i].forRank = i + 1;
+            Rows[i].Init(scores != null && i < scores.Length ? scores[i] : null);
         }
-
-        StringBuilder text = new StringBuilder();
-        for (int i = 0; i < scores.Length; i++)
-        {
-            text.AppendLine(scores[i].Rank + ". " + MendelLeaderBoardHandler.GetNicelyFormattedSecsFromPlatSpecLong(scores[i].Value));
-        }
-        ScoresText.text = text.ToString();
     }
 }
