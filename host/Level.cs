@@ -461,6 +461,7 @@ namespace Host
             ScanForNPC scan = new ScanForNPC { observationsLayer = 1 << LayerMask.NameToLayer("NPC") };
             ScanForGameOver close = new ScanForGameOver { observationsLayer = 1 << LayerMask.NameToLayer("NPC") };
             ai.rootSelector
+                .Add(new DoingXenoKillProxy(), new AlienHibernating())
                 .Add(new DoingXenoKillProxy(), new IsPartOfXenoKill { score = 100f })
                 .Add(new DoingXenoKillProxy(), new AlienHasKilled { score = 90f })
                 .Add(new CompositeAction(scan, new AttackNPC(), close), new HasNPC { score = 50f })

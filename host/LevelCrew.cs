@@ -1,5 +1,7 @@
 // LEVEL_01's parts for the crew's AI: the rooms' walls and the doors' obstacles carved out of the NavMesh (so shut doors stop the
-// crew and walls hide the lockers from the Xeno), and the designer GUIDs of the actors' AIs (the AI debug view lists them by it).
+// crew and walls hide the lockers from the Xeno), the designer GUIDs of the actors' AIs (the AI debug view lists them by it) and the
+// crew's level logic: Thorncroft, told to stop, is taken out of the player's hands and sent into the Storage (where the Xeno is) while
+// Yutani loses his hide command and is highlighted; a listener hears the crew's hearts race and calm down.
 using TalvaTix;
 using UnityEngine;
 using UnityEngine.AI;
@@ -32,6 +34,37 @@ namespace Host
             {
                 ai.GUID = "LEVEL_01/" + ai.transform.parent.name + "/" + ai.GetType().Name;
             }
+
+            ActorController yutani = GameObject.Find("Crew/Yutani").GetComponent<ActorController>();
+            ActorController thorncroft = GameObject.Find("Crew/Thorncroft").GetComponent<ActorController>();
+            GameObject stopped = Obj("ThorncroftStopped", logic, 0f, 0f, 0f);
+            NPCEventsListener listener = stopped.AddComponent<NPCEventsListener>();
+            listener.RequireEvent = NPCEventArgs.EventType.StoppedMoving;
+            listener.TargetActor = thorncroft;
+            listener.NotifyTriggerable = Guid(stopped.AddComponent<Triggerable>());
+            SetActorAvailabilityAction unavailable = stopped.AddComponent<SetActorAvailabilityAction>();
+            unavailable.targetActor = thorncroft;
+            unavailable.Available = false;
+            SetActorPositionAction move = stopped.AddComponent<SetActorPositionAction>();
+            move.TargetActor = thorncroft;
+            move.TargetPosition = Obj("Place_Storage", stopped.transform, 8f, 0f, 22f).AddComponent<Waypoint>();
+            SetActorCommandAction commands = stopped.AddComponent<SetActorCommandAction>();
+            commands.TargetActor = yutani;
+            commands.Hide = false;
+            SetActorHighlightAction highlight = stopped.AddComponent<SetActorHighlightAction>();
+            highlight.TargetActor = yutani;
+            highlight.Highlight = true;
+            CommandNPCToHideAction hide = stopped.AddComponent<CommandNPCToHideAction>();
+            hide.TargetActor = yutani;
+            hide.HidingSpot = GameObject.Find("HidingSpots/Locker_Lab").GetComponent<HidingSpot>();
+            stopped.AddComponent<SetNPCHidingAction>().TargetActor = yutani;
+
+            GameObject hearts = Obj("CrewHeartRates", logic, 0f, 0f, 0f);
+            NPCHeartRateListener heartRates = hearts.AddComponent<NPCHeartRateListener>();
+            heartRates.NotifyOnRaised = Guid(Obj("CrewHeartsRacing", hearts.transform, 0f, 0f, 0f).AddComponent<Triggerable>());
+            heartRates.NotifyOnLowered = Guid(Obj("CrewHeartsCalm", hearts.transform, 0f, 0f, 0f).AddComponent<Triggerable>());
+            heartRates.NotifyOnRaised.OneShot = false;
+            heartRates.NotifyOnLowered.OneShot = false;
         }
 
         static void Carve(GameObject go, Vector3 size)

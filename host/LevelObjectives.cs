@@ -1,5 +1,6 @@
-// LEVEL_01's goals: the map's objective and crew markers (MapElementPool); a second objective, a terminal task in the Lab (left
-// unavailable: nothing opens it yet), which a crew member works to the end to complete it; with both objectives done the level completes.
+// LEVEL_01's goals: the map's objective and crew markers (MapElementPool); a second objective, a terminal task in the Lab, opened and
+// highlighted when the player powers the terminal on the map; a crew member in the Lab works it to the end, which completes it; with
+// both objectives done the level completes. Switching the terminal off again kills whoever works it (a crew death ActorTracker records).
 using System.Collections.Generic;
 using TalvaTix;
 using TalvaTix.UI;
@@ -40,6 +41,29 @@ namespace Host
             yutani.Objectives = thorncroft.Objectives = new[] { reachLab, terminal };
 
             Transform root = Obj("Objectives", logic, 0f, 0f, 0f).transform;
+            // The terminal's power switch in the Lab's corner (clear of the Lab's motion tracker and camera marker): powering it opens and highlights the objective.
+            GameObject power = Obj("TerminalPower", location.transform, 38f, 0f, -9f);
+            power.layer = TouchElement;
+            Box(power, new Vector3(2f, 2f, 2f), false);
+            PoweredMachine machine = Guid(power.AddComponent<PoweredMachine>());
+            machine.Index = 4;
+            GameObject open = Obj("TerminalPowered", root, 0f, 0f, 0f);
+            PoweredMachineEventsListener powered = open.AddComponent<PoweredMachineEventsListener>();
+            powered.targetMachine = machine;
+            powered.NotifyTriggerable = Guid(open.AddComponent<Triggerable>());
+            SetLevelObjectiveAction available = open.AddComponent<SetLevelObjectiveAction>();
+            available.TargetObjective = terminal;
+            available.SetState = LevelObjectiveState.Available;
+            SetLevelObjectiveHighlightAction highlight = open.AddComponent<SetLevelObjectiveHighlightAction>();
+            highlight.TargetObjective = terminal;
+            highlight.Highlight = true;
+            GameObject shown = Obj("TerminalHighlighted", root, 0f, 0f, 0f);
+            LevelObjectiveListener highlighted = shown.AddComponent<LevelObjectiveListener>();
+            highlighted.TargetObjective = terminal;
+            highlighted.RequireEvent = LevelObjectiveEventArgs.EventType.HighlightChanged;
+            highlighted.RequireState = LevelObjectiveState.Available;
+            highlighted.NotifyTriggerable = Guid(shown.AddComponent<Triggerable>());
+
             GameObject worked = Obj("TerminalWorked", root, 0f, 0f, 0f);
             WorkableTaskListener finished = worked.AddComponent<WorkableTaskListener>();
             finished.workable = task;
@@ -53,6 +77,14 @@ namespace Host
             done.RequiredObjectives = new[] { reachLab, terminal };
             done.NotifyTriggerable = Guid(all.AddComponent<Triggerable>());
             all.AddComponent<CompleteLevelAction>();
+
+            // Switching the terminal off while it is worked electrocutes whoever stands at it.
+            GameObject shock = Obj("TerminalShock", root, 0f, 0f, 0f);
+            PoweredMachineEventsListener cut = shock.AddComponent<PoweredMachineEventsListener>();
+            cut.targetMachine = machine;
+            cut.RequireEvent = PoweredMachineEventArgs.EventType.PoweredDown;
+            cut.NotifyTriggerable = Guid(shock.AddComponent<Triggerable>());
+            shock.AddComponent<KillAllInsideActorDetectorAction>().KillArea = Detector(task.gameObject, new Vector3(2f, 4f, 2f));
 
             // The map's markers: one per available objective at its location and one following each crew member.
             GameObject map = Obj("MapElements", null, 0f, 0f, 0f);

@@ -65,5 +65,31 @@ namespace Game.Tests
             Assert.Contains("Yutani : HideCommandFromPCActive => False", output);
             Assert.Contains("Yutani SetState Hiding -> Waiting", output);
         }
+
+        // Issue 12: level events command the crew. Thorncroft's Stop fires an NPCEventsListener whose actions make him unselectable
+        // (a tap then selects nobody), teleport him into the Storage and take Yutani's hide command; seeing the Xeno there, his
+        // heart races (NPCHeartRateListener).
+        [Fact]
+        public void LevelEventsMakeACrewMemberUnselectableMoveHimAndHearHisHeartRace()
+        {
+            string output = Run("tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ntap LEVEL_01/Crew/Thorncroft\nwait 1\n" +
+                "tap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot2/Selected/StopGoButton\nwait 1\npose LEVEL_01/Crew/Thorncroft\n" +
+                "tap LEVEL_01/Crew/Thorncroft\nwait 1\nshow UI_SCENE/Canvas/MapMenu/Crew\ntap LEVEL_01/Crew/Yutani\nwait 1\n" +
+                "show UI_SCENE/Canvas/MapMenu/Crew\ntap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot1/Selected/HideButton\nwait 5").Replace("\r", "");
+
+            Assert.Contains("ThorncroftStopped triggered", output);
+            Assert.Contains("Thorncroft was set unavailable", output);
+            Assert.Contains("Thorncroft at (8.00, 0.00, 22.00)", output);
+            string tapped = Between(output, "Thorncroft at (8.00", "touched Yutani");
+            Assert.Contains("touched Thorncroft", tapped);
+            Assert.Contains("NameText: YUTANI\n", tapped);
+            Assert.DoesNotContain("NameText: THORNCROFT", tapped);
+            Assert.DoesNotContain("StopGoText", tapped);
+            string after = output.Substring(output.IndexOf("touched Yutani"));
+            Assert.Contains("NameText: YUTANI\nStopGoText: STOP", after);
+            Assert.DoesNotContain("HideCommandFromPCActive => True", after);
+            Assert.Contains("Thorncroft decides RunAndHide (state Waiting, danger 9.00", output);
+            Assert.Contains("CrewHeartsRacing triggered", output);
+        }
     }
 }

@@ -58,14 +58,18 @@ namespace UnityEngine.AI
 
         internal Bounds WorldBounds { get { return new Bounds(transform.position + center, size); } }
 
+        internal static int Version;
+
         private void OnEnable()
         {
             Active.Add(this);
+            Version++;
         }
 
         private void OnDisable()
         {
             Active.Remove(this);
+            Version++;
         }
     }
 
@@ -206,6 +210,21 @@ namespace UnityEngine.AI
             Func<Vector3, int> cell = p => Mathf.Clamp((int)((p.z - Floor.yMin) / Cell), 0, h - 1) * w + Mathf.Clamp((int)((p.x - Floor.xMin) / Cell), 0, w - 1);
             int start = cell(sourcePosition);
             int goal = cell(targetPosition);
+            bool[] blocked = Grid(w, h, at);
+            // A target the start's part of the floor doesn't reach: the path goes to that part's cell nearest to it.
+            if (region[start] >= 0 && region[goal] != region[start])
+            {
+                float nearest = float.MaxValue;
+                for (int c = 0; c < w * h; c++)
+                {
+                    float d = region[c] == region[start] ? Vector3.Distance(at(c), targetPosition) : float.MaxValue;
+                    if (d < nearest)
+                    {
+                        nearest = d;
+                        goal = c;
+                    }
+                }
+            }
             int[] from = new int[w * h];
             float[] cost = new float[w * h];
             Array.Fill(from, -2);
@@ -226,7 +245,7 @@ namespace UnityEngine.AI
                 }
                 foreach (int n in new[] { c % w > 0 ? c - 1 : -1, c % w < w - 1 ? c + 1 : -1, c - w, c + w })
                 {
-                    if (n < 0 || n >= w * h || from[n] != -2 || Blocked(at(n), at(n), AgentRadius) <= 1f)
+                    if (n < 0 || n >= w * h || from[n] != -2 || blocked[n])
                     {
                         continue;
                     }
@@ -241,7 +260,7 @@ namespace UnityEngine.AI
                 cells.Insert(0, at(c));
             }
             cells[0] = sourcePosition;
-            if (best == goal)
+            if (best == goal && goal == cell(targetPosition))
             {
                 cells[cells.Count - 1] = targetPosition;
             }
@@ -262,6 +281,50 @@ namespace UnityEngine.AI
             }
             path.points = corners.ToArray();
             return true;
+        }
+
+        static bool[] blockedCells;
+        static int[] region;
+        static int gridVersion = -1;
+
+        // The grid cells an agent can't stand in, and the connected parts of the rest, kept until an obstacle comes or goes.
+        static bool[] Grid(int w, int h, Func<int, Vector3> at)
+        {
+            if (gridVersion == NavMeshObstacle.Version && blockedCells.Length == w * h)
+            {
+                return blockedCells;
+            }
+            gridVersion = NavMeshObstacle.Version;
+            blockedCells = new bool[w * h];
+            region = new int[w * h];
+            for (int c = 0; c < w * h; c++)
+            {
+                blockedCells[c] = Blocked(at(c), at(c), AgentRadius) <= 1f;
+                region[c] = blockedCells[c] ? -1 : -2;
+            }
+            Queue<int> open = new Queue<int>();
+            for (int c = 0; c < w * h; c++)
+            {
+                if (region[c] != -2)
+                {
+                    continue;
+                }
+                region[c] = c;
+                open.Enqueue(c);
+                while (open.Count > 0)
+                {
+                    int k = open.Dequeue();
+                    foreach (int n in new[] { k % w > 0 ? k - 1 : -1, k % w < w - 1 ? k + 1 : -1, k - w, k + w })
+                    {
+                        if (n >= 0 && n < w * h && region[n] == -2)
+                        {
+                            region[n] = c;
+                            open.Enqueue(n);
+                        }
+                    }
+                }
+            }
+            return blockedCells;
         }
 
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, NavMeshQueryFilter filter, NavMeshPath path)

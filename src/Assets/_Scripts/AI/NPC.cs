@@ -392,7 +392,7 @@ public class NPC : AIController, IContextProvider, ISubject<NPCEventArgs>, ISubj
             float distance = Vector3.Distance( Actor.transform.position, location.TargetPosition );
             if( distance < 5.0f ) {
                 if( OnLocation == false ) {
-                    OnLocation = true;
+                    OnLocation = true; if( myState == NPCState.Waiting && Actor.CurrentObjective != null && Actor.CurrentObjective.ObjectiveTask != null ) SetState( NPCState.OnTask );
                     if( this.handler != null ) {
                         this.handler( this, NPCEventArgs.LocationReached() );
                     }
