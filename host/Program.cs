@@ -215,14 +215,16 @@ namespace Host
             Engine.Frame();
         }
 
-        /// <summary>Where an object is and how it turns (and a camera's zoom): "pose PATH".</summary>
+        /// <summary>Where an object is and how it turns (and a camera's zoom, a sprite's colour): "pose PATH".</summary>
         public static string Pose(GameObject go)
         {
             if (go == null)
                 return "";
             Camera cam = go.GetComponent<Camera>();
             string zoom = cam == null ? "" : cam.orthographic ? " size " + cam.orthographicSize.ToString("0.00") : " fov " + cam.fieldOfView.ToString("0.00");
-            return go.name + " at " + go.transform.position + " turned " + go.transform.eulerAngles + zoom;
+            SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+            string color = sprite == null ? "" : " color " + sprite.color;
+            return go.name + " at " + go.transform.position + " turned " + go.transform.eulerAngles + zoom + color;
         }
 
         /// <summary>The texts of the active Text components under an object: what the screen says.</summary>

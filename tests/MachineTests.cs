@@ -21,10 +21,11 @@ namespace Game.Tests
         public void PowerGoesToTappedMachinesUntilSpentIsFreedAgainAndIsLostAtNightfall()
         {
             string doors = "tap LEVEL_01/createdPoweredDoorsRoot/", trackers = "tap LEVEL_01/createdMTZRoot/";
-            string output = RunWithConsole("tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\nshow UI_SCENE/Canvas/MapMenu\n"
-                + doors + "Door_Quarters\nwait 1\n" + doors + "Door_Lab\nwait 1\n" + trackers + "MotionTracker_Lab\nwait 1\n"
+            string marker = "pose LEVEL_01/createdPoweredDoorsRoot/Door_Quarters/MapVisual\n";
+            string output = RunWithConsole("tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\nshow UI_SCENE/Canvas/MapMenu\n" + marker
+                + doors + "Door_Quarters\nwait 1\n" + marker + doors + "Door_Lab\nwait 1\n" + trackers + "MotionTracker_Lab\nwait 1\n"
                 + trackers + "MotionTracker_Storage\nwait 1\nshow UI_SCENE/Canvas/MapMenu\n" + doors + "Door_Lab\nwait 1\n"
-                + "show UI_SCENE/Canvas/MapMenu\nconsole Nightfall 1\nwait 8");
+                + "show UI_SCENE/Canvas/MapMenu\nconsole Nightfall 1\nwait 8\n" + marker);
 
             Assert.Contains("PowerText: POWER (5 / 5)", output);
             Assert.Contains("Door_Quarters : door Closed", output);
@@ -38,6 +39,10 @@ namespace Game.Tests
             Assert.Contains("PowerText: POWER (1 / 5)", output);
             Assert.Contains("PowerSystem Lost power", output);
             Assert.Contains("PowerLost triggered", output);
+            // PoweredVisualizer: unpowered, powered, then offline at nightfall (GlobalGameSettings' colours)
+            Assert.Contains("color RGBA(0.522, 0.663, 0.753, 1.000)", output);
+            Assert.Contains("color RGBA(0.859, 0.784, 0.376, 1.000)", output);
+            Assert.Contains("color RGBA(0.557, 0.557, 0.557, 1.000)", output);
         }
 
         [Fact]
