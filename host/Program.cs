@@ -215,7 +215,7 @@ namespace Host
             Engine.Frame();
         }
 
-        /// <summary>Where an object is and how it turns (and a camera's zoom, a sprite's colour): "pose PATH".</summary>
+        /// <summary>Where an object is and how it turns (and a camera's zoom, a sprite's colour, a light's on/off): "pose PATH".</summary>
         public static string Pose(GameObject go)
         {
             if (go == null)
@@ -224,7 +224,9 @@ namespace Host
             string zoom = cam == null ? "" : cam.orthographic ? " size " + cam.orthographicSize.ToString("0.00") : " fov " + cam.fieldOfView.ToString("0.00");
             SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
             string color = sprite == null ? "" : " color " + sprite.color;
-            return go.name + " at " + go.transform.position + " turned " + go.transform.eulerAngles + zoom + color;
+            Light light = go.GetComponent<Light>();
+            string lit = light == null ? "" : light.enabled && go.activeInHierarchy ? " light on" : " light off";
+            return go.name + " at " + go.transform.position + " turned " + go.transform.eulerAngles + zoom + color + lit;
         }
 
         /// <summary>The texts of the active Text components under an object: what the screen says.</summary>

@@ -64,7 +64,9 @@ namespace Game.Tests
 
             string data = HostRun.NewDataFolder();
             File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
-            string output = HostRun.Run(IntoLevel + "console help\nconsole timescale 2\nconsole nosuchthing\nconsole detailedaidebug\nwait 5\n"
+            const string HeadLight = "pose AmandaOffice/AmandaView/Body/Head/HeadLight\n";
+            string output = HostRun.Run(IntoLevel + "console help\nconsole timescale 2\nconsole nosuchthing\n" + HeadLight + "console lights\n" + HeadLight
+                + "console lights\n" + HeadLight + "console detailedaidebug\nwait 5\n"
                 + "tap LEVEL_01/Logic/DebugResLowButton\nconsole dsavebig\nconsole freecam\nwait 1", data);
             InOrder(output,
                 "DrarenixRuntimeOptimizer.RunOptimizations",
@@ -73,6 +75,9 @@ namespace Game.Tests
                 "DebugConsole AddMessage nukesaves",
                 "TimeScale set to: 2",
                 "No command \"nosuchthing\" found.",
+                "HeadLight at (0.00, 1.60, -45.00) turned (0.00, 0.00, 0.00) light on",
+                "HeadLight at (0.00, 1.60, -45.00) turned (0.00, 0.00, 0.00) light off",
+                "HeadLight at (0.00, 1.60, -45.00) turned (0.00, 0.00, 0.00) light on",
                 "detailed debugmode set to: True",
                 "Yutani decides ",
                 "DrarenixImportantLog:trying to set resolution to 422x237",
@@ -116,7 +121,13 @@ namespace Game.Tests
             string output = HostRun.Run(IntoLevel + "wait 3\nconsole ths\nconsole cl\nwait 8\nshow UI_SCENE/Canvas/LevelComplete\n"
                 + "tap UI_SCENE/Canvas/LevelComplete/Score/Debrief/ShareButton\nwait 2\n"
                 + "tap UI_SCENE/Canvas/LevelComplete/Score/Debrief/ContinueButton\nwait 4\nshow UI_SCENE/Canvas/LevelComplete/Score/HighScores\n"
-                + "tap UI_SCENE/Canvas/LevelComplete/Score/HighScores/ContinueButton\nwait 4", data);
+                + "tap UI_SCENE/Canvas/LevelComplete/Score/HighScores/ContinueButton\nwait 4\n"
+                // Through the results and credits back to the menu, and a faster second run in the same program run.
+                + "tap RESULTS_SCENE/Canvas/ContinueButton\nwait 2\ntap CREDITS/Canvas/SkipButton\nwait 4\ntap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\n"
+                + "tap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\ntap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 1\n"
+                + "tap MAIN_MENU/Canvas/ConfirmDialog/ConfirmButton\nwait 5.5\nconsole cl\nwait 8\nshow UI_SCENE/Canvas/LevelComplete\n"
+                + "tap UI_SCENE/Canvas/LevelComplete/Score/Debrief/ContinueButton\nwait 4\nshow UI_SCENE/Canvas/LevelComplete/Score/HighScores", data);
+            string first = Regex.Match(output, @"LevelTimeText: (\S+)").Groups[1].Value;
 
             InOrder(output,
                 "PlaySession : changing state InProgress => Completed",
@@ -134,7 +145,14 @@ namespace Game.Tests
                 "TitleText: BEST TIMES - WHOLE CREW ALIVE",
                 "RankText: 1\nNameText: local\nScoreText: 00:0",
                 "RankText: -\nNameText: -\nScoreText: -",
-                "MendelPlayThroughTracker MoveToNextLevel");
+                "MendelPlayThroughTracker MoveToNextLevel",
+                "MendelLeaderBoardHandler.ReportScoreWithGlobalID(level1CompletionTimesNONHC,",
+                "Got player score and it's the one that was posted, success!",
+                "LevelRankText: RANK 1",
+                "TitleText: BEST TIMES - WHOLE CREW ALIVE",
+                "RankText: 1\nNameText: local\nScoreText: 00:00.",
+                "RankText: 2\nNameText: local\nScoreText: " + first,
+                "RankText: -\nNameText: -\nScoreText: -");
         }
     }
 }

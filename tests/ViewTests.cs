@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -20,7 +22,7 @@ namespace Game.Tests
             string data = HostRun.NewDataFolder();
             File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
             string output = HostRun.Run(IntoLevel + "tap AmandaOffice/PortableMonitor\nwait 1\ntap Cameras/Camera2_Lab/MapVisual\nwait 5\n"
-                + "tap Cameras/Camera2_Lab/MapVisual\nwait 1\ntap Cameras/Camera1_Corridor/MapVisual\nwait 1\nconsole Nightfall 3\nwait 12", data);
+                + "tap Cameras/Camera2_Lab/MapVisual\nwait 1\ntap Cameras/Camera1_Corridor/MapVisual\nwait 1\nconsole Nightfall 310\nwait 10\nconsole Nightfall 3\nwait 12", data);
 
             Assert.Contains("GameViewController : new view MonitorView", output);
             Assert.Equal(1, Count(output, "Selecting Camera2_Lab monitor camera."));
@@ -35,6 +37,9 @@ namespace Game.Tests
             Assert.Contains("CorridorCameraHighlighted triggered", output);
             Assert.Contains("Selecting Camera1_Corridor monitor camera.", output);
             Assert.Contains("monitor disabledTrue", output);
+            // The portable monitor's distortion: light at the first warning, medium nearer nightfall, each reset after a while.
+            var tracking = Regex.Matches(output, @"\[CameraFilter\] PortableMonitor ScreenCamera VHS tracking = (\S+)").Select(m => m.Groups[1].Value);
+            Assert.Equal(new[] { "0.3", "0.02", "1", "0.02" }, tracking);
         }
 
         [Fact]

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace VoxelBusters.NativePlugins.Internal
 {
-    // Every report is kept; a board lists each user's best within the time scope.
+    // Every report is kept and listed, ranked, within the time scope; a user's own score is their best one.
     // The game's boards hold completion times, so smaller is better and ranks first.
     public static class ScoreStore
     {
@@ -29,17 +29,15 @@ namespace VoxelBusters.NativePlugins.Internal
             }
             DateTime since = timeScope == eLeaderboardTimeScope.TODAY ? DateTime.Today
                 : timeScope == eLeaderboardTimeScope.WEEK ? DateTime.Now.AddDays(-7) : DateTime.MinValue;
-            List<Score> best = reports.Where(s => s.Date >= since)
-                .GroupBy(s => s.User.Identifier)
-                .Select(g => g.OrderBy(s => s.Value).First())
+            List<Score> ranked = reports.Where(s => s.Date >= since)
                 .OrderBy(s => s.Value)
                 .Select(s => new Score { LeaderboardID = s.LeaderboardID, LeaderboardGlobalID = s.LeaderboardGlobalID, User = s.User, Value = s.Value, Date = s.Date })
                 .ToList();
-            for (int i = 0; i < best.Count; i++)
+            for (int i = 0; i < ranked.Count; i++)
             {
-                best[i].Rank = i + 1;
+                ranked[i].Rank = i + 1;
             }
-            return best;
+            return ranked;
         }
 
         public static Score Local(string id, eLeaderboardTimeScope timeScope)
