@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -24,14 +26,15 @@ namespace Game.Tests
         }
 
         // Issue 13: the crew walk to their task's place, then stay put; a drawn route is followed (MoveToNavArea), held at a closed
-        // door until it opens; then, near the Xeno, the AI runs to hide. The printed decisions say which action ran and why.
+        // door until it opens; seeing the Xeno, Yutani runs to a locker it can't see, stays in while the Xeno roams nearby (it kills
+        // Thorncroft in the Lab), and comes out once it has gone. The printed decisions say which action ran and why.
         [Fact]
-        public void TheCrewsAIGoesToItsTaskFollowsARouteWaitsAtAClosedDoorAndHides()
+        public void TheCrewsAIGoesToItsTaskFollowsARouteWaitsAtAClosedDoorAndHidesWhileTheXenoIsNear()
         {
             string door = "tap LEVEL_01/createdPoweredDoorsRoot/Door_Lab\n";
             string output = Run("wait 30\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n" + door + "wait 1\n" +
                 "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_LabDoor LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 8\n" +
-                door + "wait 50");
+                door + "wait 31\npose LEVEL_01/Xeno\nwait 34");
 
             Assert.Contains("Yutani decides ScanForPath (state Waiting, danger 0.00, hide command False, route 0, task Location", output);
             Assert.Contains("CrewInLab triggered", output);
@@ -45,6 +48,16 @@ namespace Game.Tests
             Assert.Contains("MoveToNavArea Yutani within 0.25m of waypoint. Deleting.", after);
             Assert.Contains("Yutani decides RunAndHide (state Waiting, danger 9.00", after);
             Assert.Contains("Yutani SetState Waiting -> TryingToHide", after);
+            Assert.Contains("Yutani target mountable changed from  to Locker_Corridor", after);
+            string hidden = Between(after, "Yutani SetState TryingToHide -> Hiding", "Yutani SetState Hiding -> Waiting");
+            Match xeno = Regex.Match(hidden, @"Xeno at \((-?[\d.]+), [-\d.]+, (-?[\d.]+)\)");
+            float x = float.Parse(xeno.Groups[1].Value, CultureInfo.InvariantCulture) - 4f;
+            float z = float.Parse(xeno.Groups[2].Value, CultureInfo.InvariantCulture) + 6f;
+            Assert.True(Math.Sqrt(x * x + z * z) < 12f);
+            Assert.Contains("Xeno caught Thorncroft", hidden);
+            string gone = hidden.Substring(hidden.IndexOf("Xeno switched areas"));
+            Assert.Matches(@"Yutani WantsToHideThought \d+END:NotRenewed", gone);
+            Assert.Contains("AI leaving shelter", gone);
         }
 
         // Issue 12: a tap on a crew member on the map selects them (their PDT slot shows the commands); the slot's Hide sends them
@@ -73,14 +86,14 @@ namespace Game.Tests
         public void LevelEventsMakeACrewMemberUnselectableMoveHimAndHearHisHeartRace()
         {
             string output = Run("tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ntap LEVEL_01/Crew/Thorncroft\nwait 1\n" +
-                "tap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot2/Selected/StopGoButton\nwait 1\npose LEVEL_01/Crew/Thorncroft\n" +
+                "tap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot2/Selected/StopGoButton\nwait 1\n" +
                 "tap LEVEL_01/Crew/Thorncroft\nwait 1\nshow UI_SCENE/Canvas/MapMenu/Crew\ntap LEVEL_01/Crew/Yutani\nwait 1\n" +
                 "show UI_SCENE/Canvas/MapMenu/Crew\ntap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot1/Selected/HideButton\nwait 5").Replace("\r", "");
 
             Assert.Contains("ThorncroftStopped triggered", output);
             Assert.Contains("Thorncroft was set unavailable", output);
-            Assert.Contains("Thorncroft at (8.00, 0.00, 22.00)", output);
-            string tapped = Between(output, "Thorncroft at (8.00", "touched Yutani");
+            Assert.Contains("Teleported Thorncroft to point (8.00, 0.00, 22.00)", output);
+            string tapped = Between(output, "Teleported Thorncroft", "touched Yutani");
             Assert.Contains("touched Thorncroft", tapped);
             Assert.Contains("NameText: YUTANI\n", tapped);
             Assert.DoesNotContain("NameText: THORNCROFT", tapped);

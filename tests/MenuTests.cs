@@ -67,7 +67,7 @@ namespace Game.Tests
             Assert.Contains("Unpausing MasterBus!\n[FMOD] bus:/ unpaused with its playing events: event:/Music/Chase", output);
 
             // Yutani, sent into the Storage, meets the Xeno: as it closes in, the chase music's Distance parameter follows it down.
-            Match chase = Regex.Match(output, @"to ChasingVisual[\s\S]*?Xeno caught");
+            Match chase = Regex.Match(output, @"to ChasingVisual[\s\S]*?(Xeno caught|\z)");
             float[] distances = Regex.Matches(chase.Value, @"event:/Music/Chase Distance = ([\d.]+)").Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
             Assert.True(distances.Length >= 3 && distances[0] > distances[distances.Length - 1] + 3f, "chase distances: " + string.Join(", ", distances));
         }

@@ -241,6 +241,7 @@ namespace UnityEngine.AI
                 }
                 if (c == goal)
                 {
+                    best = c;
                     break;
                 }
                 foreach (int n in new[] { c % w > 0 ? c - 1 : -1, c % w < w - 1 ? c + 1 : -1, c - w, c + w })

@@ -1,4 +1,4 @@
-// Utility AI action: the NPC moves to the best scored of the positions it sampled.
+// Utility AI action: the NPC moves, at the speed its danger allows, to the best scored of the positions it sampled.
 namespace Apex.UnitySurvivalShooter
 {
     using AI;
@@ -15,6 +15,7 @@ namespace Apex.UnitySurvivalShooter
                 return;
             }
             c.npc.MoveTo(GetBest(context, c.sampledPositions));
+            c.npc.Speed = c.CalculateComplicatedActorSpeed();
         }
     }
 }
