@@ -465,6 +465,7 @@ namespace Host
                 .Add(new DoingXenoKillProxy(), new IsPartOfXenoKill { score = 100f })
                 .Add(new DoingXenoKillProxy(), new AlienHasKilled { score = 90f })
                 .Add(new CompositeAction(scan, new AttackNPC(), close), new HasNPC { score = 50f })
+                .Add(new AlienJolt(), new AlienHearsNoise { score = 40f })
                 .Add(new AlienJolt(), new AlienSlackDetect { score = 30f })
                 .Add(new CompositeAction(scan, new AlienRandomMove { moveRadius = 8f }), new AlienIsNotMoving { score = 10f });
             ai.rootSelector.defaultQualifier = new DefaultQualifier(scan, 1f);

@@ -1,5 +1,6 @@
 // LEVEL_01's Xeno events: at the start the level sends the Xeno running to the Quarters; the Amanda attack (a cinematic the
-// debug command `aa` triggers), after which the Xeno loses interest in Amanda and waits; a lure (cookie) and a repellent.
+// debug command `aa` triggers), after which the Xeno loses interest in Amanda and waits; a lure (cookie) and a repellent; the
+// Storage's kill zone, where a crew member who walks in dies (an area listener per crew member kills all inside it).
 using TalvaTix;
 using UnityEngine;
 using UnityEngine.Playables;
@@ -42,6 +43,14 @@ namespace Host
 
             Obj("XenoCookie_Lab", logic, 36f, 0f, -4f).tag = XenoCookies.CookieTag;
             Obj("XenoRepellent_Corridor", logic, 10f, 0f, -4f).AddComponent<XenoRepellent>().Radius = 6f;
+
+            ActorDetector killArea = Detector(GameObject.Find("Rooms/Storage/KillZone"), new Vector3(10f, 3f, 10f));
+            foreach (ActorController crew in GameObject.Find("Crew").GetComponentsInChildren<ActorController>())
+            {
+                GameObject death = Obj("KillZoneDeath_" + crew.name, logic, 0f, 0f, 32f);
+                Listener(death, killArea, new[] { crew });
+                death.AddComponent<KillAllInsideActorDetectorAction>().KillArea = killArea;
+            }
         }
     }
 }
