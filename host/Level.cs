@@ -248,6 +248,20 @@ namespace Host
             return box;
         }
 
+        // A cinematic as a designer sets it up: a director holding a timeline of that length, and the CinematicPlayer that plays it.
+        static CinematicPlayer Cinematic(GameObject go, float seconds, UnityEngine.Playables.DirectorWrapMode wrap)
+        {
+            UnityEngine.Playables.PlayableDirector director = go.AddComponent<UnityEngine.Playables.PlayableDirector>();
+            director.playOnAwake = false;
+            director.extrapolationMode = wrap;
+            UnityEngine.Timeline.TimelineAsset timeline = ScriptableObject.CreateInstance<UnityEngine.Timeline.TimelineAsset>();
+            timeline.fixedDuration = seconds;
+            director.playableAsset = timeline;
+            CinematicPlayer player = go.AddComponent<CinematicPlayer>();
+            player.TargetPlayable = director;
+            return player;
+        }
+
         static Rigidbody Kinematic(GameObject go)
         {
             Rigidbody body = go.AddComponent<Rigidbody>();

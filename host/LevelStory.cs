@@ -8,7 +8,6 @@ using Articy.Unity;
 using TalvaTix;
 using UnityEngine;
 using UnityEngine.Playables;
-using UnityEngine.Timeline;
 using UnityEngine.UI;
 
 namespace Host
@@ -102,14 +101,7 @@ namespace Host
         static void AddCinematic(Transform logic, ulong dialogue)
         {
             GameObject go = Obj("Cinematic", logic, 0f, 3f, 0f);
-            PlayableDirector director = go.AddComponent<PlayableDirector>();
-            director.playOnAwake = false;
-            director.extrapolationMode = DirectorWrapMode.Hold;
-            TimelineAsset timeline = ScriptableObject.CreateInstance<TimelineAsset>();
-            timeline.fixedDuration = 4;
-            director.playableAsset = timeline;
-            CinematicPlayer player = go.AddComponent<CinematicPlayer>();
-            player.TargetPlayable = director;
+            CinematicPlayer player = Cinematic(go, 4f, DirectorWrapMode.Hold);
             CinematicGameView view = go.AddComponent<CinematicGameView>();
             view.CinematicPlayer = player;
             view.SetViewOnEnable = false;
@@ -127,7 +119,7 @@ namespace Host
             start.AddComponent<SetGameViewAction>().TargetView = view;
             start.AddComponent<SetGameViewLocked>().SetLocked = true;
             SetPlayableDirectorAction play = start.AddComponent<SetPlayableDirectorAction>();
-            play.TargetPlayable = director;
+            play.TargetPlayable = player.TargetPlayable;
             play.Command = SetPlayableDirectorAction.PlayableCommands.Play;
 
             GameObject end = Obj("CinematicEnd", logic, 0f, 0f, 0f);

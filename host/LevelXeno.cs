@@ -4,7 +4,6 @@
 using TalvaTix;
 using UnityEngine;
 using UnityEngine.Playables;
-using UnityEngine.Timeline;
 
 namespace Host
 {
@@ -23,16 +22,9 @@ namespace Host
             GameObject attack = Obj("XenoAttacksAmanda", logic, 0f, 0f, -44f);
             GameObject start = Obj("Play", attack.transform, 0f, 0f, -44f);
             Guid(start.AddComponent<Triggerable>()).OneShot = false;
-            PlayableDirector director = attack.AddComponent<PlayableDirector>();
-            director.playOnAwake = false;
-            director.extrapolationMode = DirectorWrapMode.None;
-            TimelineAsset timeline = ScriptableObject.CreateInstance<TimelineAsset>();
-            timeline.fixedDuration = 4;
-            director.playableAsset = timeline;
+            CinematicPlayer player = Cinematic(attack, 4f, DirectorWrapMode.None);
             SetPlayableDirectorAction play = start.AddComponent<SetPlayableDirectorAction>();
-            play.TargetPlayable = director;
-            CinematicPlayer player = attack.AddComponent<CinematicPlayer>();
-            player.TargetPlayable = director;
+            play.TargetPlayable = player.TargetPlayable;
             GameObject after = Obj("Aftermath", attack.transform, 0f, 0f, -44f);
             PlayableDirectorEventsListener finished = after.AddComponent<PlayableDirectorEventsListener>();
             finished.RequireEvent = PlayableDirectorEventArgs.EventType.FinishedPlaying;
