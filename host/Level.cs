@@ -468,7 +468,8 @@ namespace Host
             return ai;
         }
 
-        // The Xeno: wait out a kill, hunt a crew member it sees, jolt when stuck, roam when idle, and keep looking around.
+        // The Xeno: wait out a kill, hunt a crew member it sees, go where the level commands, head for a noise, jolt when stuck,
+        // roam when idle, and keep looking around.
         static IUtilityAI XenoAI()
         {
             UtilityAI ai = new UtilityAI("XenoAI");
@@ -479,7 +480,8 @@ namespace Host
                 .Add(new DoingXenoKillProxy(), new IsPartOfXenoKill { score = 100f })
                 .Add(new DoingXenoKillProxy(), new AlienHasKilled { score = 90f })
                 .Add(new CompositeAction(scan, new AttackNPC(), close), new HasNPC { score = 50f })
-                .Add(new AlienJolt(), new AlienHearsNoise { score = 40f })
+                .Add(new AlienGoToHibernateLocation(), new AlienMoveCommanded { score = 45f })
+                .Add(new AlienInvestigateNoise(), new AlienHearsNoise { score = 40f })
                 .Add(new AlienJolt(), new AlienSlackDetect { score = 30f })
                 .Add(new CompositeAction(scan, new AlienRandomMove { moveRadius = 8f }), new AlienIsNotMoving { score = 10f });
             ai.rootSelector.defaultQualifier = new DefaultQualifier(scan, 1f);

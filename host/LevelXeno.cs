@@ -1,4 +1,4 @@
-// LEVEL_01's Xeno events: at the start the level sends the Xeno running to the Quarters; the Amanda attack (a cinematic the
+// LEVEL_01's Xeno events: at the start the level sends the Xeno running to a corner of the Storage; the Amanda attack (a cinematic the
 // debug command `aa` triggers), after which the Xeno loses interest in Amanda and waits; a lure (cookie) and a repellent; the
 // Storage's kill zone, where a crew member who walks in dies (an area listener per crew member kills all inside it).
 using TalvaTix;
@@ -11,13 +11,13 @@ namespace Host
     {
         static partial void AddXenoParts(Transform logic)
         {
-            GameObject command = Obj("XenoToQuarters", logic, 0f, 0f, 0f);
+            GameObject command = Obj("XenoToStorageCorner", logic, 0f, 0f, 0f);
             PlaySessionEventsListener started = command.AddComponent<PlaySessionEventsListener>();
             started.RequireEvent = PlaySessionEventArgs.EventType.SessionStarted;
             started.NotifyTriggerable = Guid(command.AddComponent<Triggerable>());
             CommandAlienAction run = command.AddComponent<CommandAlienAction>();
             run.Command = CommandAlienAction.AlienCommands.RunTo;
-            run.TargetWaypoint = Obj("Target", command.transform, -26f, 0f, 4f).AddComponent<Waypoint>();
+            run.TargetWaypoint = Obj("Target", command.transform, 8f, 0f, 38f).AddComponent<Waypoint>();
 
             GameObject attack = Obj("XenoAttacksAmanda", logic, 0f, 0f, -44f);
             GameObject start = Obj("Play", attack.transform, 0f, 0f, -44f);

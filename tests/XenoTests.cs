@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -6,33 +7,52 @@ namespace Game.Tests
 {
     public class XenoTests
     {
-        [Fact]
-        public void TheXenoKillsACrewMemberTravelsTheDuctsAttacksAmandaJoltsAtANoiseAndTheKillZoneEndsTheGame()
+        const string EnterLevel = "wait 3\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptPolicyToggle\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptButton\nwait 2\n"
+            + "tap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\ntap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\n"
+            + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nconsole detailedaidebug\n";
+
+        static string Run(string commands)
         {
             string data = HostRun.NewDataFolder();
             File.WriteAllText(Path.Combine(data, "enabledebug.txt"), "");
-            string output = HostRun.Run("wait 3\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptPolicyToggle\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptButton\nwait 2\n"
-                + "tap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\ntap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\n"
-                + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nconsole detailedaidebug\nwait 200\nconsole aa\nwait 20\n"
-                + "tap LEVEL_01/AmandaOffice/LockdownButton\nwait 9\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n"
-                + "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_LabDoor LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\n"
-                + "wait 60\nshow UI_SCENE/Canvas/GameOver", data).Replace("\r", "");
+            return HostRun.Run(EnterLevel + commands, data).Replace("\r", "");
+        }
 
-            Assert.Contains("XenoToQuarters triggered", output);
-            Assert.Contains("set hibernation location: (-26.00, 0.00, 4.00)", output);
+        [Fact]
+        public void TheXenoRunsWhereTheLevelSaysHeadsForADoorSlamAndWaitsAfterAttackingAmanda()
+        {
+            string output = Run("wait 8\npose LEVEL_01/Xeno\nwait 11\npose LEVEL_01/Xeno\ntap LEVEL_01/AmandaOffice/LockdownButton\nwait 3\n"
+                + "pose LEVEL_01/Xeno\nconsole aa\nwait 20");
+
+            int command = output.IndexOf("XenoToStorageCorner triggered");
+            Assert.True(command > 0 && output.IndexOf("Xeno decides AlienGoToHibernateLocation", command) > 0);
+            Assert.Contains("set hibernation location: (8.00, 0.00, 38.00)", output);
+            Assert.Contains("Xeno at (8.00, 0.00, 38.00)", output);
+            int noise = output.IndexOf("Alien hears random noise (0.00, 0.00, 16.00)");
+            Assert.True(noise > 0 && output.IndexOf("Xeno decides AlienInvestigateNoise", noise) > 0);
+            // It turns towards the slammed door, south of it.
+            MatchCollection poses = Regex.Matches(output, @"Xeno at \([-\d.]+, [-\d.]+, (-?[\d.]+)\)");
+            float beforeNoise = float.Parse(poses[1].Groups[1].Value, CultureInfo.InvariantCulture);
+            float afterNoise = float.Parse(poses[2].Groups[1].Value, CultureInfo.InvariantCulture);
+            Assert.True(afterNoise < beforeNoise - 1f, beforeNoise + " -> " + afterNoise);
+            Assert.Contains("CinematicPlayer XenoAttacksAmanda on play", output);
+            int aftermath = output.IndexOf("Aftermath triggered");
+            Assert.True(aftermath > 0 && output.IndexOf("HIBERNATION CANCELLED BY TIMER", aftermath) > 0);
+        }
+
+        [Fact]
+        public void TheXenoKillsACrewMemberTravelsTheDuctsAndTheKillZoneEndsTheGame()
+        {
+            // Yutani, sent to the Storage, hides from the Xeno on the way; sent again while it travels the ducts, it walks into the kill zone.
+            string route = "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\n";
+            string output = Run("wait 10\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n" + route + "wait 61\n" + route + "wait 50\nshow UI_SCENE/Canvas/GameOver");
+
             Assert.Contains("Alien chase state change from: NotChasing to ChasingVisual", output);
             Assert.Contains("Xeno caught Thorncroft", output);
             Assert.Contains("Thorncroft Died!!", output);
             Assert.Contains("Gameover check npc alive: 1", output);
+            Assert.Contains("Setting the GENERAL.ONLY_ONE_ALIVE to false  alive = 3", output);
             Assert.Equal(2, Regex.Matches(output, "Xeno switched areas").Count);
-            Assert.Contains("CinematicPlayer XenoAttacksAmanda on play", output);
-            Assert.Contains("Aftermath triggered", output);
-            Assert.Contains("HIBERNATION CANCELLED BY TIMER", output);
-            // The lockdown door slams: the Xeno hears it and jolts.
-            int noise = output.IndexOf("Alien hears random noise (0.00, 0.00, 16.00)");
-            Assert.True(noise > 0);
-            Assert.Contains("Xeno decides AlienJolt", output.Substring(noise, output.IndexOf("LockdownDoor_Storage : door closed") - noise));
-            // Yutani, routed into the Storage, dies in its kill zone; with no crew left the game is over.
             Assert.Contains("KillZoneDeath_Yutani triggered", output);
             Assert.Contains("Yutani Died!!", output);
             Assert.Contains("Gameover check npc alive: 0", output);
