@@ -468,7 +468,7 @@ namespace Host
             return ai;
         }
 
-        // The Xeno: wait out a kill, hunt a crew member it sees, go where the level commands, head for a noise, jolt when stuck,
+        // The Xeno: wait out a kill, hunt a crew member it sees, go where the level commands, to a lure or a noise, jolt when stuck,
         // roam when idle, and keep looking around.
         static IUtilityAI XenoAI()
         {
@@ -481,6 +481,7 @@ namespace Host
                 .Add(new DoingXenoKillProxy(), new AlienHasKilled { score = 90f })
                 .Add(new CompositeAction(scan, new AttackNPC(), close), new HasNPC { score = 50f })
                 .Add(new AlienGoToHibernateLocation(), new AlienMoveCommanded { score = 45f })
+                .Add(new AlienGoToCookie(), new AlienWantsCookie { score = 42f })
                 .Add(new AlienInvestigateNoise(), new AlienHearsNoise { score = 40f })
                 .Add(new AlienJolt(), new AlienSlackDetect { score = 30f })
                 .Add(new CompositeAction(scan, new AlienRandomMove { moveRadius = 8f }), new AlienIsNotMoving { score = 10f });

@@ -1,6 +1,6 @@
 // LEVEL_01's Xeno events: at the start the level sends the Xeno running to a corner of the Storage; the Amanda attack (a cinematic the
-// debug command `aa` triggers), after which the Xeno loses interest in Amanda and waits; a lure (cookie) and a repellent; the
-// Storage's kill zone, where a crew member who walks in dies (an area listener per crew member kills all inside it).
+// debug command `aa` triggers), after which the Xeno loses interest in Amanda and waits; a lure (cookie) in the Corridor and a
+// repellent; the Storage's kill zone, where a crew member who walks in dies (an area listener per crew member kills all inside it).
 using TalvaTix;
 using UnityEngine;
 using UnityEngine.Playables;
@@ -33,7 +33,7 @@ namespace Host
             finished.NotifyTriggerable.OneShot = false;
             after.AddComponent<ForceSetAmandaInterestAction>().setXenoWaitAfterAttack = 10f;
 
-            Obj("XenoCookie_Lab", logic, 36f, 0f, -4f).tag = XenoCookies.CookieTag;
+            Obj("XenoCookie_Corridor", logic, 6f, 0f, 8f).tag = XenoCookies.CookieTag;
             Obj("XenoRepellent_Corridor", logic, 10f, 0f, -4f).AddComponent<XenoRepellent>().Radius = 6f;
 
             ActorDetector killArea = Detector(GameObject.Find("Rooms/Storage/KillZone"), new Vector3(10f, 3f, 10f));

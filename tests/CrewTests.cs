@@ -26,15 +26,15 @@ namespace Game.Tests
         }
 
         // Issue 13: the crew walk to their task's place, then stay put; a drawn route is followed (MoveToNavArea), held at a closed
-        // door until it opens; seeing the Xeno, Yutani runs to the Lab's locker, stays in while the Xeno kills Thorncroft and leaves,
-        // and comes out once the thought to hide is not renewed. The printed decisions say which action ran and why.
+        // door until it opens; seeing the Xeno, Yutani runs for a locker, stays in while the Xeno is away (drawn to a lure in the
+        // Corridor), and comes out once the thought to hide is not renewed. The printed decisions say which action ran and why.
         [Fact]
         public void TheCrewsAIGoesToItsTaskFollowsARouteWaitsAtAClosedDoorAndHidesWhileTheXenoIsNear()
         {
             string door = "tap LEVEL_01/createdPoweredDoorsRoot/Door_Lab\n";
             string output = Run("wait 30\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n" + door + "wait 1\n" +
                 "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_LabDoor LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 8\n" +
-                door + "wait 18\npose LEVEL_01/Xeno\nwait 47");
+                door + "wait 27\npose LEVEL_01/Xeno\nwait 38");
 
             Assert.Contains("Yutani decides ScanForPath (state Waiting, danger 0.00, hide command False, route 0, task Location", output);
             Assert.Contains("CrewInLab triggered", output);
@@ -48,8 +48,8 @@ namespace Game.Tests
             Assert.Contains("MoveToNavArea Yutani within 0.25m of waypoint. Deleting.", after);
             Assert.Contains("Yutani decides RunAndHide (state Waiting, danger 9.00", after);
             Assert.Contains("Yutani SetState Waiting -> TryingToHide", after);
-            Assert.Contains("Yutani target mountable changed from  to Locker_Lab", after);
-            Assert.Contains("Xeno caught Thorncroft", after);
+            Assert.Contains("Yutani target mountable changed from  to Locker_Corridor", after);
+            Assert.Contains("Xeno decides AlienGoToCookie", after);
             string hidden = Between(after, "Yutani SetState TryingToHide -> Hiding", "Yutani SetState Hiding -> Waiting");
             Match xeno = Regex.Match(hidden, @"Xeno at \((-?[\d.]+), [-\d.]+, (-?[\d.]+)\)");
             float x = float.Parse(xeno.Groups[1].Value, CultureInfo.InvariantCulture) - 38f;

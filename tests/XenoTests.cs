@@ -41,20 +41,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheXenoKillsACrewMemberTravelsTheDuctsAndTheKillZoneEndsTheGame()
+        public void TheXenoIsLuredKillsACrewMemberTravelsTheDuctsAndTheKillZoneEndsTheGame()
         {
-            // Yutani, sent to the Storage, hides from the Xeno on the way; sent again while it travels the ducts, it walks into the kill zone.
-            string route = "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\n";
-            string output = Run("wait 10\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n" + route + "wait 61\n" + route + "wait 50\nshow UI_SCENE/Canvas/GameOver");
+            // Yutani, sent to the Storage, hides from the Xeno, which turns to a lure; sent again, Yutani is caught. Thorncroft, sent
+            // there while the Xeno travels the ducts, walks into the kill zone.
+            string route = " LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\n";
+            string output = Run("wait 10\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ndrag LEVEL_01/Crew/Yutani" + route + "wait 61\n"
+                + "drag LEVEL_01/Crew/Yutani" + route + "wait 60\ndrag LEVEL_01/Crew/Thorncroft" + route + "wait 60\nshow UI_SCENE/Canvas/GameOver");
 
-            Assert.Contains("Alien chase state change from: NotChasing to ChasingVisual", output);
-            Assert.Contains("Xeno caught Thorncroft", output);
-            Assert.Contains("Thorncroft Died!!", output);
+            int chase = output.IndexOf("Alien chase state change from: NotChasing to ChasingVisual");
+            int lured = output.IndexOf("Xeno decides AlienGoToCookie", chase);
+            Assert.True(chase > 0 && lured > 0 && output.IndexOf("Xeno ate cookie XenoCookie_Corridor", lured) > 0);
+            Assert.Contains("Xeno caught Yutani", output);
+            Assert.Contains("Yutani Died!!", output);
             Assert.Contains("Gameover check npc alive: 1", output);
             Assert.Contains("Setting the GENERAL.ONLY_ONE_ALIVE to false  alive = 3", output);
-            Assert.Equal(2, Regex.Matches(output, "Xeno switched areas").Count);
-            Assert.Contains("KillZoneDeath_Yutani triggered", output);
-            Assert.Contains("Yutani Died!!", output);
+            Assert.True(Regex.Matches(output, "Xeno switched areas").Count >= 2);
+            Assert.Contains("KillZoneDeath_Thorncroft triggered", output);
+            Assert.Contains("Thorncroft Died!!", output);
             Assert.Contains("Gameover check npc alive: 0", output);
             Assert.Contains("PlaySession : changing state InProgress => GameOver", output);
             Assert.Contains("TitleText: GAME OVER\nReasonText: The whole crew is dead.", output);
