@@ -1,5 +1,5 @@
-// LEVEL_01's Xeno events: at the start the level sends the Xeno running to a corner of the Storage; the Amanda attack (a cinematic the
-// debug command `aa` triggers), after which the Xeno loses interest in Amanda and waits; a lure (cookie) in the Corridor and a
+// LEVEL_01's Xeno events: at the start the level sends the Xeno running to a corner of the Storage; the Amanda attack (a cinematic
+// the debug command `aa` triggers), after which the Xeno loses interest in Amanda and waits; a lure (cookie) in the Corridor and a
 // repellent; the Storage's kill zone, where a crew member who walks in dies (an area listener per crew member kills all inside it).
 using TalvaTix;
 using UnityEngine;
