@@ -432,7 +432,7 @@ namespace Host
 
         static void Xeno(float x, float z)
         {
-            ActorController actor = Actor(null, "Xeno", Characters.Xeno, x, z, LayerMask.NameToLayer("Alien"), false);
+            ActorController actor = Actor(null, "Xenomorph", Characters.Xeno, x, z, LayerMask.NameToLayer("Alien"), false);
             actor.Objectives = new LevelObjective[0];
             actor.NavMeshAgent.speed = 1f;
             GameObject model = Obj("Model", actor.Visual.transform, x, 0f, z);

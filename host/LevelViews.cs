@@ -66,7 +66,7 @@ namespace Host
         static void XenoTo(GameObject go, string place, float x, float z)
         {
             SetActorPositionAction move = go.AddComponent<SetActorPositionAction>();
-            move.TargetActor = GameObject.Find("Xeno").GetComponent<ActorController>();
+            move.TargetActor = GameObject.Find("Xenomorph").GetComponent<ActorController>();
             move.TargetPosition = Obj(place, go.transform, x, 0f, z).AddComponent<Waypoint>();
         }
 

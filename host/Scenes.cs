@@ -378,6 +378,7 @@ namespace Host
         {
             GameObject root = Make("DebugConsole", null, true);
             root.SetActive(false);
+            root.tag = "DontDisable";
             root.AddComponent<Camera>();
             root.AddComponent<Canvas>().sortingOrder = 200;
             DebugConsole console = root.AddComponent<DebugConsole>();

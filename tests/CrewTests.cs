@@ -34,7 +34,7 @@ namespace Game.Tests
             string door = "tap LEVEL_01/createdPoweredDoorsRoot/Door_Lab\n";
             string output = Run("wait 30\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n" + door + "wait 1\n" +
                 "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_LabDoor LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 8\n" +
-                door + "wait 27\npose LEVEL_01/Xeno\nwait 38");
+                door + "wait 27\npose LEVEL_01/Xenomorph\nwait 38");
 
             Assert.Contains("Yutani decides ScanForPath (state Waiting, danger 0.00, hide command False, route 0, task Location", output);
             Assert.Contains("CrewInLab triggered", output);
@@ -49,9 +49,9 @@ namespace Game.Tests
             Assert.Contains("Yutani decides RunAndHide (state Waiting, danger 9.00", after);
             Assert.Contains("Yutani SetState Waiting -> TryingToHide", after);
             Assert.Contains("Yutani target mountable changed from  to Locker_Corridor", after);
-            Assert.Contains("Xeno decides AlienGoToCookie", after);
+            Assert.Contains("Xenomorph decides AlienGoToCookie", after);
             string hidden = Between(after, "Yutani SetState TryingToHide -> Hiding", "Yutani SetState Hiding -> Waiting");
-            Match xeno = Regex.Match(hidden, @"Xeno at \((-?[\d.]+), [-\d.]+, (-?[\d.]+)\)");
+            Match xeno = Regex.Match(hidden, @"Xenomorph at \((-?[\d.]+), [-\d.]+, (-?[\d.]+)\)");
             float x = float.Parse(xeno.Groups[1].Value, CultureInfo.InvariantCulture) - 38f;
             float z = float.Parse(xeno.Groups[2].Value, CultureInfo.InvariantCulture) - 6f;
             Assert.True(Math.Sqrt(x * x + z * z) > 20f);

@@ -67,7 +67,8 @@ namespace Game.Tests
             const string HeadLight = "pose AmandaOffice/AmandaView/Body/Head/HeadLight\n";
             string output = HostRun.Run(IntoLevel + "console help\nconsole timescale 2\nconsole nosuchthing\n" + HeadLight + "console lights\n" + HeadLight
                 + "console lights\n" + HeadLight + "console detailedaidebug\nwait 5\n"
-                + "tap LEVEL_01/Logic/DebugResLowButton\nconsole dsavebig\nconsole freecam\nwait 1", data);
+                + "tap LEVEL_01/Logic/DebugResLowButton\nconsole dsavebig\nconsole freecam\nwait 1\nconsole dia Dlg_NoSuchDialogue\nconsole dx\nwait 1\n"
+                + "pose LEVEL_01/Xenomorph", data);
             InOrder(output,
                 "DrarenixRuntimeOptimizer.RunOptimizations",
                 "PreWarmingAllCameras: DONE",
@@ -82,7 +83,12 @@ namespace Game.Tests
                 "Yutani decides ",
                 "DrarenixImportantLog:trying to set resolution to 422x237",
                 "dsave can be found at: ",
-                "adding DirectRenderCameraToRenderTexConvertor to altfreecam");
+                "adding DirectRenderCameraToRenderTexConvertor to altfreecam",
+                "DialogPlayer: Given dialog was null.",
+                "Xenomorph should now be disabled and moved off-map.",
+                "Xenomorph at (10000.00, 0.00, 0.00)");
+            // The level's camera check leaves the console's own camera alone.
+            Assert.DoesNotContain("is inactive", output);
             // The actor debug overlay's history of the crew's states goes into the debug save.
             string dsave = Regex.Match(output, "dsave can be found at: (.*)").Groups[1].Value.Trim();
             Assert.Matches(@"""state"": ""Thorncroft\\n\w+ [\d.]+\\nState :\w+", File.ReadAllText(dsave));

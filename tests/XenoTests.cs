@@ -21,17 +21,17 @@ namespace Game.Tests
         [Fact]
         public void TheXenoRunsWhereTheLevelSaysHeadsForADoorSlamAndWaitsAfterAttackingAmanda()
         {
-            string output = Run("wait 8\npose LEVEL_01/Xeno\nwait 11\npose LEVEL_01/Xeno\ntap LEVEL_01/AmandaOffice/LockdownButton\nwait 3\n"
-                + "pose LEVEL_01/Xeno\nconsole aa\nwait 20");
+            string output = Run("wait 8\npose LEVEL_01/Xenomorph\nwait 11\npose LEVEL_01/Xenomorph\ntap LEVEL_01/AmandaOffice/LockdownButton\nwait 3\n"
+                + "pose LEVEL_01/Xenomorph\nconsole aa\nwait 20");
 
             int command = output.IndexOf("XenoToStorageCorner triggered");
-            Assert.True(command > 0 && output.IndexOf("Xeno decides AlienGoToHibernateLocation", command) > 0);
+            Assert.True(command > 0 && output.IndexOf("Xenomorph decides AlienGoToHibernateLocation", command) > 0);
             Assert.Contains("set hibernation location: (8.00, 0.00, 38.00)", output);
-            Assert.Contains("Xeno at (8.00, 0.00, 38.00)", output);
+            Assert.Contains("Xenomorph at (8.00, 0.00, 38.00)", output);
             int noise = output.IndexOf("Alien hears random noise (0.00, 0.00, 16.00)");
-            Assert.True(noise > 0 && output.IndexOf("Xeno decides AlienInvestigateNoise", noise) > 0);
+            Assert.True(noise > 0 && output.IndexOf("Xenomorph decides AlienInvestigateNoise", noise) > 0);
             // It turns towards the slammed door, south of it.
-            MatchCollection poses = Regex.Matches(output, @"Xeno at \([-\d.]+, [-\d.]+, (-?[\d.]+)\)");
+            MatchCollection poses = Regex.Matches(output, @"Xenomorph at \([-\d.]+, [-\d.]+, (-?[\d.]+)\)");
             float beforeNoise = float.Parse(poses[1].Groups[1].Value, CultureInfo.InvariantCulture);
             float afterNoise = float.Parse(poses[2].Groups[1].Value, CultureInfo.InvariantCulture);
             Assert.True(afterNoise < beforeNoise - 1f, beforeNoise + " -> " + afterNoise);
@@ -50,7 +50,7 @@ namespace Game.Tests
                 + "drag LEVEL_01/Crew/Yutani" + route + "wait 60\ndrag LEVEL_01/Crew/Thorncroft" + route + "wait 60\nshow UI_SCENE/Canvas/GameOver");
 
             int chase = output.IndexOf("Alien chase state change from: NotChasing to ChasingVisual");
-            int lured = output.IndexOf("Xeno decides AlienGoToCookie", chase);
+            int lured = output.IndexOf("Xenomorph decides AlienGoToCookie", chase);
             Assert.True(chase > 0 && lured > 0 && output.IndexOf("Xeno ate cookie XenoCookie_Corridor", lured) > 0);
             Assert.Contains("Xeno caught Yutani", output);
             Assert.Contains("Yutani Died!!", output);

@@ -27,6 +27,10 @@ namespace TalvaTix.SaveData
         public static DialoguePlayData CreatePlayData(DialogSavedPlayData savedData)
         {
             Dialogue dialogue = ArticyDatabase.GetObject<Dialogue>(savedData.TechnicalName);
+            if (dialogue == null)
+            {
+                return null;
+            }
             return new DialoguePlayData(dialogue, savedData.PlayMode, savedData.Type, savedData.CharacterBranch) { IsWarning = savedData.IsWarning };
         }
     }
