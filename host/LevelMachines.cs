@@ -9,7 +9,7 @@ namespace Host
     {
         static partial void AddMachineParts(Transform logic)
         {
-            GameObject tracker = Obj("MotionTracker_Lab", GameObject.Find("Devices").transform, 30f, 0f, 0f);
+            GameObject tracker = Obj("MotionTracker_Lab", GameObject.Find("/Devices").transform, 30f, 0f, 0f);
             tracker.layer = TouchElement;
             Box(tracker, new Vector3(12f, 3f, 12f), true);
             MotionTrackerZone zone = Guid(tracker.AddComponent<MotionTrackerZone>());

@@ -37,7 +37,7 @@ namespace Host
             Obj("XenoRepellent_Corridor", logic, 10f, 0f, -4f).AddComponent<XenoRepellent>().Radius = 6f;
 
             ActorDetector killArea = Detector(GameObject.Find("Rooms/Storage/KillZone"), new Vector3(10f, 3f, 10f));
-            foreach (ActorController crew in GameObject.Find("Crew").GetComponentsInChildren<ActorController>())
+            foreach (ActorController crew in GameObject.Find("/Crew").GetComponentsInChildren<ActorController>())
             {
                 GameObject death = Obj("KillZoneDeath_" + crew.name, logic, 0f, 0f, 32f);
                 Listener(death, killArea, new[] { crew });
