@@ -66,6 +66,7 @@ namespace Host
                 "MenuLabel.GoogleLicenseCheckResultCheckConnection", "The license could not be checked. Please check your internet connection.", "La licence n'a pas pu être vérifiée. Veuillez vérifier votre connexion internet.",
                 "MenuLabel.iOSGenuineCheckFail", "This copy of the game could not be verified.", "Cette copie du jeu n'a pas pu être vérifiée.",
                 "Level.LEVEL_01", "LEVEL 1: THE LAB", "NIVEAU 1 : LE LABO",
+                "Level.RESULTS_SCENE", "RESULTS", "RÉSULTATS",
                 "LevelCompleteScoreView.LevelResultsHeader", "LEVEL {0} RESULTS", "RÉSULTATS DU NIVEAU {0}",
                 "LevelCompleteScoreView.Rank", "RANK {0}", "RANG {0}",
                 "Command.Stop", "STOP", "STOP",

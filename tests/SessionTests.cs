@@ -54,9 +54,9 @@ namespace Game.Tests
             string data = Debug();
             string output = HostRun.Run(EnterLevel
                 + "wait 5\nconsole save\nwait 1\ntap UI_SCENE/Canvas/AmandaMenu/PauseButton\nwait 1\ntap UI_SCENE/Canvas/Pause/MainMenuButton\nwait 1\n"
-                + "tap UI_SCENE/Canvas/ConfirmMainMenu/YesButton\nwait 8\ntap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\n"
+                + "tap UI_SCENE/Canvas/ConfirmMainMenu/YesButton\nwait 8\ntap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\nshow MAIN_MENU/Canvas/SelectProfile\n"
                 + "tap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\ntap MAIN_MENU/Canvas/Profile/ContinueButton\nwait 12\n"
-                + "console load\nwait 8", data);
+                + "tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\nconsole load\nwait 8\npose LEVEL_01/Logic/KillZoneDeath_Yutani", data);
 
             string saved = File.ReadAllText(Path.Combine(data, "SaveData", "PlayerSaves", "Profile1", "Previous.txt"));
             Assert.Contains("\"LevelState\"", saved);
@@ -70,6 +70,10 @@ namespace Game.Tests
             int applied = Line(output, "Applied saved level state", waited);
             int day = Line(output, "Day begins! seconds to nightfall: ", applied);
             Assert.NotEqual("480", output.Substring(day + 34, 3));
+            Assert.Contains("ProfilesText: 1. Profile1 - LEVEL_01", output);
+            // Loaded with the map open, the level's parts are built into the level, not into the map's menus of those names.
+            Assert.DoesNotContain("Missing powered machine", output);
+            Line(output, "KillZoneDeath_Yutani at", applied);
         }
 
         static int Line(string output, string text, int after)

@@ -130,7 +130,7 @@ namespace Game.Tests
                 + "tap UI_SCENE/Canvas/LevelComplete/Score/HighScores/ContinueButton\nwait 4\n"
                 // Through the results and credits back to the menu, and a faster second run in the same program run.
                 + "tap RESULTS_SCENE/Canvas/ContinueButton\nwait 2\ntap CREDITS/Canvas/SkipButton\nwait 4\ntap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\n"
-                + "tap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\ntap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 1\n"
+                + "tap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\nshow MAIN_MENU/Canvas/Profile\ntap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 1\n"
                 + "tap MAIN_MENU/Canvas/ConfirmDialog/ConfirmButton\nwait 5.5\nconsole cl\nwait 8\nshow UI_SCENE/Canvas/LevelComplete\n"
                 + "tap UI_SCENE/Canvas/LevelComplete/Score/Debrief/ContinueButton\nwait 4\nshow UI_SCENE/Canvas/LevelComplete/Score/HighScores", data);
             string first = Regex.Match(output, @"LevelTimeText: (\S+)").Groups[1].Value;
@@ -152,6 +152,7 @@ namespace Game.Tests
                 "RankText: 1\nNameText: local\nScoreText: 00:0",
                 "RankText: -\nNameText: -\nScoreText: -",
                 "MendelPlayThroughTracker MoveToNextLevel",
+                "LevelNameText: RESULTS",
                 "MendelLeaderBoardHandler.ReportScoreWithGlobalID(level1CompletionTimesNONHC,",
                 "Got player score and it's the one that was posted, success!",
                 "LevelRankText: RANK 1",

@@ -27,7 +27,7 @@ namespace TalvaTix.UI
             for (int i = 0; profiles != null && i < profiles.Count; i++)
             {
                 MendelGameState last = profiles[i].PreviousSavedState;
-                text.AppendLine((i + 1) + ". " + profiles[i].SaveFolder + (last != null ? " - " + last.LevelName : string.Empty));
+                text.AppendLine((i + 1) + ". " + System.IO.Path.GetFileName(profiles[i].SaveFolder.TrimEnd('/')) + (last != null ? " - " + last.LevelName : string.Empty));
             }
             ProfilesText.text = text.ToString();
         }
