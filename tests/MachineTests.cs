@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -59,6 +60,23 @@ namespace Game.Tests
             Assert.Equal(3, Regex.Matches(output, "LockdownDoor_Storage : door open").Count);
             Assert.Equal(3, Regex.Matches(output, "Player tapped LockdownButton but lockdown is not available").Count);
             Assert.Contains("SealOnStorageTracker triggered", output);
+        }
+
+        [Fact]
+        public void ACrewMemberRoutedThroughTheLockdownDoorWaitsAtItWhileItIsShut()
+        {
+            // Yutani (the Xeno out of the way) is routed through the lockdown door as the lockdown starts.
+            string output = RunWithConsole("console dx\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n"
+                + "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 12\n"
+                + "tap UI_SCENE/Canvas/MapMenu/AmandaButton\nwait 1\ntap LEVEL_01/AmandaOffice/LockdownButton\nwait 13\npose LEVEL_01/Crew/Yutani");
+
+            int closed = output.IndexOf("LockdownDoor_Storage : door closed");
+            int blocked = output.IndexOf("Yutani PATH BLOCKED", closed);
+            int open = output.IndexOf("LockdownDoor_Storage : door open");
+            Assert.True(closed > 0 && blocked > closed && blocked < open);
+            // Once it opens he walks on through it.
+            Match pose = Regex.Match(output.Substring(open), @"Yutani at \(0.00, 0.00, ([\d.]+)\)");
+            Assert.True(float.Parse(pose.Groups[1].Value, CultureInfo.InvariantCulture) > 16f, pose.Value);
         }
     }
 }

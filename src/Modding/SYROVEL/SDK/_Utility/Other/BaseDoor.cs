@@ -399,6 +399,8 @@ namespace TalvaTix
             {
                   CurrentState = DoorState.Closed;
                   Debug.Log(LogText.Gameplay(name + " : door closed"));
+                  if (NavMeshObstacle)
+                        NavMeshObstacle.SetActive(true);
 
                   if (doorEventHandler != null)
                   {
