@@ -103,5 +103,23 @@ namespace Game.Tests
             Assert.Contains("Thorncroft decides RunAndHide (state Waiting, danger 9.00", output);
             Assert.Contains("CrewHeartsRacing triggered", output);
         }
+
+        // Issue 29: Thorncroft, moved into the Storage, and Yutani, meeting the Xeno in the Corridor, each hide on their own; a running
+        // motion tracker then sends the Xeno to hide far away, and each comes out some ten seconds after getting in.
+        [Fact]
+        public void TwoCrewMembersHidingOnTheirOwnEachComeOutOnceTheXenoIsAway()
+        {
+            string output = Run("tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ntap LEVEL_01/Crew/Thorncroft\nwait 1\n" +
+                "tap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot2/Selected/StopGoButton\nwait 8.5\ntap LEVEL_01/createdMTZRoot/MotionTracker_Lab\nwait 30");
+
+            Assert.Contains("Thorncroft new WantsToHideThought fromcommand:False", output);
+            Assert.Contains("Yutani new WantsToHideThought fromcommand:False", output);
+            int thorncroftIn = output.IndexOf("Thorncroft SetState TryingToHide -> Hiding");
+            int yutaniIn = output.IndexOf("Yutani SetState TryingToHide -> Hiding");
+            int thorncroftOut = output.IndexOf("Thorncroft SetState Hiding -> Waiting");
+            int yutaniOut = output.IndexOf("Yutani SetState Hiding -> Waiting");
+            Assert.True(thorncroftIn > 0 && yutaniIn > thorncroftIn && thorncroftOut > yutaniIn && yutaniOut > thorncroftOut,
+                thorncroftIn + " " + yutaniIn + " " + thorncroftOut + " " + yutaniOut);
+        }
     }
 }

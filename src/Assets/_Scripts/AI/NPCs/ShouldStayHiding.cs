@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 using TalvaTix;
@@ -7,7 +8,7 @@ using Apex.AI;
 
 public class ShouldStayHiding : ContextualScorerBase<NPCContext>
 {
-  static float lastTicTime = -100f;
+  static readonly Dictionary<NPC, float> lastTicTimes = new Dictionary<NPC, float>();
   float minimumSelfHidingTimeInSeconds = 10f;
   float alienIsCloseTreshold = 6.1f;
   public override float Score(NPCContext context)
@@ -26,8 +27,11 @@ public class ShouldStayHiding : ContextualScorerBase<NPCContext>
   private float InnerEval(NPCContext context)
   {
     const float maxDelta = 2f;
+    float lastTicTime;
+    if (!lastTicTimes.TryGetValue(context.npc, out lastTicTime))
+      lastTicTime = -100f;
     float delta = Time.time - lastTicTime;
-    lastTicTime = Time.time;
+    lastTicTimes[context.npc] = Time.time;
     if (delta > maxDelta)
       delta = 1.0f;
 
