@@ -42,7 +42,7 @@ namespace Host
         {
             // The air duct runs above the rooms (navigation area 5, "airduct").
             NavMesh.Regions.Clear();
-            NavMesh.Regions.Add((new Bounds(new Vector3(-14f, 3f, 21f), new Vector3(44f, 1f, 30f)), 5));
+            NavMesh.Regions.Add((new Bounds(new Vector3(-13f, 3f, 22f), new Vector3(46f, 1f, 32f)), 5));
 
             new GameObject("GameInstance").AddComponent<GameInstance>().CurrentLevel = Resources.Load<LevelInfo>("Levels/LEVEL_01");
             new GameObject("LoadBalancer").AddComponent<LoadBalancerComponent>();
@@ -468,15 +468,19 @@ namespace Host
             return ai;
         }
 
-        // The Xeno: wait out a kill, hunt a crew member it sees, go where the level commands, to a lure or a noise, jolt when stuck,
-        // roam when idle, and keep looking around.
+        // The Xeno: hide or hold when told, wait out a kill, hunt a crew member it sees, go where the level commands, to a lure or a
+        // noise, jolt when stuck, roam when idle (away from a repellent near it), and keep looking around.
         static IUtilityAI XenoAI()
         {
             UtilityAI ai = new UtilityAI("XenoAI");
             ScanForNPC scan = new ScanForNPC { observationsLayer = 1 << LayerMask.NameToLayer("NPC") };
             ScanForGameOver close = new ScanForGameOver { observationsLayer = 1 << LayerMask.NameToLayer("NPC") };
+            AlienMoveToBestPosition roam = new AlienMoveToBestPosition();
+            roam.scorers.Add(new AlienRoaming { preferredDistance = 6f });
+            roam.scorers.Add(new AlienAirductEntranceSeeking());
+            roam.scorers.Add(new AlienProximityToSelf());
             ai.rootSelector
-                .Add(new DoingXenoKillProxy(), new AlienHibernating())
+                .Add(new AlienGoToHibernateLocation(), new AlienHibernating())
                 .Add(new DoingXenoKillProxy(), new IsPartOfXenoKill { score = 100f })
                 .Add(new DoingXenoKillProxy(), new AlienHasKilled { score = 90f })
                 .Add(new CompositeAction(scan, new AttackNPC(), close), new HasNPC { score = 50f })
@@ -484,7 +488,7 @@ namespace Host
                 .Add(new AlienGoToCookie(), new AlienWantsCookie { score = 42f })
                 .Add(new AlienInvestigateNoise(), new AlienHearsNoise { score = 40f })
                 .Add(new AlienJolt(), new AlienSlackDetect { score = 30f })
-                .Add(new CompositeAction(scan, new AlienRandomMove { moveRadius = 8f }), new AlienIsNotMoving { score = 10f });
+                .Add(new CompositeAction(scan, new AlienScanForPositions(), roam), new AlienIsNotMoving { score = 10f });
             ai.rootSelector.defaultQualifier = new DefaultQualifier(scan, 1f);
             return ai;
         }

@@ -54,8 +54,8 @@ namespace Game.Tests
                 + "tap MAIN_MENU/Canvas/MainMenu/SettingsButton\nwait 1\ntap UI_SCENE/Canvas/Settings/AudioButton\nwait 1\n"
                 + "slide UI_SCENE/Canvas/AudioSettings/SFXSlider 0.4\ntap UI_SCENE/Canvas/AudioSettings/BackButton\nwait 1", data);
 
-            string output = HostRun.Run("wait 3\n" + Profile1 + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 38\n"
-                + "tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ndrag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_LabDoor LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 20\n"
+            string output = HostRun.Run("wait 3\n" + Profile1 + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 10\n"
+                + "tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ndrag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 25\n"
                 + "tap UI_SCENE/Canvas/MapMenu/PauseButton\nwait 2\ntap UI_SCENE/Canvas/Pause/ResumeButton\nwait 20", data);
             Assert.Matches(@"Initializing AudioManager[\s\S]*\[FMOD\] bank loaded: Master Bank\n\[FMOD\] bank loaded: Master Bank.strings", output);
             Assert.Matches(@"\[AUDIO\]\[1\.\d+\] : SFXVolume set to 0\.4\n\[FMOD\] bus:/SFX volume = 0\.4", output);

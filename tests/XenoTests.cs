@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -41,27 +42,78 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheXenoIsLuredKillsACrewMemberTravelsTheDuctsAndTheKillZoneEndsTheGame()
+        public void TheXenoKillsACrewMemberClimbsThroughTheDuctAndTheKillZoneEndsTheGame()
         {
-            // Yutani, sent to the Storage, hides from the Xeno, which turns to a lure; sent again, Yutani is caught. Thorncroft, sent
-            // there while the Xeno travels the ducts, walks into the kill zone.
+            // Yutani, sent to the Storage, is seen and caught; the Xeno climbs into the duct, travels it at its height and climbs out.
+            // Thorncroft, sent there later, walks into the kill zone.
             string route = " LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\n";
-            string output = Run("wait 10\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ndrag LEVEL_01/Crew/Yutani" + route + "wait 61\n"
-                + "drag LEVEL_01/Crew/Yutani" + route + "wait 60\ndrag LEVEL_01/Crew/Thorncroft" + route + "wait 60\nshow UI_SCENE/Canvas/GameOver");
+            string poses = string.Concat(Enumerable.Repeat("wait 3\npose LEVEL_01/Xenomorph\n", 30));
+            string output = Run("wait 10\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ndrag LEVEL_01/Crew/Yutani" + route + poses
+                + "drag LEVEL_01/Crew/Thorncroft" + route + "wait 60\npose LEVEL_01/Xenomorph\nshow UI_SCENE/Canvas/GameOver");
 
             int chase = output.IndexOf("Alien chase state change from: NotChasing to ChasingVisual");
-            int lured = output.IndexOf("Xenomorph decides AlienGoToCookie", chase);
-            Assert.True(chase > 0 && lured > 0 && output.IndexOf("Xeno ate cookie XenoCookie_Corridor", lured) > 0);
-            Assert.Contains("Xeno caught Yutani", output);
+            Assert.True(chase > 0 && output.IndexOf("Xeno caught Yutani", chase) > 0);
             Assert.Contains("Yutani Died!!", output);
             Assert.Contains("Gameover check npc alive: 1", output);
             Assert.Contains("Setting the GENERAL.ONLY_ONE_ALIVE to false  alive = 3", output);
+            int up = output.IndexOf("AirDuctAnimatedClimber targAnchor:Top");
+            int down = up > 0 ? output.IndexOf("AirDuctAnimatedClimber targAnchor:Bottom", up) : -1;
+            Assert.True(up > 0 && down > 0, "climbs up " + up + ", down " + down);
+            Assert.Matches(@"Xenomorph at \([-\d.]+, 3\.00, [-\d.]+\)", output.Substring(up, down - up));
+            Assert.Matches(@"Xenomorph at \([-\d.]+, 0\.00, [-\d.]+\)", output.Substring(down));
             Assert.True(Regex.Matches(output, "Xeno switched areas").Count >= 2);
             Assert.Contains("KillZoneDeath_Thorncroft triggered", output);
             Assert.Contains("Thorncroft Died!!", output);
             Assert.Contains("Gameover check npc alive: 0", output);
             Assert.Contains("PlaySession : changing state InProgress => GameOver", output);
             Assert.Contains("TitleText: GAME OVER\nReasonText: The whole crew is dead.", output);
+        }
+
+        [Fact]
+        public void ARunningMotionTrackerSendsTheXenoToHideAtTheNearestResetPointUntilItIsSwitchedOff()
+        {
+            string tracker = "tap LEVEL_01/createdMTZRoot/MotionTracker_Lab\n", pose = "pose LEVEL_01/Xenomorph\n";
+            string output = Run("wait 8\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n" + tracker + "wait 15\n" + pose + "wait 10\n" + pose
+                + tracker + "wait 10\n" + pose);
+
+            int hide = output.IndexOf("XenoHidesFromTrackers triggered");
+            int stop = output.IndexOf("XenoStopsHiding triggered");
+            Assert.True(hide > 0 && stop > hide);
+            Assert.Contains("set hibernation location: (0.00, 0.00, 36.00)", output.Substring(hide, stop - hide));
+            Assert.Equal(2, Regex.Matches(output.Substring(hide, stop - hide), @"Xenomorph at \(0\.00, 0\.00, 36\.00\)").Count);
+            Assert.DoesNotContain("Xenomorph roams", output.Substring(hide, stop - hide));
+            Assert.Contains("Xenomorph roams", output.Substring(stop));
+            Assert.DoesNotMatch(@"Xenomorph at \(0\.00, 0\.00, 36\.00\)", output.Substring(stop));
+        }
+
+        [Fact]
+        public void TheXenoRoamsAwayFromTheCorridorsRepellentOnlyWhileItIsNear()
+        {
+            // A noise at the lockdown door brings the Xeno out of the Storage to the Corridor's lure, by the repellent at (10, 0, -4).
+            string output = Run("wait 28\ntap LEVEL_01/AmandaOffice/LockdownButton\nwait 45");
+
+            var roams = Regex.Matches(output, @"Xenomorph roams from \(([-\d.]+), [-\d.]+, ([-\d.]+)\) to \(([-\d.]+), [-\d.]+, ([-\d.]+)\)(.*)")
+                .Select(m => new
+                {
+                    Away = m.Groups[5].Value == " away from XenoRepellent_Corridor",
+                    Cos = CosToRepellent(Number(m, 1), Number(m, 2), Number(m, 3), Number(m, 4)),
+                }).ToList();
+            Assert.Contains("Xeno ate cookie XenoCookie_Corridor", output);
+            Assert.Contains(roams, r => r.Away);
+            Assert.All(roams.Where(r => r.Away), r => Assert.True(r.Cos < -0.34f, "cos " + r.Cos));
+            Assert.Contains(roams, r => !r.Away && r.Cos > 0f);
+        }
+
+        static float Number(Match m, int group)
+        {
+            return float.Parse(m.Groups[group].Value, CultureInfo.InvariantCulture);
+        }
+
+        // The cosine of the angle between the way to the repellent and the way the Xeno roams.
+        static float CosToRepellent(float fromX, float fromZ, float toX, float toZ)
+        {
+            float ax = 10f - fromX, az = -4f - fromZ, bx = toX - fromX, bz = toZ - fromZ;
+            return (float)((ax * bx + az * bz) / System.Math.Sqrt((ax * ax + az * az) * (bx * bx + bz * bz)));
         }
     }
 }

@@ -156,8 +156,13 @@ namespace UnityEngine
             Enter(null, stateNameHash, normalizedTime);
         }
 
+        // A disabled Animator plays nothing.
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity)
         {
+            if (!enabled)
+            {
+                return;
+            }
             Play(stateName, layer, normalizedTimeOffset);
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AI (Unity engine): a flat NavMesh (a floor plus area regions such as air ducts) carved by box obstacles (walls, shut doors), paths around them on a grid, and agents that walk them.
+// Stand-in for UnityEngine.AI (Unity engine): a flat NavMesh (a floor plus area regions such as air ducts, joined by off-mesh links) carved by box obstacles (walls, shut doors), paths on a grid kept to the areas in a mask, and agents that walk them and stop on links.
 using System;
 using System.Collections.Generic;
 
@@ -76,6 +76,8 @@ namespace UnityEngine.AI
     public sealed class NavMeshPath
     {
         internal Vector3[] points = new Vector3[0];
+        // The link each corner leads over to the next, if any.
+        internal OffMeshLink[] links = new OffMeshLink[0];
 
         public Vector3[] corners { get { return (Vector3[])points.Clone(); } }
         public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
@@ -90,6 +92,7 @@ namespace UnityEngine.AI
         public void ClearCorners()
         {
             points = new Vector3[0];
+            links = new OffMeshLink[0];
             status = NavMeshPathStatus.PathInvalid;
         }
     }
@@ -111,15 +114,22 @@ namespace UnityEngine.AI
 
         internal static int AreaAt(Vector3 p)
         {
-            int area = 0;
-            foreach ((Bounds region, int a) in Regions)
+            int layer = LayerAt(p);
+            return layer > 0 ? Regions[layer - 1].area : 0;
+        }
+
+        // 0 on the floor, else 1 + the index of the (last) region holding p.
+        static int LayerAt(Vector3 p)
+        {
+            int layer = 0;
+            for (int i = 0; i < Regions.Count; i++)
             {
-                if (region.Contains(p))
+                if (Regions[i].region.Contains(p))
                 {
-                    area = a;
+                    layer = i + 1;
                 }
             }
-            return area;
+            return layer;
         }
 
         static NavMeshHit At(Vector3 p, float distance)
@@ -194,30 +204,71 @@ namespace UnityEngine.AI
         const float Cell = 0.5f;
         const float AgentRadius = 0.3f;
 
-        // A straight line when nothing is in the way, else a grid search around the obstacles, pulled straight; partial when the
-        // target can't be reached (it ends at the nearest reachable point).
+        // A straight line when nothing is in the way, else a grid search on the floor around the obstacles and on each region of an
+        // area in the mask (at the region's height, above the obstacles), crossing between them only over the links of an area in the
+        // mask, pulled straight; partial when the target can't be reached (it ends at the nearest reachable point).
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
         {
             path.status = NavMeshPathStatus.PathComplete;
-            if (Blocked(sourcePosition, targetPosition, 0f) > 1f)
+            int layer = LayerAt(sourcePosition);
+            if (layer == LayerAt(targetPosition) && (layer == 0 ? Blocked(sourcePosition, targetPosition, 0f) > 1f : (areaMask & 1 << Regions[layer - 1].area) != 0))
             {
                 path.points = new[] { sourcePosition, targetPosition };
+                path.links = new OffMeshLink[2];
                 return true;
             }
             int w = (int)(Floor.width / Cell);
             int h = (int)(Floor.height / Cell);
-            Func<int, Vector3> at = c => new Vector3(Floor.xMin + (c % w + 0.5f) * Cell, FloorHeight, Floor.yMin + (c / w + 0.5f) * Cell);
-            Func<Vector3, int> cell = p => Mathf.Clamp((int)((p.z - Floor.yMin) / Cell), 0, h - 1) * w + Mathf.Clamp((int)((p.x - Floor.xMin) / Cell), 0, w - 1);
+            int n = w * h;
+            int count = n * (Regions.Count + 1);
+            Func<int, Vector3> at = c => new Vector3(Floor.xMin + (c % n % w + 0.5f) * Cell, c < n ? FloorHeight : Regions[c / n - 1].region.center.y, Floor.yMin + (c % n / w + 0.5f) * Cell);
+            Func<Vector3, int> cell = p => LayerAt(p) * n + Mathf.Clamp((int)((p.z - Floor.yMin) / Cell), 0, h - 1) * w + Mathf.Clamp((int)((p.x - Floor.xMin) / Cell), 0, w - 1);
+            bool[] blocked = Grid(w, h, at);
+            Func<int, bool> open = c => c < n ? !blocked[c] : Regions[c / n - 1].region.Contains(at(c)) && (areaMask & 1 << Regions[c / n - 1].area) != 0;
+            List<(int a, int b, OffMeshLink link)> links = new List<(int a, int b, OffMeshLink link)>();
+            foreach (OffMeshLink link in Object.FindObjectsOfType<OffMeshLink>())
+            {
+                if ((areaMask & 1 << link.area) != 0)
+                {
+                    links.Add((cell(link.startTransform.position), cell(link.endTransform.position), link));
+                }
+            }
+            IEnumerable<(int, OffMeshLink)> Next(int c)
+            {
+                int k = c % n;
+                foreach (int m in new[] { k % w > 0 ? c - 1 : -1, k % w < w - 1 ? c + 1 : -1, k >= w ? c - w : -1, k < n - w ? c + w : -1 })
+                {
+                    if (m >= 0 && open(m))
+                    {
+                        yield return (m, null);
+                    }
+                }
+                foreach ((int a, int b, OffMeshLink link) in links)
+                {
+                    if (a == c || b == c)
+                    {
+                        int m = a == c ? b : a;
+                        if (open(m))
+                        {
+                            yield return (m, link);
+                        }
+                    }
+                }
+            }
             int start = cell(sourcePosition);
             int goal = cell(targetPosition);
-            bool[] blocked = Grid(w, h, at);
-            // A target the start's part of the floor doesn't reach: the path goes to that part's cell nearest to it.
-            if (region[start] >= 0 && region[goal] != region[start])
+            // A target the start's part of the NavMesh doesn't reach: the path goes to that part's cell nearest to it on its layer.
+            if (!parts.TryGetValue(areaMask, out int[] part) || part.Length != count)
+            {
+                part = Parts(count, open, Next);
+                parts[areaMask] = part;
+            }
+            if (part[start] >= 0 && part[goal] != part[start])
             {
                 float nearest = float.MaxValue;
-                for (int c = 0; c < w * h; c++)
+                for (int c = 0; c < count; c++)
                 {
-                    float d = region[c] == region[start] ? Vector3.Distance(at(c), targetPosition) : float.MaxValue;
+                    float d = part[c] == part[start] && c / n == goal / n ? Vector3.Distance(at(c), targetPosition) : float.MaxValue;
                     if (d < nearest)
                     {
                         nearest = d;
@@ -225,16 +276,17 @@ namespace UnityEngine.AI
                     }
                 }
             }
-            int[] from = new int[w * h];
-            float[] cost = new float[w * h];
+            int[] from = new int[count];
+            float[] cost = new float[count];
+            OffMeshLink[] via = new OffMeshLink[count];
             Array.Fill(from, -2);
             from[start] = -1;
-            PriorityQueue<int, float> open = new PriorityQueue<int, float>();
-            open.Enqueue(start, 0f);
+            PriorityQueue<int, float> queue = new PriorityQueue<int, float>();
+            queue.Enqueue(start, 0f);
             int best = start;
-            while (open.Count > 0)
+            while (queue.Count > 0)
             {
-                int c = open.Dequeue();
+                int c = queue.Dequeue();
                 if (Vector3.Distance(at(c), targetPosition) < Vector3.Distance(at(best), targetPosition))
                 {
                     best = c;
@@ -244,51 +296,80 @@ namespace UnityEngine.AI
                     best = c;
                     break;
                 }
-                foreach (int n in new[] { c % w > 0 ? c - 1 : -1, c % w < w - 1 ? c + 1 : -1, c - w, c + w })
+                foreach ((int m, OffMeshLink link) in Next(c))
                 {
-                    if (n < 0 || n >= w * h || from[n] != -2 || blocked[n])
+                    if (from[m] != -2)
                     {
                         continue;
                     }
-                    from[n] = c;
-                    cost[n] = cost[c] + Cell;
-                    open.Enqueue(n, cost[n] + Vector3.Distance(at(n), targetPosition));
+                    from[m] = c;
+                    via[m] = link;
+                    cost[m] = cost[c] + Vector3.Distance(at(c), at(m));
+                    queue.Enqueue(m, cost[m] + Vector3.Distance(at(m), targetPosition));
                 }
             }
-            List<Vector3> cells = new List<Vector3>();
+            List<int> route = new List<int>();
             for (int c = best; c >= 0; c = from[c])
             {
-                cells.Insert(0, at(c));
+                route.Insert(0, c);
             }
-            cells[0] = sourcePosition;
+            // The cells between links, each run pulled straight on its layer; a link's ends are corners, the first one marked with it.
+            List<Vector3> corners = new List<Vector3>();
+            List<OffMeshLink> crossed = new List<OffMeshLink>();
+            void Pull(List<Vector3> run, OffMeshLink link)
+            {
+                corners.Add(run[0]);
+                crossed.Add(null);
+                for (int i = 0; i < run.Count - 1;)
+                {
+                    int j = run.Count - 1;
+                    while (j > i + 1 && LayerAt(run[i]) == 0 && Blocked(run[i], run[j], 0f) <= 1f)
+                    {
+                        j--;
+                    }
+                    corners.Add(run[j]);
+                    crossed.Add(null);
+                    i = j;
+                }
+                crossed[crossed.Count - 1] = link;
+            }
+            List<Vector3> cells = new List<Vector3> { sourcePosition };
+            for (int i = 1; i < route.Count; i++)
+            {
+                OffMeshLink link = via[route[i]];
+                if (link == null)
+                {
+                    cells.Add(at(route[i]));
+                    continue;
+                }
+                bool forward = cell(link.startTransform.position) == route[i - 1];
+                cells.Add(forward ? link.startTransform.position : link.endTransform.position);
+                Pull(cells, link);
+                cells = new List<Vector3> { forward ? link.endTransform.position : link.startTransform.position };
+            }
             if (best == goal && goal == cell(targetPosition))
             {
-                cells[cells.Count - 1] = targetPosition;
+                if (cells.Count > 1)
+                {
+                    cells.RemoveAt(cells.Count - 1);
+                }
+                cells.Add(new Vector3(targetPosition.x, at(goal).y, targetPosition.z));
             }
             else
             {
                 path.status = NavMeshPathStatus.PathPartial;
             }
-            List<Vector3> corners = new List<Vector3> { sourcePosition };
-            for (int i = 0; i < cells.Count - 1;)
-            {
-                int j = cells.Count - 1;
-                while (j > i + 1 && Blocked(cells[i], cells[j], 0f) <= 1f)
-                {
-                    j--;
-                }
-                corners.Add(cells[j]);
-                i = j;
-            }
+            Pull(cells, null);
             path.points = corners.ToArray();
+            path.links = crossed.ToArray();
             return true;
         }
 
         static bool[] blockedCells;
-        static int[] region;
+        static readonly Dictionary<int, int[]> parts = new Dictionary<int, int[]>();
         static int gridVersion = -1;
 
-        // The grid cells an agent can't stand in, and the connected parts of the rest, kept until an obstacle comes or goes.
+        // The floor's grid cells an agent can't stand in, kept (with the parts of each mask) until an obstacle comes or goes.
         static bool[] Grid(int w, int h, Func<int, Vector3> at)
         {
             if (gridVersion == NavMeshObstacle.Version && blockedCells.Length == w * h)
@@ -296,36 +377,45 @@ namespace UnityEngine.AI
                 return blockedCells;
             }
             gridVersion = NavMeshObstacle.Version;
+            parts.Clear();
             blockedCells = new bool[w * h];
-            region = new int[w * h];
             for (int c = 0; c < w * h; c++)
             {
                 blockedCells[c] = Blocked(at(c), at(c), AgentRadius) <= 1f;
-                region[c] = blockedCells[c] ? -1 : -2;
             }
-            Queue<int> open = new Queue<int>();
-            for (int c = 0; c < w * h; c++)
+            return blockedCells;
+        }
+
+        // The connected parts of the open cells (-1 for the others).
+        static int[] Parts(int count, Func<int, bool> open, Func<int, IEnumerable<(int, OffMeshLink)>> next)
+        {
+            int[] part = new int[count];
+            for (int c = 0; c < count; c++)
             {
-                if (region[c] != -2)
+                part[c] = open(c) ? -2 : -1;
+            }
+            Queue<int> queue = new Queue<int>();
+            for (int c = 0; c < count; c++)
+            {
+                if (part[c] != -2)
                 {
                     continue;
                 }
-                region[c] = c;
-                open.Enqueue(c);
-                while (open.Count > 0)
+                part[c] = c;
+                queue.Enqueue(c);
+                while (queue.Count > 0)
                 {
-                    int k = open.Dequeue();
-                    foreach (int n in new[] { k % w > 0 ? k - 1 : -1, k % w < w - 1 ? k + 1 : -1, k - w, k + w })
+                    foreach ((int m, OffMeshLink link) in next(queue.Dequeue()))
                     {
-                        if (n >= 0 && n < w * h && region[n] == -2)
+                        if (part[m] == -2)
                         {
-                            region[n] = c;
-                            open.Enqueue(n);
+                            part[m] = c;
+                            queue.Enqueue(m);
                         }
                     }
                 }
             }
-            return blockedCells;
+            return part;
         }
 
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, NavMeshQueryFilter filter, NavMeshPath path)
@@ -372,6 +462,7 @@ namespace UnityEngine.AI
         Vector3 simPosition;
         Vector3 goal;
         bool updatePos = true;
+        OffMeshLinkData onLink;
 
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120f;
@@ -427,9 +518,9 @@ namespace UnityEngine.AI
         public bool pathPending { get { return false; } }
         public bool isPathStale { get { return false; } }
         public bool isOnNavMesh { get { return true; } }
-        public bool isOnOffMeshLink { get { return false; } }
+        public bool isOnOffMeshLink { get { return onLink.valid; } }
         public NavMeshPathStatus pathStatus { get { return hasPath ? NavMeshPathStatus.PathComplete : NavMeshPathStatus.PathInvalid; } }
-        public OffMeshLinkData currentOffMeshLinkData { get { return new OffMeshLinkData(); } }
+        public OffMeshLinkData currentOffMeshLinkData { get { return onLink; } }
         public OffMeshLinkData nextOffMeshLinkData { get { return new OffMeshLinkData(); } }
         public Vector3 steeringTarget { get { return hasPath ? current.points[corner] : nextPosition; } }
 
@@ -439,6 +530,7 @@ namespace UnityEngine.AI
             {
                 NavMeshPath p = new NavMeshPath();
                 p.points = current.points;
+                p.links = current.links;
                 p.status = current.status;
                 return p;
             }
@@ -476,6 +568,7 @@ namespace UnityEngine.AI
                 return false;
             }
             current.points = (Vector3[])newPath.points.Clone();
+            current.links = newPath.links;
             current.status = newPath.status;
             corner = Math.Min(1, current.points.Length - 1);
             goal = current.points[current.points.Length - 1];
@@ -511,6 +604,7 @@ namespace UnityEngine.AI
         public bool Warp(Vector3 newPosition)
         {
             ResetPath();
+            onLink = new OffMeshLinkData();
             transform.position = newPosition;
             simPosition = newPosition;
             return true;
@@ -527,7 +621,8 @@ namespace UnityEngine.AI
 
         private void Update()
         {
-            if (!hasPath || isStopped)
+            // On a link it waits to be warped off.
+            if (!hasPath || isStopped || onLink.valid)
             {
                 velocity = Vector3.zero;
                 desiredVelocity = Vector3.zero;
@@ -541,6 +636,11 @@ namespace UnityEngine.AI
                 float d = Vector3.Distance(p, current.points[corner]);
                 p = Vector3.MoveTowards(p, current.points[corner], step);
                 step -= d;
+                if (step >= 0f && current.links[corner] != null)
+                {
+                    onLink = new OffMeshLinkData { valid = true, activated = true, startPos = p, endPos = current.points[corner + 1], offMeshLink = current.links[corner] };
+                    break;
+                }
                 if (step >= 0f)
                 {
                     corner++;
@@ -558,6 +658,12 @@ namespace UnityEngine.AI
             if (updateRotation && flat.sqrMagnitude > 1e-6f)
             {
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * Time.deltaTime);
+            }
+            if (onLink.valid && (areaMask & 1 << onLink.offMeshLink.area) == 0)
+            {
+                // A link of an area its mask no longer allows: it stops there, without a path.
+                onLink = new OffMeshLinkData();
+                ResetPath();
             }
             if (corner >= current.points.Length || Vector3.Distance(p, goal) <= Math.Max(stoppingDistance, 1e-3f))
             {

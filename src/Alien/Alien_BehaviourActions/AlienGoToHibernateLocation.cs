@@ -1,5 +1,6 @@
-// The Xeno carrying out a level's move command (CommandAlienAction Move To / Run To, scored by AlienMoveCommanded): it goes to
-// the commanded location at the speed the command set, and the command ends when it is there.
+// The Xeno carrying out a level's command (CommandAlienAction Move To / Run To, scored by AlienMoveCommanded; Hide, scored by
+// AlienHibernating): it goes to the commanded location at the speed the command set, and a move command ends when it is there; a
+// hiding Xeno stays there until told to stop. Held by Alien.WaitFor (at speed 0), it stays where it stands.
 using Apex.AI;
 
 public sealed class AlienGoToHibernateLocation : ActionBase<AlienContext>
@@ -8,6 +9,10 @@ public sealed class AlienGoToHibernateLocation : ActionBase<AlienContext>
     {
         Alien alien = context.alien;
         alien.DebugExecutedAction(this, context);
+        if (alien.hibernating && context.navAgent.speed <= 0f)
+        {
+            return;
+        }
         alien.Actor.SetNavigationSpeed(alien.goHibernateSpeed);
         alien.MoveTo(alien.hibernateLocation);
         if ((alien.hibernateLocation - alien.transform.position).sqrMagnitude <= 1f)

@@ -602,6 +602,11 @@ namespace TalvaTix
 					ActorController.NavMeshAgent.updatePosition = true;
 					ActorController.NavMeshAgent.updateRotation = false;
 				}
+				else if (movementToggledMode == ActorMovementDriverMode.JustNavMeshAgent)
+				{
+					ActorController.NavMeshAgent.updatePosition = true;
+					ActorController.NavMeshAgent.updateRotation = true;
+				}
 			}
 			currentOnAnimatorMoveOverrider = inRider;
         }
