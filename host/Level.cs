@@ -469,14 +469,16 @@ namespace Host
         }
 
         // The Xeno: hide or hold when told, wait out a kill, hunt a crew member it sees, go where the level commands, to a lure or a
-        // noise, jolt when stuck, roam when idle (away from a repellent near it), and keep looking around.
+        // noise, jolt when stuck, roam when idle (on the floor for a while, then travelling the ducts; away from a repellent near it),
+        // and keep looking around.
         static IUtilityAI XenoAI()
         {
             UtilityAI ai = new UtilityAI("XenoAI");
             ScanForNPC scan = new ScanForNPC { observationsLayer = 1 << LayerMask.NameToLayer("NPC") };
             ScanForGameOver close = new ScanForGameOver { observationsLayer = 1 << LayerMask.NameToLayer("NPC") };
             AlienMoveToBestPosition roam = new AlienMoveToBestPosition();
-            roam.scorers.Add(new AlienRoaming { preferredDistance = 6f });
+            roam.scorers.Add(new AlienRoaming { preferredDistance = 6f, desireBonus = 1f });
+            roam.scorers.Add(new AlienTraveling { preferredDistance = 20f, desireBonus = 1f });
             roam.scorers.Add(new AlienAirductEntranceSeeking());
             roam.scorers.Add(new AlienProximityToSelf());
             ai.rootSelector

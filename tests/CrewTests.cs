@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -110,16 +111,13 @@ namespace Game.Tests
         public void TwoCrewMembersHidingOnTheirOwnEachComeOutOnceTheXenoIsAway()
         {
             string output = Run("tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ntap LEVEL_01/Crew/Thorncroft\nwait 1\n" +
-                "tap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot2/Selected/StopGoButton\nwait 8.5\ntap LEVEL_01/createdMTZRoot/MotionTracker_Lab\nwait 30");
+                "tap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot2/Selected/StopGoButton\nwait 10\ntap LEVEL_01/createdMTZRoot/MotionTracker_Lab\nwait 30");
 
             Assert.Contains("Thorncroft new WantsToHideThought fromcommand:False", output);
             Assert.Contains("Yutani new WantsToHideThought fromcommand:False", output);
-            int thorncroftIn = output.IndexOf("Thorncroft SetState TryingToHide -> Hiding");
-            int yutaniIn = output.IndexOf("Yutani SetState TryingToHide -> Hiding");
-            int thorncroftOut = output.IndexOf("Thorncroft SetState Hiding -> Waiting");
-            int yutaniOut = output.IndexOf("Yutani SetState Hiding -> Waiting");
-            Assert.True(thorncroftIn > 0 && yutaniIn > thorncroftIn && thorncroftOut > yutaniIn && yutaniOut > thorncroftOut,
-                thorncroftIn + " " + yutaniIn + " " + thorncroftOut + " " + yutaniOut);
+            int[] hidden = { output.IndexOf("Thorncroft SetState TryingToHide -> Hiding"), output.IndexOf("Yutani SetState TryingToHide -> Hiding") };
+            int[] left = { output.IndexOf("Thorncroft SetState Hiding -> Waiting"), output.IndexOf("Yutani SetState Hiding -> Waiting") };
+            Assert.True(hidden.Min() > 0 && left.Min() > hidden.Max(), string.Join(" ", hidden) + " / " + string.Join(" ", left));
         }
     }
 }

@@ -54,8 +54,8 @@ namespace Game.Tests
                 + "tap MAIN_MENU/Canvas/MainMenu/SettingsButton\nwait 1\ntap UI_SCENE/Canvas/Settings/AudioButton\nwait 1\n"
                 + "slide UI_SCENE/Canvas/AudioSettings/SFXSlider 0.4\ntap UI_SCENE/Canvas/AudioSettings/BackButton\nwait 1", data);
 
-            string output = HostRun.Run("wait 3\n" + Profile1 + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 10\n"
-                + "tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ndrag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 25\n"
+            string output = HostRun.Run("wait 3\n" + Profile1 + "tap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 8\n"
+                + "tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ntap LEVEL_01/Crew/Thorncroft\nwait 1\ntap UI_SCENE/Canvas/MapMenu/Crew/Slots/Slot2/Selected/StopGoButton\nwait 10\n"
                 + "tap UI_SCENE/Canvas/MapMenu/PauseButton\nwait 2\ntap UI_SCENE/Canvas/Pause/ResumeButton\nwait 20", data);
             Assert.Matches(@"Initializing AudioManager[\s\S]*\[FMOD\] bank loaded: Master Bank\n\[FMOD\] bank loaded: Master Bank.strings", output);
             Assert.Matches(@"\[AUDIO\]\[1\.\d+\] : SFXVolume set to 0\.4\n\[FMOD\] bus:/SFX volume = 0\.4", output);
@@ -66,7 +66,8 @@ namespace Game.Tests
             Assert.Contains("Pausing MasterBus!\n[FMOD] bus:/ paused with its playing events: event:/Music/Chase", output);
             Assert.Contains("Unpausing MasterBus!\n[FMOD] bus:/ unpaused with its playing events: event:/Music/Chase", output);
 
-            // Yutani, sent into the Storage, meets the Xeno: as it closes in, the chase music's Distance parameter follows it down.
+            // Thorncroft, told to stop, is moved into the Storage by the level and meets the Xeno: as it closes in on the crew, the chase
+            // music's Distance parameter follows it down.
             Match chase = Regex.Match(output, @"to ChasingVisual[\s\S]*?(Xeno caught|\z)");
             float[] distances = Regex.Matches(chase.Value, @"event:/Music/Chase Distance = ([\d.]+)").Select(m => float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
             Assert.True(distances.Length >= 3 && distances[0] > distances[distances.Length - 1] + 3f, "chase distances: " + string.Join(", ", distances));

@@ -42,28 +42,30 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheXenoKillsACrewMemberClimbsThroughTheDuctAndTheKillZoneEndsTheGame()
+        public void TheXenoRoamsThroughTheDuctsKillsACrewMemberAndTheKillZoneEndsTheGame()
         {
-            // Yutani, sent to the Storage, is seen and caught; the Xeno climbs into the duct, travels it at its height and climbs out.
-            // Thorncroft, sent there later, walks into the kill zone.
-            string route = " LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\n";
-            string poses = string.Concat(Enumerable.Repeat("wait 3\npose LEVEL_01/Xenomorph\n", 30));
-            string output = Run("wait 10\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\ndrag LEVEL_01/Crew/Yutani" + route + poses
-                + "drag LEVEL_01/Crew/Thorncroft" + route + "wait 60\npose LEVEL_01/Xenomorph\nshow UI_SCENE/Canvas/GameOver");
+            // Left alone, the Xeno roams the Storage, climbs into the duct once it has roamed long enough, travels it at its height
+            // and climbs out; later it catches Thorncroft. Yutani, sent to the Storage, walks into the kill zone.
+            string poses = string.Concat(Enumerable.Repeat("wait 5\npose LEVEL_01/Xenomorph\n", 40));
+            string output = Run("wait 8\n" + poses + "tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n"
+                + "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 60\nshow UI_SCENE/Canvas/GameOver");
 
-            int chase = output.IndexOf("Alien chase state change from: NotChasing to ChasingVisual");
-            Assert.True(chase > 0 && output.IndexOf("Xeno caught Yutani", chase) > 0);
-            Assert.Contains("Yutani Died!!", output);
-            Assert.Contains("Gameover check npc alive: 1", output);
-            Assert.Contains("Setting the GENERAL.ONLY_ONE_ALIVE to false  alive = 3", output);
             int up = output.IndexOf("AirDuctAnimatedClimber targAnchor:Top");
             int down = up > 0 ? output.IndexOf("AirDuctAnimatedClimber targAnchor:Bottom", up) : -1;
             Assert.True(up > 0 && down > 0, "climbs up " + up + ", down " + down);
             Assert.Matches(@"Xenomorph at \([-\d.]+, 3\.00, [-\d.]+\)", output.Substring(up, down - up));
             Assert.Matches(@"Xenomorph at \([-\d.]+, 0\.00, [-\d.]+\)", output.Substring(down));
-            Assert.True(Regex.Matches(output, "Xeno switched areas").Count >= 2);
-            Assert.Contains("KillZoneDeath_Thorncroft triggered", output);
+            // It takes an entrance only once the duct cooldown is over: 20 s roaming outside, 30 s travelling inside.
+            MatchCollection switches = Regex.Matches(output, @"Xeno switched areas at ([\d.]+)");
+            Assert.True(switches.Count >= 2);
+            Assert.All(switches, m => Assert.True(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) >= 20f, m.Value));
+            int chase = output.IndexOf("Alien chase state change from: NotChasing to ChasingVisual");
+            Assert.True(chase > 0 && output.IndexOf("Xeno caught Thorncroft", chase) > 0);
             Assert.Contains("Thorncroft Died!!", output);
+            Assert.Contains("Gameover check npc alive: 1", output);
+            Assert.Contains("Setting the GENERAL.ONLY_ONE_ALIVE to false  alive = 3", output);
+            Assert.Contains("KillZoneDeath_Yutani triggered", output);
+            Assert.Contains("Yutani Died!!", output);
             Assert.Contains("Gameover check npc alive: 0", output);
             Assert.Contains("PlaySession : changing state InProgress => GameOver", output);
             Assert.Contains("TitleText: GAME OVER\nReasonText: The whole crew is dead.", output);

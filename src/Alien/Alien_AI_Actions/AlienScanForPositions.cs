@@ -1,5 +1,5 @@
-// The Xeno looking around for where to roam: random positions on the floor (never the ducts) within the sampling radius, into
-// AlienContext.sampledPositions for AlienMoveToBestPosition's scorers.
+// The Xeno looking around for where to roam: random positions of its areas (the floor, and the ducts above it) within the sampling
+// radius, into AlienContext.sampledPositions for AlienMoveToBestPosition's scorers.
 using UnityEngine;
 using Apex.AI;
 using Apex.Serialization;
@@ -18,7 +18,7 @@ public sealed class AlienScanForPositions : ActionBase<AlienContext>
         context.sampledPositions.Clear();
         Vector3 origin = context.self.position;
         origin.y = 0f;
-        Bounds bounds = new Bounds(origin, new Vector3(samplingRadius * 2f, 0.5f, samplingRadius * 2f));
-        context.alien.navMeshSampler.SampleRandomPositions(context.sampledPositions, sampleCount, context.navAgent.areaMask & ~Alien.ductAreaMask, bounds);
+        Bounds bounds = new Bounds(origin, new Vector3(samplingRadius * 2f, 8f, samplingRadius * 2f));
+        context.alien.navMeshSampler.SampleRandomPositions(context.sampledPositions, sampleCount, context.navAgent.areaMask, bounds);
     }
 }

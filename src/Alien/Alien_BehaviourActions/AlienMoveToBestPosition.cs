@@ -1,5 +1,5 @@
-// The Xeno roaming: it walks to the best scored of the positions AlienScanForPositions sampled (AlienRoaming,
-// AlienAirductEntranceSeeking, and AlienProximityToSelf, which turns it away from a repellent near it).
+// The Xeno roaming: it walks to the best scored of the positions AlienScanForPositions sampled (AlienRoaming on the floor,
+// AlienTraveling in the ducts, AlienAirductEntranceSeeking, and AlienProximityToSelf, which turns it away from a repellent near it).
 using UnityEngine;
 using Apex.AI;
 
