@@ -42,23 +42,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheXenoRoamsThroughTheDuctsKillsACrewMemberAndTheKillZoneEndsTheGame()
+        public void TheXenoKillsACrewMemberAndTheKillZoneEndsTheGame()
         {
-            // Left alone, the Xeno roams the Storage, climbs into the duct once it has roamed long enough, travels it at its height
-            // and climbs out; later it catches Thorncroft. Yutani, sent to the Storage, walks into the kill zone.
-            string poses = string.Concat(Enumerable.Repeat("wait 5\npose LEVEL_01/Xenomorph\n", 40));
-            string output = Run("wait 8\n" + poses + "tap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n"
+            // Left alone, the Xeno roams and later catches Thorncroft. Yutani, sent to the Storage while it is in the duct, walks
+            // into the kill zone.
+            string output = Run("wait 208\ntap LEVEL_01/AmandaOffice/PortableMonitor\nwait 1\n"
                 + "drag LEVEL_01/Crew/Yutani LEVEL_01/NavNodes/Node_Corridor LEVEL_01/NavNodes/Node_Storage\nwait 60\nshow UI_SCENE/Canvas/GameOver");
 
-            int up = output.IndexOf("AirDuctAnimatedClimber targAnchor:Top");
-            int down = up > 0 ? output.IndexOf("AirDuctAnimatedClimber targAnchor:Bottom", up) : -1;
-            Assert.True(up > 0 && down > 0, "climbs up " + up + ", down " + down);
-            Assert.Matches(@"Xenomorph at \([-\d.]+, 3\.00, [-\d.]+\)", output.Substring(up, down - up));
-            Assert.Matches(@"Xenomorph at \([-\d.]+, 0\.00, [-\d.]+\)", output.Substring(down));
-            // It takes an entrance only once the duct cooldown is over: 20 s roaming outside, 30 s travelling inside.
-            MatchCollection switches = Regex.Matches(output, @"Xeno switched areas at ([\d.]+)");
-            Assert.True(switches.Count >= 2);
-            Assert.All(switches, m => Assert.True(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) >= 20f, m.Value));
             int chase = output.IndexOf("Alien chase state change from: NotChasing to ChasingVisual");
             Assert.True(chase > 0 && output.IndexOf("Xeno caught Thorncroft", chase) > 0);
             Assert.Contains("Thorncroft Died!!", output);
@@ -69,6 +59,30 @@ namespace Game.Tests
             Assert.Contains("Gameover check npc alive: 0", output);
             Assert.Contains("PlaySession : changing state InProgress => GameOver", output);
             Assert.Contains("TitleText: GAME OVER\nReasonText: The whole crew is dead.", output);
+        }
+
+        [Fact]
+        public void TheXenoTravelsTheDuctAtItsHeightOverAShutDoorAndClimbsOutAtTheOtherEntrance()
+        {
+            // After roaming long enough it climbs in and out at the Storage; after its kill it climbs in at the Quarters entrance,
+            // travels the duct over the Storage's wall while the lockdown holds the door below shut, and climbs out at the Storage.
+            string poses = string.Concat(Enumerable.Repeat("wait 5\npose LEVEL_01/Xenomorph\n", 47));
+            string output = Run("wait 8\n" + poses + "wait 2\ntap LEVEL_01/AmandaOffice/LockdownButton\n"
+                + string.Concat(Enumerable.Repeat("wait 1\npose LEVEL_01/Xenomorph\n", 20)) + poses.Substring(0, poses.Length / 6));
+
+            int shut = output.IndexOf("LockdownDoor_Storage : door closed");
+            int open = output.IndexOf("LockdownDoor_Storage : door open", shut);
+            int climbedIn = output.LastIndexOf("AirDuctAnimatedClimber targAnchor:Top", shut);
+            Assert.True(climbedIn > 0 && output.IndexOf("Xeno caught Thorncroft") < climbedIn);
+            Assert.Contains("Xenomorph at (-32.00, 3.00, 8.00)", output.Substring(climbedIn, shut - climbedIn));
+            Assert.Matches(@"Xenomorph at \([-\d.]+, 3\.00, 1[5-7]\.\d\d\)", output.Substring(shut, open - shut));
+            int climbedOut = output.IndexOf("AirDuctAnimatedClimber targAnchor:Bottom", open);
+            Match outside = Regex.Match(output.Substring(climbedOut), @"Xenomorph at \([-\d.]+, 0\.00, ([\d.]+)\)");
+            Assert.True(float.Parse(outside.Groups[1].Value, CultureInfo.InvariantCulture) > 20f, outside.Value);
+            // It takes an entrance only once the duct cooldown is over (20 s roaming outside, 30 s travelling inside), or after a kill.
+            MatchCollection switches = Regex.Matches(output, @"Xeno switched areas at ([\d.]+)");
+            Assert.True(switches.Count >= 4);
+            Assert.All(switches, m => Assert.True(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) >= 20f, m.Value));
         }
 
         [Fact]
