@@ -72,6 +72,7 @@ namespace Host
             NavMeshObstacle obstacle = go.AddComponent<NavMeshObstacle>();
             obstacle.size = size;
             obstacle.center = new Vector3(0f, size.y * 0.5f, 0f);
+            obstacle.carving = true;
         }
     }
 }

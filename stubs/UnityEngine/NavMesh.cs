@@ -48,13 +48,14 @@ namespace UnityEngine.AI
         public int area { get; set; }
     }
 
-    // A box cut out of the NavMesh while active (a wall, a shut door).
+    // A box cut out of the NavMesh while active and carving (a wall, a shut door).
     public class NavMeshObstacle : Behaviour
     {
         internal static readonly List<NavMeshObstacle> Active = new List<NavMeshObstacle>();
 
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
+        public bool carving { get; set; }
 
         internal Bounds WorldBounds { get { return new Bounds(transform.position + center, size); } }
 
@@ -163,7 +164,7 @@ namespace UnityEngine.AI
             float first = 2f;
             foreach (NavMeshObstacle o in NavMeshObstacle.Active)
             {
-                if (o == null)
+                if (o == null || !o.carving)
                 {
                     continue;
                 }
