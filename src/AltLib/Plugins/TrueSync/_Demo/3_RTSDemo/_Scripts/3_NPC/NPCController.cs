@@ -26,7 +26,7 @@ namespace Apex.GettingStarted.AI
       var agent = context.navAgent;
 
       NavMeshHit nmh;
-      if (NavMesh.SamplePosition(dir, out nmh, samplingThreshold, agent.areaMask))
+      if (NavMesh.SamplePosition(agent.transform.position + dir, out nmh, samplingThreshold, agent.areaMask))
       {
         agent.SetDestination(nmh.position);
       }
