@@ -244,15 +244,15 @@ namespace Articy.Pelvebex
 
     public override System.Boolean IsLocalizedPropertyOverwritten(System.String aProperty)
     {
-      if (mOverwritten_MenuText != System.String.Empty) 
+      if (aProperty == "MenuText" && mOverwritten_MenuText != System.String.Empty) 
       {
         return true;
       }
-      if (mOverwritten_StageDirections != System.String.Empty) 
+      if (aProperty == "StageDirections" && mOverwritten_StageDirections != System.String.Empty) 
       {
         return true;
       }
-      if (mOverwritten_Text != System.String.Empty) 
+      if (aProperty == "Text" && mOverwritten_Text != System.String.Empty) 
       {
         return true;
       }
