@@ -177,11 +177,11 @@ namespace Articy.Pelvebex
 
     public override System.Boolean IsLocalizedPropertyOverwritten(System.String aProperty)
     {
-      if (mOverwritten_DisplayName != System.String.Empty) 
+      if (aProperty == "DisplayName" && mOverwritten_DisplayName != System.String.Empty) 
       {
         return true;
       }
-      if (mOverwritten_Text != System.String.Empty) 
+      if (aProperty == "Text" && mOverwritten_Text != System.String.Empty) 
       {
         return true;
       }
