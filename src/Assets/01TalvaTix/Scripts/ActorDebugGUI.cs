@@ -111,7 +111,7 @@ namespace TalvaTix
 		void Update()
 		{
 			Capture();
-			tick++;
+			tick = debugHistory.Count;
 		}
 
 		void Capture()
