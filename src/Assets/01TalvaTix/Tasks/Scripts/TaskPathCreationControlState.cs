@@ -59,7 +59,7 @@ namespace TalvaTix
 				if (_taskCreationHelper != null)
 					FindNearestNavigableArea(DebugSphere.transform.position);
 										// pan view on the map view if not drawing pathway
-				else if (mapView != null && Control.AliveTouchTrackerCount == 0 && !mapView.FullyZoomedOut && Control.AliveTouchTrackerCount == 1 && touch.TimeFromStart > 0.1f) 
+				else if (mapView != null && !mapView.FullyZoomedOut && Control.AliveTouchTrackerCount == 1 && touch.TimeFromStart > 0.1f) 
 					mapView.MoveCamera(-touch.PositionDelta * Time.deltaTime);
 			}
 		}
