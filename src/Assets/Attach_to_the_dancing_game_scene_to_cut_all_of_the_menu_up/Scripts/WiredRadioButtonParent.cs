@@ -11,7 +11,7 @@ public class WiredRadioButtonParent : MonoBehaviour {
 	public bool onlyDoVisualStartSelect;
 	
 	void Start () {
-		if(toSelectAtStart != null) ChoseARadioButton(toSelectAtStart);
+		if(toSelectAtStart != null) ChoseARadioButton(toSelectAtStart, onlyDoVisualStartSelect);
 	}
 
 	public void ChoseARadioButton(WiredRadioButton wiredRadioButton, bool onlyVisual = false) {
