@@ -499,6 +499,7 @@ public class Alien : AIController, IContextProvider, ISubject<AlienEventArgs>, I
                     {
                         ForgetChase("Chase max time reached");
                         chaseTimerState = 0;
+                        return;
                     }
                 }
                 _npcObservationPosition = _npcObservationTarget.transform.position;
