@@ -1,5 +1,6 @@
 #region Namespaces
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -375,6 +376,10 @@ namespace TalvaTix
               {
                 MendelTools.UIManager.SubtitleView.ShowText(displayText);
               }
+              if (delay > 0)
+              {
+                _textTimer.Start(delay);
+              }
             }
 
             if (waitDelay > 0f)
@@ -472,10 +477,10 @@ namespace TalvaTix
         if (s.Length == 2)
         {
           DirectionParameter d = new DirectionParameter();
-          d.id = s[0];
+          d.id = s[0].Trim();
           float val = -1f;
           s[1] = s[1].Replace(',', '.');
-          if (float.TryParse(s[1], out val))
+          if (float.TryParse(s[1], NumberStyles.Float, CultureInfo.InvariantCulture, out val))
           {
             d.value = val;
           }
@@ -688,6 +693,7 @@ namespace TalvaTix
       {
         Debug.LogError(LogText.DialogError("No Available branches!"));
         EndDialogue();
+        return;
       }
 
       RecordHistory("Progress flow - " + FetchFlowplayerState());
@@ -703,6 +709,7 @@ namespace TalvaTix
       {
         Debug.LogError(LogText.DialogError("No Available branches!"));
         EndDialogue();
+        return;
       }
 
       RecordHistory("Progress flow - " + FetchFlowplayerState());
@@ -717,12 +724,14 @@ namespace TalvaTix
       {
         Debug.LogError(LogText.DialogError("No Available branches!"));
         EndDialogue();
+        return;
       }
 
       if (IsCharacterDead(character))
       {
         Debug.LogWarning(LogText.DialogError("Unable to play Character branch because the character is DEAD. Ending dialog!"));
         EndDialogue();
+        return;
       }
 
       Branch branch = null;
