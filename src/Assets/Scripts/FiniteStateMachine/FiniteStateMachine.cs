@@ -45,7 +45,7 @@ namespace TalvaTix.FSM
             Initialize();
             if (EntryState != null)
             {
-                this.ChangeState(EntryState);
+                if (CurrentState != EntryState) { this.ChangeState(EntryState); }
             }
             else
             {
@@ -56,7 +56,7 @@ namespace TalvaTix.FSM
         protected override void OnDisable()
         {
             base.OnDisable();
-            if(CurrentState != null) { CurrentState.Exit(); }
+            if(CurrentState != null) { CurrentState.Exit(); CurrentState = null; }
         }
 
         public void Update()
