@@ -12,14 +12,15 @@ namespace TalvaTix
 
         public override void TriggerAction(ActorController triggerer = null)
         {
-            if(targetActor == null && triggerer != null)
+            ActorController actor = targetActor;
+            if(actor == null && triggerer != null)
             {
-                targetActor = triggerer;
+                actor = triggerer;
             }
 
-            if (targetActor != null)
+            if (actor != null)
             {
-                targetActor.SetAvailable(Available, Highlight);
+                actor.SetAvailable(Available, Highlight);
             }
         }
     }
