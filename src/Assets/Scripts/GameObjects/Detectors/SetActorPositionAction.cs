@@ -12,15 +12,16 @@ namespace TalvaTix
 
         public override void TriggerAction(ActorController triggerer = null)
         {
-            if(TargetActor == null && triggerer != null)
+            ActorController actor = TargetActor;
+            if(actor == null && triggerer != null)
             {
-                TargetActor = triggerer;
+                actor = triggerer;
             }
 
-            if (TargetActor != null && TargetPosition != null)
+            if (actor != null && TargetPosition != null)
             {
-                Debug.Log(LogText.Gameplay("Teleporting " + TargetActor.Character + " to waypoint " +  TargetPosition.name), TargetPosition);
-                TargetActor.Teleport(TargetPosition.transform.position);
+                Debug.Log(LogText.Gameplay("Teleporting " + actor.Character + " to waypoint " +  TargetPosition.name), TargetPosition);
+                actor.Teleport(TargetPosition.transform.position);
             }
         }
     }
