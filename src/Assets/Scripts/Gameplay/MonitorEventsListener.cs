@@ -40,7 +40,7 @@ namespace TalvaTix
         {
             if (CheckOnAttach && RequireEvent == MonitorEventArgs.EventType.MonitorSelected && args.Event == MonitorEventArgs.EventType.MonitorSelected)
             {
-                if (TargetCamera.IsSelected)
+                if (TargetCamera != null && TargetCamera.IsSelected)
                 {
                     if (NotifyTriggerable != null)
                     {
