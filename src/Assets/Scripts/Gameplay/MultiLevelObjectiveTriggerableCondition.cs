@@ -10,7 +10,7 @@ public class MultiLevelObjectiveTriggerableCondition : TriggerableCondition, IOn
             TalvaTix.LevelObjectiveListener[] listeners = GetComponents<TalvaTix.LevelObjectiveListener>();
 
             //The triggerable can trigger if all attached conditions are met
-            return listeners.All(x => TalvaTix.LevelObjectiveState.Completed == x.TargetObjective.State);
+            return listeners.All(x => x.TargetObjective == null || TalvaTix.LevelObjectiveState.Completed == x.TargetObjective.State);
         }
     }
 
