@@ -113,13 +113,6 @@ namespace TalvaTix {
 		public void SetDisabled(bool value)
 		{
 			Disabled = value;
-			if (handler != null) {
-				if (Disabled) {
-					handler(this, MonitorEventArgs.MonitorDisabled(this));
-				} else {
-					handler(this, MonitorEventArgs.MonitorEnabled(this));
-				}
-			}
 
 			if (Disabled) {
 				if (MapViewSprite != null) {
