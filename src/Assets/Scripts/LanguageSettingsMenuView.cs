@@ -219,7 +219,7 @@ namespace TalvaTix
         {
             Debug.Log(LogText.System("Localization changed to " + key));
             SetLocalization(key);
-            if (Application.isPlaying)
+            if (Application.isPlaying && SaveSystem.PlayerData != null)
                 SaveSystem.PlayerData.Language = key;
             OnLanguageSelected();
         }
