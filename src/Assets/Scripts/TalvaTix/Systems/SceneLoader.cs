@@ -222,7 +222,8 @@ namespace TalvaTix
 
         public IEnumerator ReloadScene(string sceneName, bool setActiveScene = false)
         {
-            MendelAnalytics.instance.IncrementRestartCount();
+            if (MendelAnalytics.instance != null)
+                MendelAnalytics.instance.IncrementRestartCount();
 
             if (handler != null)
                 handler(this, ProcessUpdateEventArgs.ProcessStarted());
@@ -245,7 +246,8 @@ namespace TalvaTix
             if (setActiveScene)
                 SetActiveScene(sceneName);
 
-            LoadedLevel = CurrentlyLoadinglevel;
+            if (CurrentlyLoadinglevel != null)
+                LoadedLevel = CurrentlyLoadinglevel;
             CurrentlyLoadinglevel = null;
 
             if (handler != null)
