@@ -101,7 +101,6 @@ namespace TalvaTix.UI
 			}
 			if (clearHistory)
 			{
-				CurrentView = null;
 				TransitionHistory.Clear();
 			}
 			else
