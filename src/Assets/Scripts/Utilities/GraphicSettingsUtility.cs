@@ -11,7 +11,7 @@ namespace TalvaTix.Utilities
 			new Resolution() { width = 7680, height = 4320 },
 			new Resolution() { width = 5120, height = 2880 },
 			new Resolution() { width = 4096, height = 2304 },
-			new Resolution() { width = 3840, height = 2106 },
+			new Resolution() { width = 3840, height = 2160 },
 			new Resolution() { width = 1920, height = 1080 },
 			new Resolution() { width = 1280, height = 720 },
 			new Resolution() { width = 2048, height = 1152 },
