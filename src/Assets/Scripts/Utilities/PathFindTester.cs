@@ -21,6 +21,7 @@ public class PathFindTester : MonoBehaviour {
 		findTo.gameObject.AddComponent<TalvaTix.Waypoint>();
 	}
 	void Update () {
+		if(path == null) path = new UnityEngine.AI.NavMeshPath();
 		UnityEngine.AI.NavMesh.CalculatePath(findFrom.position, findTo.position, UnityEngine.AI.NavMesh.AllAreas, path);
 		DrarenixMendelUtils.VisualizeNavMeshPath(path);
 	}
