@@ -164,7 +164,7 @@ namespace TalvaTix.Utilities {
 		{
 			if (Directory.Exists (path)) {
 				// folder does exist at path - delete it
-				Directory.Delete (path);
+				Directory.Delete (path, true);
 
 				UnityEngine.Debug.Log (LogText.System ("Folder deleted " + path));
 
