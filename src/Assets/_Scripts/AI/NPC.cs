@@ -269,7 +269,7 @@ public class NPC : AIController, IContextProvider, ISubject<NPCEventArgs>, ISubj
                 }
 
                 // we only got to here when there is a door close
-                if( velocityMagnitudeAverage < barkAtDoorsVelocityThresh && Vector3.Distance( transform.position,
+                if( velocityMagnitudeAverage < barkAtDoorsVelocityThresh && Alien.current != null && Vector3.Distance( transform.position,
                         Alien.current.transform.position )>
                     7.0f ) {
                     if( !Alien.current.CanYouSee(hit.collider.gameObject.transform.position, 22f)) {
