@@ -92,9 +92,12 @@ namespace TalvaTix.UI
                 SurveilanceMenu.SetMinimapDisabled(false);
             }
 
-            AmandaMenu.OnReset();
-            MapMenu.OnReset();
-            SurveilanceMenu.OnReset();
+            if (AmandaMenu != null)
+                AmandaMenu.OnReset();
+            if (MapMenu != null)
+                MapMenu.OnReset();
+            if (SurveilanceMenu != null)
+                SurveilanceMenu.OnReset();
         }
         public void FetchMarkedUIElements()
         {
