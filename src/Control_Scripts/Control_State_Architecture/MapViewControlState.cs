@@ -108,7 +108,8 @@ namespace TalvaTix.Mobile
             {
 
                 //see if we are fan swiping
-                float deltaBetween = Vector3.Distance(Control.Trackers[0].Position, Control.Trackers[1].Position);
+                List<TouchTracker> touches = GetAliveTouches();
+                float deltaBetween = Vector3.Distance(touches[0].Position, touches[1].Position);
 
                 if (GetHaveTwoTouchesAndMaybeDoingSwipe() == true)
                     return;
