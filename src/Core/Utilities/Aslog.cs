@@ -101,9 +101,11 @@ public class Aslog
         }
         float time = -1;
         int tics = -1;
+        int frameCount = -1;
         if (object.ReferenceEquals(Thread.CurrentThread, mainThread))
         {
             time = Time.time;
+            frameCount = Time.frameCount;
             tics = FixedTicksCounter.tics;
         }
         string timeStr = string.Format("{0:0.000}", time);
@@ -111,7 +113,7 @@ public class Aslog
 
 
 
-        file = string.Format("[{3}][{0}][{1}f]{2}", Time.frameCount, tics, file, timeStr);
+        file = string.Format("[{3}][{0}][{1}f]{2}", frameCount, tics, file, timeStr);
         UnityEngine.Debug.Log(file, context);
     }
 
@@ -126,7 +128,7 @@ public class Aslog
         StringBuilder sb = new StringBuilder();
         for (int q = 0; q < objs.Length; q++)
         {
-            sb.Append(objs[q].ToString());
+            sb.Append(object.ReferenceEquals(objs[q], null) ? "NULL" : objs[q].ToString());
         }
         Log(sb.ToString(), null, 2);
     }
