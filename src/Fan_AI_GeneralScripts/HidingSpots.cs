@@ -56,7 +56,7 @@ public class HidingSpots : MonoBehaviour, IValidatable {
             if (inActor.NPC.NpcContext.tempBlackListedHidingSpots.Contains(hs))
                 continue;
 
-            if(Alien.current.CanYouSee(hs.GetSeeablePos(), 22f))
+            if(Alien.current != null && Alien.current.CanYouSee(hs.GetSeeablePos(), 22f))
                 continue;
 
             bool canGo = DrarenixMendelUtils.CanNavigateTo(inActor.NavMeshAgent, hs.GetSeeablePos());
