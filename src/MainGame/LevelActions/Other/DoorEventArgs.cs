@@ -66,7 +66,7 @@ namespace TalvaTix
         }		
 		public static DoorEventArgs DoorUnlocked()
         {
-		    var args = new DoorEventArgs() {Event = EventType.DoorUnlocked, DoorState = DoorState.Locked};
+		    var args = new DoorEventArgs() {Event = EventType.DoorUnlocked, DoorState = DoorState.Closed};
 		    return args;
         }			
 		public static DoorEventArgs Initialized(DoorState currentState)
