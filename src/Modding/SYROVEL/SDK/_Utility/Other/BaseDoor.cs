@@ -351,7 +351,7 @@ namespace TalvaTix
 
                         seconds -= 0.5f;
                   }
-                  if (CurrentState != DoorState.Open)
+                  if (CurrentState == DoorState.Open)
                         NavMeshObstacle.SetActive(false);
 
                   doorSpamsDetected--;
