@@ -20,7 +20,7 @@ public sealed class NPCContext : IAIContext
     public float timeLastEnteredHidingSpot;
     public float TimeBeenInHidingSpot { 
         get {
-            if (recentHidingThought.chosenHidingSpot == null || recentHidingThought.chosenHidingSpot.currentOccupierInside != npc)
+            if (recentHidingThought == null || recentHidingThought.chosenHidingSpot == null || recentHidingThought.chosenHidingSpot.currentOccupierInside != npc)
                 return 0f;
             return Time.time - timeLastEnteredHidingSpot;
         } 
