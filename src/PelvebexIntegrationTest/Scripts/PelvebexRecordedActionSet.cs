@@ -27,6 +27,7 @@ namespace TaldaRix {
         }
     }
 
+    [System.Serializable]
     public class RecordedAction
     {
         public float timeFromRecordingStart;
