@@ -39,6 +39,7 @@ namespace TaldaRix
             }
 
             activeActions.Remove(GUID);
+            DeRegister();
         }
 
         public static Dictionary<string, PelvebexRegisteredAction> activeActions = new Dictionary<string, PelvebexRegisteredAction>();
