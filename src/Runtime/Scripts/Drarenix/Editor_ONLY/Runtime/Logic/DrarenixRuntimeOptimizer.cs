@@ -279,7 +279,7 @@ public class DrarenixRuntimeOptimizer : MonoBehaviour
             RenderTexture targBefore = null;
             if(prewarmRendMonitorCamerasToRTInstead)
             {
-                targBefore = cam.activeTexture;
+                targBefore = cam.targetTexture;
                 cam.targetTexture = tempRT;
             }
             cam.Render();
