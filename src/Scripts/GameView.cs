@@ -13,7 +13,7 @@ namespace TalvaTix
 
         public static GameViewEventArgs Attach(GameViewState state)
         {
-            GameViewEventArgs msg = new GameViewEventArgs { Event = EventType.Attached };
+            GameViewEventArgs msg = new GameViewEventArgs { Event = EventType.Attached, ViewState = state };
             return msg;
         }
         public static GameViewEventArgs StateChanged(GameViewState state)
