@@ -147,7 +147,7 @@ namespace TalvaTix
    
                 SetTargetVHSDistortion(VHSFilter.Tracking);
             }
-            else if(Mathf.Approximately(VHSFilter.Tracking, 0.02f) == false)
+            else if(Mathf.Approximately(VHSFilter.Tracking, 0.02f) == false && _applyDistortionTimer.Running == false)
             {
                 float tempTimeStep = Mathf.Clamp(Time.deltaTime, 0f, 0.2f);
                 timeTrackingBeenSameValue += tempTimeStep;
