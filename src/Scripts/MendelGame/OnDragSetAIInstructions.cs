@@ -75,7 +75,7 @@ namespace TalvaTix
 
                             if (AI.Instructions.Count > 1 && AI.Instructions[AI.Instructions.Count - 2] == target)
                             {
-                                AI.Instructions.Remove(AI.Instructions[AI.Instructions.Count - 1]);
+                                AI.Instructions.RemoveAt(AI.Instructions.Count - 1);
                             }
                             else if (AI.Instructions[AI.Instructions.Count - 1].Neighbors.Contains(target))
                             {
