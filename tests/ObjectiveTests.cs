@@ -26,6 +26,8 @@ namespace Game.Tests
             Assert.Contains("TerminalShock triggered", output);
             Assert.Contains("Yutani Died!!", output);
             Assert.Contains("Setting the GENERAL.ONLY_ONE_ALIVE to false  alive = 3", output);
+            // The two crew members absent from the level (alive, died on no level) don't count as deaths on a level.
+            Assert.DoesNotContain("MULTIPLE_DIED_ON to level 0", output);
             Assert.Contains("Task_Terminal finished by Thorncroft", output);
             Assert.Contains("TerminalWorked triggered by Thorncroft", output);
             Assert.Contains("AllObjectivesDone triggered", output);

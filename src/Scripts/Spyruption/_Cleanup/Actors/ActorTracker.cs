@@ -330,7 +330,7 @@ namespace TalvaTix
 
             foreach (KeyValuePair<int, int> kvp in deathLevels)
             {
-                if(kvp.Value > 1)
+                if(kvp.Key != 0 && kvp.Value > 1)
                 {
                     Articy.Unity.ArticyDatabase.DefaultGlobalVariables.SetVariableByString("GENERAL.MULTIPLE_DIED_ON", kvp.Key);
                     Debug.Log(LogText.Dialog("Setting the GENERAL.MULTIPLE_DIED_ON to level " + kvp.Key));
