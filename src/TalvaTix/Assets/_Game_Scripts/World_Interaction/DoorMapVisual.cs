@@ -55,10 +55,12 @@ namespace TalvaTix
             switch (state)
             {
                 case DoorState.Closed:
+                    SetUnlocked();
                     SetClosed();
                     break;
 
                 case DoorState.Open:
+                    SetUnlocked();
                     SetOpen();
                     break;
 
