@@ -507,7 +507,7 @@ namespace TalvaTix.SaveData
 
             else // Otherwise reload the scene
             {
-                var loadProcess = MendelTools.SceneLoader.ReloadScene(this.CurrentLevel.SubScenes[0].Name, true);
+                var loadProcess = MendelTools.SceneLoader.ReloadScene(this.CurrentLevel != null ? this.CurrentLevel.SubScenes[0].Name : currentLevelName, true);
 
                 while (loadProcess.MoveNext())
                 {
