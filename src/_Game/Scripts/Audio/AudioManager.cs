@@ -166,7 +166,7 @@ namespace TalvaTix.Audio
             }
             else
             {
-                BanksLoaded = failed;
+                BanksLoaded = !failed;
                 yield return null;
             }
         }
