@@ -39,7 +39,7 @@ namespace TalvaTix
                 ActorDetector.Attach(this);
             }
 
-            if (PlaySession.CurrentState == PlaySessionState.InProgress)
+            if (ActorDetector == null && PlaySession.CurrentState == PlaySessionState.InProgress)
             {
                 HandleCheck();
             }
