@@ -204,9 +204,9 @@ namespace Articy.Pelvebex
 
 		public override bool IsLocalizedPropertyOverwritten(string aProperty)
 		{
-			if (mOverwritten_DisplayName != string.Empty)
+			if (aProperty == "DisplayName" && mOverwritten_DisplayName != string.Empty)
 				return true;
-			if (mOverwritten_Text != string.Empty)
+			if (aProperty == "Text" && mOverwritten_Text != string.Empty)
 				return true;
 
 			return base.IsLocalizedPropertyOverwritten(aProperty);
