@@ -26,7 +26,7 @@ namespace Game.Tests
             return text.Substring(start, text.IndexOf(to, start) - start);
         }
 
-        // Issue 13: the crew walk to their task's place, then stay put; a drawn route is followed (MoveToNavArea), held at a closed
+        // The crew walk to their task's place, then stay put; a drawn route is followed (MoveToNavArea), held at a closed
         // door until it opens; seeing the Xeno, Yutani runs for a locker, stays in while the Xeno is away (drawn to a lure in the
         // Corridor), and comes out once the thought to hide is not renewed. The printed decisions say which action ran and why.
         [Fact]
@@ -60,7 +60,7 @@ namespace Game.Tests
             Assert.Contains("AI leaving shelter", hidden);
         }
 
-        // Issue 12: a tap on a crew member on the map selects them (their PDT slot shows the commands); the slot's Hide sends them
+        // A tap on a crew member on the map selects them (their PDT slot shows the commands); the slot's Hide sends them
         // into the nearest free locker, a second Hide brings them out.
         [Fact]
         public void ATappedCrewMemberIsSelectedAndTheSlotsHideCommandHidesThemAndBringsThemOut()
@@ -79,7 +79,7 @@ namespace Game.Tests
             Assert.Contains("Yutani SetState Hiding -> Waiting", output);
         }
 
-        // Issue 12: level events command the crew. Thorncroft's Stop fires an NPCEventsListener whose actions make him unselectable
+        // Level events command the crew. Thorncroft's Stop fires an NPCEventsListener whose actions make him unselectable
         // (a tap then selects nobody), teleport him into the Storage and take Yutani's hide command; seeing the Xeno there, his
         // heart races (NPCHeartRateListener).
         [Fact]
@@ -105,7 +105,7 @@ namespace Game.Tests
             Assert.Contains("CrewHeartsRacing triggered", output);
         }
 
-        // Issue 29: Thorncroft, moved into the Storage, and Yutani, meeting the Xeno in the Corridor, each hide on their own; a running
+        // Thorncroft, moved into the Storage, and Yutani, meeting the Xeno in the Corridor, each hide on their own; a running
         // motion tracker then sends the Xeno to hide far away, and each comes out some ten seconds after getting in.
         [Fact]
         public void TwoCrewMembersHidingOnTheirOwnEachComeOutOnceTheXenoIsAway()

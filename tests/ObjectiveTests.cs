@@ -7,7 +7,7 @@ namespace Game.Tests
         const string EnterLevel = "wait 3\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptPolicyToggle\ntap UI_SCENE/Canvas/PrivacyPolicy/AcceptButton\nwait 2\n" +
             "tap MAIN_MENU/Canvas/MainMenu/NewGameButton\nwait 2\ntap MAIN_MENU/Canvas/SelectProfile/Profile1Button\nwait 2\ntap MAIN_MENU/Canvas/Profile/NewGameButton\nwait 8\n";
 
-        // Issue 15: the map shows the objective; powering the terminal opens and highlights the terminal objective; the crew reaching
+        // The map shows the objective; powering the terminal opens and highlights the terminal objective; the crew reaching
         // the Lab completes the first objective and puts them on the terminal's task; switching the terminal off kills its worker (the
         // death is recorded), the other crew member takes the task over and works it to the end; with both objectives done the level completes.
         [Fact]
