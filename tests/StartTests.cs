@@ -24,6 +24,12 @@ namespace Game.Tests
             string second = HostRun.Run("wait 2", data);
             Assert.Contains("Loaded player data.", second);
             Assert.DoesNotContain("No saved player data found", second);
+
+            // An emptied player data file is replaced by new player data, and the start goes on to the privacy policy.
+            File.WriteAllText(Path.Combine(data, "SaveData", "PlayerData.txt"), "");
+            string emptied = HostRun.Run("wait 3\nshow UI_SCENE", data);
+            Assert.Contains("TitleText: PRIVACY POLICY", emptied);
+            Assert.DoesNotContain("NullReferenceException", emptied);
         }
     }
 }

@@ -15,7 +15,7 @@ public class HidingSpot : ExtendedBehavior
     protected override void OnEnable()
     {
         base.OnEnable();
-        if (HidingSpots.current != null)
+        if (HidingSpots.current != null && !HidingSpots.current.spots.Contains(this))
         {
             HidingSpots.current.spots.Add(this);
         }

@@ -129,7 +129,7 @@ namespace TalvaTix
                 Machines.Sort(SortByIndex);
                 if (collectionHandler != null && notify)
                 {
-                    collectionHandler(this, CollectionEventArgs<PoweredMachine>.ItemRemoved(machine, Machines.ToArray()));
+                    collectionHandler(this, CollectionEventArgs<PoweredMachine>.ItemAdded(machine, Machines.ToArray()));
                     collectionHandler(this, CollectionEventArgs<PoweredMachine>.CollectionChanged(Machines.ToArray()));
                 }
             }

@@ -89,11 +89,13 @@ namespace TalvaTix.SaveData
                         catch (Exception e)
                         {
                             UnityEngine.Debug.Log(LogText.System("exception loading player data  \n path \"" + playerDataPath + "\" exception : " + e.Message));
+                            this.CreateNewPlayerData();
                         }
                     }
                     else
                     {
                         Debug.Log(LogText.System("Something went wrong loading player data path = \"" + playerDataPath + "\""));
+                        this.CreateNewPlayerData();
                     }
                 }
             }

@@ -128,6 +128,13 @@ namespace TalvaTix.UI
 			{
 				TargetView.Attach(this);
 				TargetView.Show();
+				// no Visible event comes when the view was visible already or, being disabled, stays hidden
+				if (InTransition && (TargetView.Visible || !TargetView.gameObject.activeSelf))
+				{
+					TargetView.Detach(this);
+					CurrentView = TargetView;
+					InTransition = false;
+				}
 			}
 		}
 

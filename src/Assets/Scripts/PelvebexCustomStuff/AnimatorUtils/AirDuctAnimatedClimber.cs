@@ -94,7 +94,6 @@ public class AirDuctAnimatedClimber : MonoBehaviour, IOnAnimatorMoveOverrider
 			}
 
 			Debug.Log(name + " AirDuctAnimatedClimber targAnchor:" + targetAnch, targetAnch);
-			matchTargetParamsTouse.targetAnchor = targetAnch;
 
 			//play animation from the frame corresponding to now
 			actoranim_root.Animator.CrossFade(animnameTouse, 0.15f);
@@ -105,6 +104,7 @@ public class AirDuctAnimatedClimber : MonoBehaviour, IOnAnimatorMoveOverrider
 				yield return null;
 			}
 			
+			matchTargetParamsTouse.targetAnchor = targetAnch; // the params are shared by every alien: set the anchor right before it is read
 			AnimatorUtils.MatchTarget(actoranim_root.Animator, matchTargetParamsTouse);
 			do
 			{

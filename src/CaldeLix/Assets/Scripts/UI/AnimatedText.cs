@@ -1,8 +1,10 @@
+using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class AnimatedText : MonoBehaviour {
 
-	public void animateText(string strComplete) 
+	public IEnumerator animateText(string strComplete) 
 	{
 			int i = 0;
 			
@@ -10,7 +12,8 @@ public class AnimatedText : MonoBehaviour {
 			while (i < strComplete.Length)
 			{
 				str += strComplete[i++];
-				new WaitForSeconds(.5f);
+				GetComponent<Text>().text = str;
+				yield return new WaitForSeconds(.5f);
 			} 
 
   }
